@@ -55,9 +55,9 @@ namespace CoreComponents.MiberaSecurityIntegration
             return comp;
         }
 
-        public static COMPANIES_IMAGES GetCompanyImageByCode(string CODE, int COM_ID)
+        public static CoreComponents.Organizations.COMPANIES_IMAGES GetCompanyImageByCode(string CODE, int COM_ID)
         {
-            COMPANIES_IMAGES compImg = new COMPANIES_IMAGES();
+            CoreComponents.Organizations.COMPANIES_IMAGES compImg = new CoreComponents.Organizations.COMPANIES_IMAGES();
             compImg.LoadCompanyImageByCode(CODE, COM_ID);
 
             return compImg;
@@ -271,7 +271,7 @@ namespace CoreComponents.MiberaSecurityIntegration
 
         public static COUNTRIES GetCountriesByID(int ID)
         {
-            COUNTRIES oCountry = new Organizations.BLL.COUNTRIES();
+            COUNTRIES oCountry = new global::Organizations.BLL.COUNTRIES();
             oCountry.GetCountryByID(ID);
             return oCountry;
         }

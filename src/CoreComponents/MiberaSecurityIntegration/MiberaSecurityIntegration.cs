@@ -1,7 +1,6 @@
 using CoreComponents.OBRITIX.Framework.JalvoTro.DAL_SQL;
 using CoreComponents.Securities.BLL;
 using OBRITIX.Framework.Common;
-using Microsoft.Reporting.WebForms;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

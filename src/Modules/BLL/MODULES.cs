@@ -1,6 +1,5 @@
 using System;
 using JalvoTro.BLL;
-using JalvoTro.Configuration;
 
 namespace Modules.BLL
 {

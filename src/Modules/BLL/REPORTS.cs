@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using JalvoTro.BLL;
-using JalvoTro.Configuration;
 
 namespace Modules.BLL
 {

@@ -1,5 +1,4 @@
 using JalvoTro.BLL;
-using JalvoTro.Configuration;
 namespace Modules.BLL
 {
     /// <summary>

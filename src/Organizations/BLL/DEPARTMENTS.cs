@@ -37,12 +37,12 @@ namespace Organizations.BLL
         /// than reading this property in a loop. It reflects whatever CRG_COM_ID holds at the
         /// moment of the read.
         /// </summary>
-        public CoreComponents.Organizations.COMPANIES Compaines
+        public COMPANIES Compaines
         {
             get
             {
-                CoreComponents.Organizations.COMPANIES COM = new CoreComponents.Organizations.COMPANIES();
-                COM.GetCompanies(this._CRG_COM_ID);
+                COMPANIES COM = new COMPANIES();
+                COM.GetCompanies(this._CRG_COM_ID, null);
                 return COM;
             }
         }
@@ -50,7 +50,7 @@ namespace Organizations.BLL
         /// Looked up on every read from the current branch and company ids, so both must be set
         /// first; the result is not cached.
         /// </summary>
-        public CoreComponents.Organizations.BRANCHES Branches
+        public BRANCHES Branches
         {
             get
             {

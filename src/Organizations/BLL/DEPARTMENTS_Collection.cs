@@ -2,6 +2,7 @@ using System;
 using Organizations.DAL.DataBase;
 using JalvoTro.BLL;
 using CoreComponents;
+using MiberaSecurityIntegration = CoreComponents.MiberaSecurityIntegration;
 using System.Data;
 
 namespace Organizations.BLL

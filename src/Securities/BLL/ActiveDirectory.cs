@@ -137,7 +137,7 @@ namespace Securities.BLL
         /// Escapes the RFC 4515 special characters to \hh hex form, e.g. "a*b" becomes "a\2ab";
         /// null or empty input is returned unchanged.
         /// </summary>
-        private static string EscapeLdapFilter(string value)
+        internal static string EscapeLdapFilter(string value)
         {
             if (string.IsNullOrEmpty(value))
             {

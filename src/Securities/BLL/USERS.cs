@@ -1,16 +1,13 @@
 using System;
 using CoreComponents;
+using MiberaSecurityIntegration = CoreComponents.MiberaSecurityIntegration;
 using System.Text;
 using System.Data;
 using System.Data.SqlClient;
-using OBRITIX.Framework.Data;
-using OBRITIX.Framework.Data.Catalog;
 using OBRITIX.Framework.DataAccess;
 using OBRITIX.Framework.Common;
-using OBRITIX.Framework.Data.Caching;
 using Securities.DAL.DataBase;
 using JalvoTro.BLL;
-using OBRITIX.Framework.Security.Common;
 using System.DirectoryServices;
 using System.Net.Mail;
 using System.Web;

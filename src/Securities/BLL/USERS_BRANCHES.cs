@@ -71,12 +71,12 @@ namespace Securities.BLL
                 // The Oracle and MySQL layers take the branch before the modifier and the company,
                 // and report failures through ErrMsg, so a caller checks the returned string
                 // rather than catching an exception.
-                _dalUsersBranches.Delete(USERNAME, BranchID,MODIFY_BY, CompanyID, out ErrMsg);
+                _dalUsersBranches.Delete(USERNAME, BranchID,MODIFY_BY, CompanyID, ref ErrMsg);
             }
             else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
             {
                 Securities.DAL.DataBase.USERS_BRANCHES_DAL_MySQL _dalUsersBranches = new Securities.DAL.DataBase.USERS_BRANCHES_DAL_MySQL();
-                _dalUsersBranches.Delete(USERNAME, BranchID, MODIFY_BY, CompanyID, out ErrMsg);
+                _dalUsersBranches.Delete(USERNAME, BranchID, MODIFY_BY, CompanyID, ref ErrMsg);
             }
             else
             {
@@ -162,12 +162,12 @@ namespace Securities.BLL
                 // The data layer's return value replaces _ID, so whatever ID was set before the
                 // insert is only passed as input. ErrMsg is filled here but then dropped, so a
                 // failed insert is not reported to the caller.
-                this._ID = _dalUsersBranches.Insert(this._ID, this._USERNAME, this._CRG_COM_ID, this._CRG_BRN_ID,this._CREATED_BY,out ErrMsg);
+                this._ID = _dalUsersBranches.Insert(this._ID, this._USERNAME, this._CRG_COM_ID, this._CRG_BRN_ID,this._CREATED_BY,ref ErrMsg);
             }
             else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
             {
                 Securities.DAL.DataBase.USERS_BRANCHES_DAL_MySQL _dalUsersBranches = new Securities.DAL.DataBase.USERS_BRANCHES_DAL_MySQL();
-                this._ID = _dalUsersBranches.Insert(this._ID, this._USERNAME, this._CRG_COM_ID, this._CRG_BRN_ID, this._CREATED_BY, out ErrMsg);
+                this._ID = _dalUsersBranches.Insert(this._ID, this._USERNAME, this._CRG_COM_ID, this._CRG_BRN_ID, this._CREATED_BY, ref ErrMsg);
             }
             else
             {

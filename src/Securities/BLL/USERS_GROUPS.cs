@@ -85,12 +85,12 @@ namespace Securities.BLL
                 USERS_GROUPS_DAL _dalUsersGroup = new USERS_GROUPS_DAL();
                 // ErrMsg is a ref parameter here but an out argument in the data layer, so any
                 // value the caller passed in is overwritten.
-                return _dalUsersGroup.InsertToUserHasAccessOnGroupCom(this._ID, this._USERNAME, this._CSR_GRP_ID, this._CRG_COM_ID, this._CREATED_BY, out ErrMsg);
+                return _dalUsersGroup.InsertToUserHasAccessOnGroupCom(this._ID, this._USERNAME, this._CSR_GRP_ID, this._CRG_COM_ID, this._CREATED_BY, ref ErrMsg);
             }
             else
             {
                 USERS_GROUPS_DAL_MySQL _dalUsersGroup = new USERS_GROUPS_DAL_MySQL();
-                return _dalUsersGroup.InsertToUserHasAccessOnGroupCom(this._ID, this._USERNAME, this._CSR_GRP_ID, this._CRG_COM_ID, this._CREATED_BY, out ErrMsg);
+                return _dalUsersGroup.InsertToUserHasAccessOnGroupCom(this._ID, this._USERNAME, this._CSR_GRP_ID, this._CRG_COM_ID, this._CREATED_BY, ref ErrMsg);
             }
         }
          /// <summary>
@@ -184,12 +184,12 @@ namespace Securities.BLL
                 USERS_GROUPS_DAL _dalUsersGroup = new USERS_GROUPS_DAL();
                 // Oracle and MySQL get the company, user name and CREATED_BY as well, and ErrMsg
                 // is filled there but then dropped, so callers never see a delete failure.
-                _dalUsersGroup.Delete(this._ID, this._CRG_COM_ID, this._USERNAME, out ErrMsg, this._CREATED_BY);
+                _dalUsersGroup.Delete(this._ID, this._CRG_COM_ID, this._USERNAME, ref ErrMsg, this._CREATED_BY);
             }
             else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
             {
                 USERS_GROUPS_DAL_MySQL _dalUsersGroup = new USERS_GROUPS_DAL_MySQL();
-                _dalUsersGroup.Delete(this._ID, this._CRG_COM_ID, this._USERNAME, out ErrMsg, this._CREATED_BY);
+                _dalUsersGroup.Delete(this._ID, this._CRG_COM_ID, this._USERNAME, ref ErrMsg, this._CREATED_BY);
             }
             else
             {

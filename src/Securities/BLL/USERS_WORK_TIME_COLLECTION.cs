@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using JalvoTro.BLL;
-using Common.BLL;
-using Securities.ConfigurationManager;
-using Securities.ConfigurationManager.Collections;
 using Securities.DAL.DataBase;
 using System.Web;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using CoreComponents.CompanyProfile.BLL;
 using Securities.DAL.DataBase;
 using System.Web;
 using System.Web.UI.WebControls;

@@ -21,7 +21,7 @@ namespace CoreComponents.Modules.DAL
         /// </summary>
         /// <param name="rptData">Report information with its parameters</param>
         /// <returns></returns>
-        public static DataSet GetReportInformation(OBRITIX.Framework.Reporting.ReportData rptData, string CompanySymbol, HttpResponse Response)
+        public static DataSet GetReportInformation(global::OBRITIX.Framework.Reporting.ReportData rptData, string CompanySymbol, HttpResponse Response)
         {
 
             DataSet tempResult = new DataSet("command");

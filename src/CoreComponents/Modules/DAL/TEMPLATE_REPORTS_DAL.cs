@@ -77,7 +77,7 @@ namespace CoreComponents.Modules.DAL
                 _cmdCommand.Dispose();
                 // The logged message replaces the original exception, and only its inner exception
                 // is chained, so the original stack trace is not carried on.
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(x), x.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(x), x.InnerException);
             }
         }
 
@@ -113,7 +113,7 @@ namespace CoreComponents.Modules.DAL
             {
                 _conConnection.Close();
                 _cmdCommand.Dispose();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(x), x.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(x), x.InnerException);
             }
         }
 
@@ -170,7 +170,7 @@ namespace CoreComponents.Modules.DAL
             {
                 _conConnection.Close();
                 _cmdCommand.Dispose();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(x), x.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(x), x.InnerException);
             }
         }
 
@@ -257,7 +257,7 @@ namespace CoreComponents.Modules.DAL
             {
                 _conConnection.Close();
                 _cmdCommand.Dispose();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(x), x.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(x), x.InnerException);
             }
         }
 

@@ -123,7 +123,7 @@ namespace CoreComponents.Organizations.DAL_MySQL
                 _cmdCommand.Dispose();
                 // The outer exception's message is whatever WriteErrorLog returns. Only
                 // ex.InnerException is kept, not ex itself, so the original stack trace is lost.
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
 
@@ -204,7 +204,7 @@ namespace CoreComponents.Organizations.DAL_MySQL
             {
                 _conConnection.Close();
                 _cmdCommand.Dispose();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
 
@@ -279,7 +279,7 @@ namespace CoreComponents.Organizations.DAL_MySQL
             {
                 _conConnection.Close();
                 _cmdCommand.Dispose();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
 
@@ -385,7 +385,7 @@ namespace CoreComponents.Organizations.DAL_MySQL
             {
                 _conConnection.Close();
                 _cmdCommand.Dispose();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
         #endregion

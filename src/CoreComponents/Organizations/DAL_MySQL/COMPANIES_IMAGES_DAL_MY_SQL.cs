@@ -5,7 +5,6 @@ using System.Security;
 
 using System.Data.Common;
 
-using OBRITIX.Framework.Common.Security;
 
 
 using JalvoTro.DAL;
@@ -239,7 +238,7 @@ namespace CoreComponents.Organizations.DAL_MySQL
                 _cmdCommand.Dispose();
                 // The thrown message is the text returned by the error logger, not the raw
                 // exception message.
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(exc), exc.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(exc), exc.InnerException);
             }
         }//FN COMPANIES_IMAGES_INSERT
         #endregion
@@ -333,7 +332,7 @@ namespace CoreComponents.Organizations.DAL_MySQL
             {
                  _conConnection.Close();
                  _cmdCommand.Dispose();
-                 throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(exc), exc.InnerException);
+                 throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(exc), exc.InnerException);
             }
         }//FN COMPANIES_IMAGES_LOAD
         #endregion
@@ -470,7 +469,7 @@ namespace CoreComponents.Organizations.DAL_MySQL
             {
                  _conConnection.Close();
                  _cmdCommand.Dispose();
-                 throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(exc), exc.InnerException);
+                 throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(exc), exc.InnerException);
             }
         }//FN COMPANIES_IMAGES_UPDATE
         #endregion
@@ -517,7 +516,7 @@ namespace CoreComponents.Organizations.DAL_MySQL
             {
                  _conConnection.Close();
                  _cmdCommand.Dispose();
-                 throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(exc), exc.InnerException);
+                 throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(exc), exc.InnerException);
             }
         }//FN COMPANIES_IMAGES_DELETE
         #endregion
@@ -606,7 +605,7 @@ namespace CoreComponents.Organizations.DAL_MySQL
                 _conConnection.Close();
                 _conConnection.Dispose();
                 _cmdCommand.Dispose();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(exc), exc.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(exc), exc.InnerException);
             }
         }//FN COMPANIES_IMAGES_LOAD_BYCODE
         #endregion

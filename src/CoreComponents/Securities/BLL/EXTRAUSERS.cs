@@ -8,7 +8,6 @@ using System.DirectoryServices;
 using System.Web;
 using CoreComponents.Securities.DAL;
 using CoreComponents.Securities.DAL_SQL;
-using CoreComponents.Securities.DAL_Oracle;
 using CoreComponents.Securities.DAL_MySQL;
 using JalvoTro.BLL;
 

@@ -9,10 +9,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Collections.Generic;
 using CoreComponents.Securities.DAL;
 using JalvoTro.BLL;
-using Securities.Utility;
 using System.Data.OleDb;
 using Securities.DAL.DataBase;
-using CoreComponents.DAL;
 
 namespace CoreComponents.Securities.BLL
 {

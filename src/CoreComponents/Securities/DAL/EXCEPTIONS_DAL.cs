@@ -4,11 +4,8 @@ using CoreComponents.Securities.BLL;
 using System.Web;
 
 
-using CoreComponents.Support.BLL;
 using JalvoTro.DAL;
 using Oracle.DataAccess.Client;
-using CoreComponents.Attendance.BLL;
-using CoreComponents.Leaves.BLL;
 
 
 using System.DirectoryServices;

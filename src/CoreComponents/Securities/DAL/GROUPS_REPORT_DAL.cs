@@ -122,7 +122,7 @@ namespace CoreComponents.Securities.DAL
                 _conConnection.Close();
                 // The new exception carries the text returned by the logging call, plus only the
                 // caught exception's InnerException, not the caught exception itself.
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
 
@@ -182,7 +182,7 @@ namespace CoreComponents.Securities.DAL
             catch (Exception ex)
             {
                 _conConnection.Close();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
 
@@ -248,7 +248,7 @@ namespace CoreComponents.Securities.DAL
             catch (Exception ex)
             {
                 _conConnection.Close();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
 
@@ -312,7 +312,7 @@ namespace CoreComponents.Securities.DAL
             catch (Exception ex)
             {
                 _conConnection.Close();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
 
@@ -380,7 +380,7 @@ namespace CoreComponents.Securities.DAL
             catch (Exception ex)
             {
                 _conConnection.Close();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
 
@@ -444,7 +444,7 @@ namespace CoreComponents.Securities.DAL
             catch (Exception ex)
             {
                 _conConnection.Close();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
 
@@ -509,7 +509,7 @@ namespace CoreComponents.Securities.DAL
                 // Close and Dispose on them again do not reopen anything.
                 _conConnection.Close();
                 _cmdCommand.Dispose();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
 

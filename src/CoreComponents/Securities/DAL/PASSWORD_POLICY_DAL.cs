@@ -202,7 +202,7 @@ namespace CoreComponents.Securities.DAL
                 // This close runs for every failure path, including one raised from inside the
                 // try.
                 _conConnection.Close();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
 
@@ -309,7 +309,7 @@ namespace CoreComponents.Securities.DAL
             catch (Exception ex)
             {
                 _conConnection.Close();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
 
@@ -402,7 +402,7 @@ namespace CoreComponents.Securities.DAL
             catch (Exception ex)
             {
                 _conConnection.Close();               
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
         /// <summary>
@@ -489,7 +489,7 @@ namespace CoreComponents.Securities.DAL
             catch (Exception ex)
             {
                 _conConnection.Close();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
         /// <summary>
@@ -645,7 +645,7 @@ namespace CoreComponents.Securities.DAL
             catch (Exception ex)
             {
                 _conConnection.Close();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
         /// <summary>
@@ -767,7 +767,7 @@ namespace CoreComponents.Securities.DAL
             }
             catch (Exception ex)
             {
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
         /// <summary>
@@ -882,7 +882,7 @@ namespace CoreComponents.Securities.DAL
             catch (Exception ex)
             {
                 _conConnection.Close();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
         /// <summary>
@@ -954,7 +954,7 @@ namespace CoreComponents.Securities.DAL
             catch (Exception ex)
             {
                 _conConnection.Close();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
         /// <summary>
@@ -1059,7 +1059,7 @@ namespace CoreComponents.Securities.DAL
             catch (Exception ex)
             {
                 _conConnection.Close();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
         /// <summary>

@@ -9,12 +9,9 @@ using System.Data.Common;
 
 using CoreComponents.Securities.BLL;
 using System.Data.SqlClient;
-using CoreComponents.Support.BLL;
 using JalvoTro.DAL;
 using Oracle.DataAccess.Client;
-using CoreComponents.Attendance.BLL;
 using System.DirectoryServices;
-using CoreComponents.Leaves.BLL;
 
 namespace CoreComponents.Securities.DAL
 {
@@ -167,7 +164,7 @@ namespace CoreComponents.Securities.DAL
 
         // The rethrown exception carries only the text returned by the log call, and the original
         // exception is not attached.
-        throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex));
+        throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex));
       }
     }
 
@@ -375,7 +372,7 @@ namespace CoreComponents.Securities.DAL
         _conConnection.Close();
         _conConnection.Dispose();
         _cmdCommand.Dispose();
-        throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+        throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
 
 
       }
@@ -425,7 +422,7 @@ namespace CoreComponents.Securities.DAL
         // This path closes the connection but does not dispose it.
         _conConnection.Close();
         _cmdCommand.Dispose();
-        throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
+        throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
 
       }
     }

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using MySql.Data.MySqlClient;
 using JalvoTro.DAL;
-using OBRITIX.Framework.DAL;
-using JalvoTro.DTO;
 using OBRITIX.Framework.Common;
 
 namespace CoreComponents.Securities.DAL_MySQL

@@ -1,9 +1,7 @@
 using System;
-using JalvoTro.DTO;
 using System.Data;
 using MySql.Data.MySqlClient;
 using JalvoTro.DAL;
-using OBRITIX.Framework.DAL;
 using OBRITIX.Framework.Common;
 
 namespace CoreComponents.Securities.DAL_MySQL

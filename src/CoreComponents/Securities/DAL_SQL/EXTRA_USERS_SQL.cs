@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Collections;
-using OBRITIX.Framework.DAL;
-using JalvoTro.DTO;
 using OBRITIX.Framework.Common;
 using JalvoTro.DAL;
 

@@ -4,8 +4,6 @@ using System.Configuration;
 using System.Data;
 using System.Linq;
 using JalvoTro.DAL.ActiveDirectory;
-using OBRITIX.Foundation.Logging;
-using DAL.SQLServer;
 using Securities.BLL;
 using Securities.DAL.DataBase;
 

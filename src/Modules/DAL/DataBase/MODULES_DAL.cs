@@ -5,7 +5,6 @@ using Oracle.DataAccess.Client;
 using System.IO;
 using OBRITIX.Framework.Common;
 using OBRITIX.Framework;
-using JalvoTro.COMMON;
 
 namespace Modules.DAL.DataBase
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Oracle.DataAccess.Client;
-using OBRITIX.Framework.Data;
 using JalvoTro.DAL;
 
 namespace Modules.DAL.DataBase

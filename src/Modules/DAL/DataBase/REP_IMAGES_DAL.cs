@@ -6,7 +6,6 @@ using System.Web;
 using System.Data;
 using Oracle.DataAccess.Client;
 using System.Resources;
-using Resources;
 using System.DirectoryServices;
 
 #endregion
@@ -17,7 +16,6 @@ using JalvoTro.DAL;
 #endregion
 
 #region MIBERA NAME SPACES
-using OBRITIX.Foundation;
 using OBRITIX.Framework.Common;
 
 #endregion

@@ -4,9 +4,7 @@ using System.Data;
 using System.Data.Common;
 using Oracle.DataAccess.Client;
 
-using OBRITIX.Framework.ExceptionMgr;
 using OBRITIX.Framework.Common;
-using OBRITIX.Framework.LogMgmt;
 using JalvoTro.DAL;
 
 namespace Modules.DAL.DataBase

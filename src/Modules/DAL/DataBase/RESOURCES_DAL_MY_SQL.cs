@@ -1,5 +1,4 @@
 using System;
-using JalvoTro.Enumerations;
 using OBRITIX.Framework.Common;
 using System.Collections.Specialized;
 using JalvoTro.DAL;

@@ -96,6 +96,7 @@ namespace OBRITIX.Framework.Common
         Word = 2,
         ExcelRecords = 3,
         RichText = 4,
+        WebPage = 5,
     }
     /// <summary>
     /// Starts at 1, so a default of 0 matches no member.

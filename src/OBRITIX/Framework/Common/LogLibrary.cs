@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using System.IO;   
-using OBRITIX.Framework.HttpHandlers;
 using OBRITIX.Framework.DataAccess;
 using System.Reflection;
 using System.Configuration;

@@ -5,7 +5,6 @@ using SqlDB = System.Data.SqlClient;
 using System.Data;
 using System.Data.Common;
 using System.Reflection;
-using MiberaControls;
 using System.Web;
 using CoreComponents.Securities.BLL;
 using System.Web.Hosting;
@@ -816,7 +815,7 @@ namespace OBRITIX.Framework.DataAccess
                                         // The worker request is taken from the context's service
                                         // provider, and its RequestTraceIdentifier is used as the
                                         // request id.
-                                        Guid requestId = ((HttpWorkerRequest)HttpContext.Current.GetService(typeof(HttpWorkerRequest))).RequestTraceIdentifier;
+                                        Guid requestId = ((HttpWorkerRequest)((IServiceProvider)HttpContext.Current).GetService(typeof(HttpWorkerRequest))).RequestTraceIdentifier;
                                         ClientId = ClientId + "||" + requestId.ToString();
                                     }
                                 }
@@ -953,7 +952,7 @@ namespace OBRITIX.Framework.DataAccess
                                         ClientId = ClientId + "||" + HttpContext.Current.Request.Headers["RequestId"];
                                     else
                                     {
-                                        Guid requestId = ((HttpWorkerRequest)HttpContext.Current.GetService(typeof(HttpWorkerRequest))).RequestTraceIdentifier;
+                                        Guid requestId = ((HttpWorkerRequest)((IServiceProvider)HttpContext.Current).GetService(typeof(HttpWorkerRequest))).RequestTraceIdentifier;
                                         ClientId = ClientId + "||" + requestId.ToString();
                                     }
                                 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Web;
 using System.Resources;
-using MiberaControls.MiberaSecurityIntegration;
 using System.Web.UI;
 
 namespace OBRITIX.Framework.Globalization

@@ -6,6 +6,7 @@ using CrystalDecisions.Shared;
 using CrystalDecisions.CrystalReports.Engine;
 using System.Configuration;
 using CoreComponents.Modules.BLL;
+using Modules.BLL;
 using System.Drawing;
 using CoreComponents.MiberaSecurityIntegration;
 using CoreComponents.Modules.DAL;

@@ -1,10 +1,8 @@
-using Organizations.DOM.Organizations_Info;
 using System;
 using MySql.Data;
 using MySql.Data.MySqlClient;
 using System.Data;
 using JalvoTro;
-using JalvoTro.Enumerators;
 using OBRITIX.Framework.Common;
 using System.Data.Common;
 

@@ -4,9 +4,6 @@ using Oracle.DataAccess.Client;
 using System.Data;
 using System.Data.Common;
 using Organizations.DAL.DataBase;
-using JalvoTro.Entity;
-using JalvoTro.Entity.DataBase;
-using OBRITIX.Framework.Data;
 using JalvoTro.DAL;
 using OBRITIX.Framework.Common;
 

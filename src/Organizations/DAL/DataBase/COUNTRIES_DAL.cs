@@ -6,7 +6,6 @@ using System.Data.Common;
 using Oracle.DataAccess.Client;
 
 using Organizations.DAL;
-using Organizations.BOL;
 
 namespace Organizations.DAL.DataBase
 {

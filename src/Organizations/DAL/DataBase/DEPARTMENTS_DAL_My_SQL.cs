@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.Sql;
 using System.Data.SqlClient;
-using OBRITIX.FX;
-using OBRITIX.Foundation.Common;
 using MySql.Data.MySqlClient;
 namespace Organizations.DAL.DataBase
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.OleDb;
 using Oracle.DataAccess;
 using Oracle.DataAccess.Client;
-using JalvoTro.Utilities;
 
 namespace Securities.DAL.DataBase
 {

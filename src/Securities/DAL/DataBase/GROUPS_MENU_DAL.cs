@@ -5,9 +5,6 @@ using System.Data.Common;
 using Oracle.DataAccess.Client;
 
 using OBRITIX.Framework.Common;
-using Securities.DAL.BaseDAL;
-using Securities.DAL.BaseBO;
-using Securities.BO.DataBase;
 
 
 

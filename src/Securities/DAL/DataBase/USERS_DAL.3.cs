@@ -2,8 +2,6 @@
 
 using JalvoTro.DAL.ActiveDirectory;
 using Oracle.DataAccess.Client;
-using Securities.Common;
-using Securities.Entities;
 using System;
 using System.Data;
 using System.Data.Common;

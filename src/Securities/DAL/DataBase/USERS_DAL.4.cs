@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Securities.BO;
 using Oracle.DataAccess.Client;
 using System.DirectoryServices;
 using JalvoTro.DAL;

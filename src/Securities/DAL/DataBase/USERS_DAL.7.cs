@@ -5,34 +5,13 @@ using JalvoTro.DAL;
 
 namespace Securities.DAL.DataBase
 {
-    public class USERS_DAL
+    public partial class USERS_DAL
     {
         /// <summary>
         /// The connection string is read once, when the instance is built, so a later change to it
         /// affects only new instances.
         /// </summary>
         private string _ConnectionString = UtilitiesDAL.OracleConnectionString;
-        /*Errors Variable*/
-        private OracleParameter _ERR_MSG;
-        /// <summary>
-        /// These fields are shared by every method and reassigned on each call. One instance must
-        /// therefore not run two calls at once, and the reader returned by one call can be closed
-        /// by the error path of the next.
-        /// </summary>
-        private OracleConnection _conConnection;
-        private OracleCommand _cmdCommand;
-        private OracleDataReader _dtrDataReader;
-        private OracleDataAdapter _dataAdapter;
-        private OracleParameter _RefCursor;
-        private OracleParameter _USERNAME;
-        private OracleParameter _NAME;
-        private OracleParameter _IP_ADDRESS;
-        private OracleParameter _PATH;
-        private OracleParameter _CRG_COM_ID;
-        private OracleParameter _ERR_CODE;
-        private OracleParameter _STRING;
-        private OracleParameter _USER_DEFAULT_PAGE_SMU_ID;
-        private OracleParameter _USER_DEFAULT_PAGE_APP_ID;
 
         public OracleDataReader LoadAll()
         {

@@ -943,7 +943,7 @@ namespace Securities.DAL.DataBase
                     _Group.Load(ref CSR_GRP_ID,ref GROUP_NAME,ref GROUP_CODE,ref USER_CODE, ref PARENT, ref CREATED_DATE,ref  CREATED_BY, ref CRG_COM_ID, ref COM_ID,ref GRP_TYPE,ref SBT_ID, ref CSR_GRP_ID_ORA, ref KEY_COM, ref ACCESS_LEVEL, ref ED_PASSWORD,ref USER_BLK,ref USER_TERM,ref GRP_ID_DIRECTION);
                 }
                 else {
-                    Securities.DAL.MySQLDataBase.GROUPS_DAL_MySQL _Group = new Securities.DAL.MySQLDataBase.GROUPS_DAL_MySQL();
+                    Securities.DAL.DataBase.GROUPS_DAL_MySQL _Group = new Securities.DAL.DataBase.GROUPS_DAL_MySQL();
                     _Group.Load(ref CSR_GRP_ID,ref GROUP_NAME,ref GROUP_CODE,ref USER_CODE, ref PARENT, ref CREATED_DATE,ref  CREATED_BY, ref CRG_COM_ID, ref COM_ID,ref GRP_TYPE,ref SBT_ID, ref CSR_GRP_ID_ORA, ref KEY_COM, ref ACCESS_LEVEL, ref ED_PASSWORD,ref USER_BLK,ref USER_TERM,ref GRP_ID_DIRECTION);
 
                 }
@@ -1016,7 +1016,7 @@ namespace Securities.DAL.DataBase
                 }
                 else
                 {
-                    Securities.DAL.MySQLDataBase.GROUPS_DAL_MySQL _Group = new Securities.DAL.MySQLDataBase.GROUPS_DAL_MySQL();
+                    Securities.DAL.DataBase.GROUPS_DAL_MySQL _Group = new Securities.DAL.DataBase.GROUPS_DAL_MySQL();
                     _Group.Load(ref CSR_GRP_ID, ref GROUP_NAME, ref GROUP_CODE, ref USER_CODE, ref PARENT, ref CREATED_DATE, ref CREATED_BY, ref CRG_COM_ID, ref COM_ID, ref GRP_TYPE, ref SBT_ID, ref CSR_GRP_ID_ORA, ref KEY_COM, ref ACCESS_LEVEL, ref ED_PASSWORD, ref USER_BLK, ref USER_TERM, ref GRP_ID_DIRECTION);
 
                 }

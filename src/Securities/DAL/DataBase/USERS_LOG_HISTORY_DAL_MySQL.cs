@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using MySql.Data.MySqlClient;
 using JalvoTro.DAL;
-using JalvoTro.BO; 
 
 namespace Securities.DAL.DataBase
 {

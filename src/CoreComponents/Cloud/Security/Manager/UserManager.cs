@@ -4,19 +4,14 @@ using CoreComponents.MiberaSecurityIntegration;
 using OBRITIX.Framework.Common;
 using Securities.BLL;
 using System.Configuration;
-using CoreComponents.eSchool.OracleDataManager;
 using System.Data;
-using OBRITIX.Framework.Common.Exceptions.Security;
-using System.IdentityModel.Tokens;
 using Securities.DAL;
 using System.Security.Cryptography;
 using System.Net.Mail;
 using System.Dynamic;
-using System.Web.Http;
 using System.Web;
 
 
-using System.Web.Helpers;
 
 namespace CoreComponents.Cloud.Security.Manager
 {

@@ -7,7 +7,7 @@ namespace CoreComponents.Organizations.BLL.Collections
     /// <summary>
     /// Summary description for COMPANIES_IMAGES_COLLECTION
     /// </summary>
-    public class COMPANIES_IMAGES_COLLECTION : List<global::Organizations.BLL.COMPANIES_IMAGES>
+    public class COMPANIES_IMAGES_COLLECTION : List<CoreComponents.Organizations.COMPANIES_IMAGES>
     {
         #region Constractors
         /// <summary>
@@ -76,7 +76,7 @@ namespace CoreComponents.Organizations.BLL.Collections
             Clear();
             while (_dtrDataReader.Read())
             {
-                global::Organizations.BLL.COMPANIES_IMAGES _eCOMPANIES_IMAGES;
+                CoreComponents.Organizations.COMPANIES_IMAGES _eCOMPANIES_IMAGES;
                 Int32 _Id = Convert.ToInt32(_dtrDataReader["ID"]);
                 // A database NULL arrives as DBNull.Value, not null, so this check never fires for
                 // it; DBNull.ToString() gives an empty string anyway.
@@ -98,7 +98,7 @@ namespace CoreComponents.Organizations.BLL.Collections
                 }
 
                 string _APPLICATION_NAME = _dtrDataReader["APPLICATION_NAME"] != null ? _dtrDataReader["APPLICATION_NAME"].ToString() : string.Empty;
-                _eCOMPANIES_IMAGES = new global::Organizations.BLL.COMPANIES_IMAGES(_Id, _Name,_Code, _Type, _Url, _CRG_COM_ID, _CAM_APP_ID, _APPLICATION_NAME);
+                _eCOMPANIES_IMAGES = new CoreComponents.Organizations.COMPANIES_IMAGES(_Id, _Name,_Code, _Type, _Url, _CRG_COM_ID, _CAM_APP_ID, _APPLICATION_NAME);
                 Add(_eCOMPANIES_IMAGES);
             }
             _dtrDataReader.Close();

@@ -139,7 +139,7 @@ namespace CoreComponents.Organizations.DAL_MySQL.Business
                 _cmdCommand.Dispose();
                 // The error is logged first, and the text returned by WriteErrorLog becomes the
                 // message of the new exception.
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(e), e.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(e), e.InnerException);
             }
         }
 
@@ -217,7 +217,7 @@ namespace CoreComponents.Organizations.DAL_MySQL.Business
             {
                 _conConnection.Close();
                 _cmdCommand.Dispose();
-                throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(e), e.InnerException);
+                throw new Exception(global::OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(e), e.InnerException);
             }
         }
 

@@ -2,7 +2,6 @@ using System;
 using CoreComponents.Securities;
 using CoreComponents.Securities.BLL;
 using CoreComponents.Securities.DAL;
-using CryptorEngine;
 using CoreComponents;
 using JalvoTro.BLL;
 using JalvoTro.DAL;

@@ -5,7 +5,6 @@ using CoreComponents.Securities.BLL;
 using CoreComponents.Securities.DAL;
 using JalvoTro.BLL;
 using JalvoTro.DAL;
-using CryptorEngine;
 
 namespace CoreComponents.Securities.BLL.Collections
 {
