@@ -1,4 +1,3 @@
-using System;
 
 namespace JalvoTro.DAL.ActiveDirectory
 {

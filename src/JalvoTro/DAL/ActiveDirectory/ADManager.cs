@@ -137,7 +137,8 @@ namespace JalvoTro.DAL.ActiveDirectory
 
         /// <summary>
         /// Checks a user's password: finds the user's DN by sAMAccountName, then binds as that DN
-        /// with the password (a simple bind) and reads the user's own entry to force the bind.
+        /// with the password (a simple bind, in clear text unless ActiveDirectoryPath is LDAPS) and
+        /// reads the user's own entry to force the bind.
         /// False for an unknown user, an empty password or a refused bind. A failure of the first
         /// lookup (server down, bad settings) is thrown, not reported as a wrong password.
         /// </summary>
