@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
 using System.DirectoryServices;
+using System.Reflection;
 using System.Text;
 
 namespace JalvoTro.DAL.ActiveDirectory
@@ -517,11 +518,41 @@ namespace JalvoTro.DAL.ActiveDirectory
             {
                 if (item != null)
                 {
+                    UnbindMonoConnection(item);
                     item.Dispose();
                 }
             }
             catch (NullReferenceException)
             {
+            }
+        }
+
+        /// <summary>
+        /// Under Mono, an entry or searcher holds its own connection (Novell.Directory.Ldap's
+        /// LdapConnection, in the private field _conn). Disconnecting a connection that is bound
+        /// with a password sends an unbind and closes the socket while the connection's reader
+        /// thread is still reading, then aborts that thread: now and then (about once in a few
+        /// thousand disconnects) the reader thread dies of an unhandled ObjectDisposedException or
+        /// the abort fails inside the runtime, and either ends the process. A connection bound
+        /// anonymously is closed without that unbind, and its disconnect has not failed in tens
+        /// of thousands of tries. So the connection is bound anonymously again (its work is done)
+        /// before it is disposed. On .NET (ADSI) there is no such field and nothing is done.
+        /// </summary>
+        private static void UnbindMonoConnection(object item)
+        {
+            FieldInfo field = item.GetType().GetField("_conn", BindingFlags.Instance | BindingFlags.NonPublic);
+            object connection = field == null ? null : field.GetValue(item);
+            if (connection == null || !(bool)connection.GetType().GetProperty("Connected").GetValue(connection, null))
+            {
+                return;
+            }
+            try
+            {
+                connection.GetType().GetMethod("Bind", new Type[] { typeof(string), typeof(string) }).Invoke(connection, new object[] { null, null });
+            }
+            catch (TargetInvocationException)
+            {
+                // The server refused or the connection broke: it is disconnected as it is.
             }
         }
 
