@@ -5,5 +5,6 @@ set -euo pipefail
 cd "$(dirname "$0")"
 bash ./install.sh
 bash db/start-mariadb.sh
+bash stubs/ldap/start-slapd.sh
 export MONO_IOMAP=all
 dotnet test tests/Core.Tests

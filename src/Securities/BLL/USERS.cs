@@ -993,7 +993,7 @@ namespace Securities.BLL
                         return false;
                     }
 
-                    if (!(oUser.EFFECTIVE_DATE < DateTime.Today))
+                    if (oUser.EFFECTIVE_DATE.Date > DateTime.Today)
                     {
                         sErorrMessageCode = "ErrMsgUserNotEffective";
                         return false;

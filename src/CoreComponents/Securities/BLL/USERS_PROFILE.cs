@@ -44,9 +44,12 @@ namespace CoreComponents.Securities.BLL
         }
         public int getUserProfileByID(out int Profile_ID, int CRG_COM_ID)
         {
-            // Always uses the Oracle data layer, whatever database type is configured. Profile_ID
-            // comes back through the out parameter.
-            return new PROFILE_DAL().LoadProfileDetailsByID(out Profile_ID, CRG_COM_ID);
+            // Profile_ID comes back through the out parameter.
+            if (UtilitiesBLL.CurrentDBType == JalvoTro.BLL.UtilitiesBLL.DBType.Oracle)
+            {
+                return new PROFILE_DAL().LoadProfileDetailsByID(out Profile_ID, CRG_COM_ID);
+            }
+            return new PROFILE_DAL_MySQL().LoadProfileDetailsByID(out Profile_ID, CRG_COM_ID);
         }
         /// <summary>
         /// key and key2 are never read. They only keep this overload distinct from the (name,

@@ -689,5 +689,48 @@ namespace Securities.DAL.DataBase {
             }
         }
 
+        /// <summary>
+        /// Asks GET_FIRST_PROFILE_WITH_DETAILS for a profile id in the given company and returns it
+        /// both as the out argument and as the result (the MySQL form of
+        /// PROFILE_DAL.LoadProfileDetailsByID).
+        /// </summary>
+        public int LoadProfileDetailsByID(out int Profile_ID, int CRG_COM_ID) {
+            _conConnection = new MySqlConnection();
+            _cmdCommand = new MySqlCommand();
+            try {
+                using (_conConnection) {
+                    using (_cmdCommand) {
+                        _conConnection.ConnectionString = _ConnectionString;
+                        _cmdCommand.Connection = _conConnection;
+                        _cmdCommand.CommandType = CommandType.StoredProcedure;
+                        _cmdCommand.CommandText = "IDPKG_SECURITY_POLICIES_GET_FIRST_PROFILE_WITH_DETAILS";
+                        _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", MySqlDbType.VarChar);
+                        _ERR_CODE.Direction = ParameterDirection.Output;
+                        _ERR_CODE.Value = null;
+                        _ERR_CODE.Size = 4000;
+                        _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", MySqlDbType.VarChar);
+                        _ERR_MSG.Direction = ParameterDirection.Output;
+                        _ERR_MSG.Value = null;
+                        _ERR_MSG.Size = 4000;
+                        _PROFILE_ID = _cmdCommand.Parameters.Add("P_CSR_PROFILE_ID", MySqlDbType.VarChar);
+                        _PROFILE_ID.Direction = ParameterDirection.Output;
+                        _PROFILE_ID.Value = null;
+                        _PROFILE_ID.Size = 4000;
+                        _COMPANY_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", MySqlDbType.Int32);
+                        _COMPANY_ID.Direction = ParameterDirection.Input;
+                        _COMPANY_ID.Value = CRG_COM_ID;
+                        UtilitiesDAL.ProcessConnection(_conConnection);
+                        _cmdCommand.ExecuteNonQuery();
+                        Profile_ID = Int32.Parse(_cmdCommand.Parameters["P_CSR_PROFILE_ID"].Value.ToString());
+                        _conConnection.Close();
+                        return Profile_ID;
+                    }
+                }
+            }
+            catch (Exception ex) {
+                throw new Exception(LogLibrary.WriteErrorLog(ex), ex.InnerException);
+            }
+        }
+
     }
 }

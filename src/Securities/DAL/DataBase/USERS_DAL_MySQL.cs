@@ -973,9 +973,10 @@ namespace Securities.DAL.DataBase
         public string CreateNewUser(string USERNAME, string NAME, string NAME2, string SHORT_NAME, DateTime EFFECTIVE_DATE, DateTime EXPIRY_DATE, int STATUS, DateTime STATUS_DATE, string IP_ADDRESS, string PASSWORD, string PATH, string DEFAULT_IP_ADDRESS, int CRG_COM_ID, string EMAIL, int FAILED_LOGIN_ATTEMPTS, DateTime? BIRTH_DATE, string PICTURE, int UI_THEME, string DESCRIPTION, int CRG_BRN_ID, string MOBILE, int? UserType, int? CHANNEL, int CSR_PROF_ID, int IS_EXTERNAL_USER, int? CREDIT_USER_LIMIT, int? DEBIT_USER_LIMIT, int SIGNATURE, string CREATED_BY, DateTime CREATION_DATE, ref string strMSG, int Is_PORTAL, int? CAM_APP_ID)
         {
             string strMsg = null;
-            // This is the same directory-first order as Insert. A directory failure returns its
-            // marker without touching the database.
-            if (JalvoTro.DAL.ActiveDirectory.ADUtility.ADIntegration == "On")
+            // This is the same directory-first order as Insert, but only when the database is the
+            // trusted root, as in USERS_DAL.CreateNewUser (the directory sync adds its users
+            // through here). A directory failure returns its marker without touching the database.
+            if (JalvoTro.DAL.ActiveDirectory.ADUtility.ADIntegration == "On" && JalvoTro.DAL.ActiveDirectory.ADUtility.TrustedRoot == "Mibera")
             {
                 InsertUserToAD(USERNAME, SHORT_NAME, PASSWORD, EMAIL, CRG_BRN_ID, ref strMSG);
                 if (!string.IsNullOrEmpty(strMSG))
