@@ -134,6 +134,32 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void SyncFromTheDatabaseCreatesTheDirectoryUserWithBranchesAndMembership()
+        {
+            string user = "ADDBU" + _ad.Token, group = "ADDBG" + _ad.Token, message = null;
+            ADDBWrapper.AddUser(user, "Grace Hopper", null, null, DateTime.Today, DateTime.Today.AddYears(1), 1, DateTime.Today,
+                "::1", "x", null, "::1", _ad.CompanyID, user + "@mibera.local", 0, null, null, 1, null, _ad.BranchID, null,
+                null, null, 1, 0, null, null, 0, "AD", DateTime.Today, ref message, 0, null);
+            ADDBWrapper.AddUserToCompanyBranch(user, _ad.CompanyID, _ad.BranchID);
+            int groupID = ADDBWrapper.AddBusinessGroup(group, _ad.CompanyID);
+            ADDBWrapper.AddUserToUserGroup(0, user, groupID, _ad.CompanyID, "AD", ref message);
+
+            ActiveDirectoryFixture.SetAppSettings("TrustedRoot", "Mibera");
+            try
+            {
+                ADSync.Sync(ref message);
+            }
+            finally
+            {
+                ActiveDirectoryFixture.SetAppSettings("TrustedRoot", "AD");
+            }
+
+            Assert.Equal("ADSyncDone", message);
+            Assert.Equal(_ad.BranchID.ToString(), ADManager.LoadUser(user).Department);
+            Assert.Contains(ADUser.GetUsersByGroup(group).Cast<ADUser>(), u => u.UserName == user);
+        }
+
+        [Fact]
         public void SyncRefusesAnOUPathWithoutAnOU()
         {
             ActiveDirectoryFixture.SetAppSettings("OUPath", "DC=mibera,DC=local");

@@ -613,12 +613,18 @@ namespace JalvoTro.BLL.ActiveDirectory
                 return new DataTable(); 
             }
 
-            // Only Oracle has its own branch here. MySQL and SQL Server both use the SQL Server
-            // class.
             if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
             {
                 var OBRANCHES_DAL = new BRANCHES_DAL();
                 var reader = OBRANCHES_DAL.LoadByCompanyIDAndUserName(iCompanyID,USERNAME);
+                var tbl = new DataTable();
+                tbl.Load(reader);
+                return tbl;
+            }
+            else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
+            {
+                var OBRANCHES_DAL_My_SQL = new BRANCHES_DAL_My_SQL();
+                var reader = OBRANCHES_DAL_My_SQL.LoadByCompanyIDAndUserName(iCompanyID, USERNAME);
                 var tbl = new DataTable();
                 tbl.Load(reader);
                 return tbl;
@@ -646,7 +652,7 @@ namespace JalvoTro.BLL.ActiveDirectory
                 return new DataTable();
             }
 
-            // As in GetAllUserBranches, MySQL and SQL Server both use the SQL Server class.
+            // MySQL and SQL Server both use the SQL Server class here.
             if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
             {
                 var OBRANCHES_DAL = new BRANCHES_DAL();

@@ -140,9 +140,7 @@ namespace JalvoTro.BLL.ActiveDirectory
 
 			if (ADUtility.TrustedRoot == "Mibera")
 			{
-				var groupsDAL = new GROUPS_DAL();
-				var dtGroups = new DataTable();
-				dtGroups.Load(groupsDAL.LoadAll(intComID));
+				var dtGroups = ADDBWrapper.GetAllGroups(intComID);
 
 				foreach (DataRow GroupRow in dtGroups.Rows)
 				{
