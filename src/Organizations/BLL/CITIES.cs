@@ -35,10 +35,7 @@ namespace Organizations.BLL
             }
             else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
             {
-                // Delete and UpdateByID on MySQL use the class in the Business namespace. Insert,
-                // Update and both loads use the class of the same name one namespace up. Keep each
-                // call on the class it uses now.
-                CoreComponents.Organizations.DAL_MySQL.Business.CITIES_DAL_My_SQL objCITIES_DAL_My_SQL = new CoreComponents.Organizations.DAL_MySQL.Business.CITIES_DAL_My_SQL();
+                CoreComponents.Organizations.DAL_MySQL.CITIES_DAL_My_SQL objCITIES_DAL_My_SQL = new CoreComponents.Organizations.DAL_MySQL.CITIES_DAL_My_SQL();
                 return objCITIES_DAL_My_SQL.Delete(this._CODE, this._CRG_CNT_CODE);
             }
             else
@@ -163,7 +160,7 @@ namespace Organizations.BLL
             {
                 if (_ID > 0 && _ID != null)
                 {
-                    CoreComponents.Organizations.DAL_MySQL.Business.CITIES_DAL_My_SQL objCITIES_DAL_My_SQL = new CoreComponents.Organizations.DAL_MySQL.Business.CITIES_DAL_My_SQL();
+                    CoreComponents.Organizations.DAL_MySQL.CITIES_DAL_My_SQL objCITIES_DAL_My_SQL = new CoreComponents.Organizations.DAL_MySQL.CITIES_DAL_My_SQL();
                     objCITIES_DAL_My_SQL.UpdateByID(_CODE, _CRG_CNT_CODE, _NAME, _NAME2, _PHONE_CODE, _ID, _CITY_TYPE, _CRG_CTY_CODE);
                 }
                 else

@@ -7,8 +7,7 @@ using Organizations.DAL.DataBase;
 namespace Organizations.BLL
 {
     /// <summary>
-    /// Holds CITIES rows. The MySQL code uses two different DAL types: the Business namespace class
-    /// for loads by country, and the DAL_MySQL class for LoadAll.
+    /// Holds CITIES rows.
     /// </summary>
     public class CITIES_Collection : List<CITIES>
     {
@@ -25,7 +24,7 @@ namespace Organizations.BLL
             }
             else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
             {
-                CoreComponents.Organizations.DAL_MySQL.Business.CITIES_DAL_My_SQL CitiesDAL = new CoreComponents.Organizations.DAL_MySQL.Business.CITIES_DAL_My_SQL();
+                CoreComponents.Organizations.DAL_MySQL.CITIES_DAL_My_SQL CitiesDAL = new CoreComponents.Organizations.DAL_MySQL.CITIES_DAL_My_SQL();
                 this.FillList(CitiesDAL.LoadByCountry(strCountryCode));
             }
             else
@@ -47,7 +46,7 @@ namespace Organizations.BLL
             }
             else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
             {
-                CoreComponents.Organizations.DAL_MySQL.Business.CITIES_DAL_My_SQL CitiesDAL = new CoreComponents.Organizations.DAL_MySQL.Business.CITIES_DAL_My_SQL();
+                CoreComponents.Organizations.DAL_MySQL.CITIES_DAL_My_SQL CitiesDAL = new CoreComponents.Organizations.DAL_MySQL.CITIES_DAL_My_SQL();
                 this.FillList(CitiesDAL.LoadByCountry(oCountryCode.CODE));
             }
             else

@@ -2,7 +2,6 @@ using System;
 using Organizations.DAL.DataBase;
 using JalvoTro.BLL;
 using CoreComponents;
-using MiberaSecurityIntegration = CoreComponents.MiberaSecurityIntegration;
 using System.Data;
 
 namespace Organizations.BLL
@@ -154,19 +153,15 @@ namespace Organizations.BLL
 
         public void LoadDepartmentsByParentID(int? CRG_DPT_ID, int CRG_COM_ID)
         {
-            // The rows are loaded into the collection returned by getDepartments, not into this
-            // instance, so this instance stays unchanged; the CRG_COM_ID argument only selects
-            // that collection.
-            var oDepartmentsCollection = MiberaSecurityIntegration.Companies.getDepartments(false, CRG_COM_ID, 1);
             if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
             {
                 var oDepartmentsDAL = new DEPARTMENTS_DAL();
-                oDepartmentsCollection.FillList(oDepartmentsDAL.LoadDepartmentsByParentID(CRG_DPT_ID));
+                this.FillList(oDepartmentsDAL.LoadDepartmentsByParentID(CRG_DPT_ID));
                 return;
             }
             // Every non-Oracle database, SQL Server included, is routed to the MySql class here.
             var oDepartmentsDALMySql = new DEPARTMENTS_DAL_My_SQL();
-            oDepartmentsCollection.FillList(oDepartmentsDALMySql.LoadDepartmentsByParentID(CRG_DPT_ID));
+            this.FillList(oDepartmentsDALMySql.LoadDepartmentsByParentID(CRG_DPT_ID));
         }
 
         /// <summary>

@@ -76,7 +76,7 @@ namespace CoreComponents.Organizations.DAL_MySQL
                 _cmdCommand.Connection = _conConnection;
 
                 _cmdCommand.CommandType = CommandType.StoredProcedure;
-                _cmdCommand.CommandText = "DBPKG_CORE_ORGANIZATIONS_APIS_GET_COMPANIES_IMAGES";
+                _cmdCommand.CommandText = "DBPKG_CORE_ORGANIZATIONS_CRG_COMPANIES_IMAGES_SEARCH";
 
                 _TYPE = _cmdCommand.Parameters.Add("P_TYPE", MySqlDbType.Int32);
                 _TYPE.Direction = ParameterDirection.Input;
@@ -262,10 +262,7 @@ namespace CoreComponents.Organizations.DAL_MySQL
                         _cmdCommand.Connection = _conConnection;
 
                         _cmdCommand.CommandType = CommandType.StoredProcedure;
-                        // This uses the same procedure as Search and LoadAll, with only P_ID
-                        // bound, so the procedure must accept calls where only some of its filters
-                        // are supplied.
-                        _cmdCommand.CommandText = "DBPKG_CORE_ORGANIZATIONS_APIS_GET_COMPANIES_IMAGES";
+                        _cmdCommand.CommandText = "DBPKG_CORE_ORGANIZATIONS_CRG_COMPANIES_IMAGES_LOAD";
 
                         _ID = _cmdCommand.Parameters.Add("P_ID", MySqlDbType.Int32);
                         _ID.Direction = ParameterDirection.Input;
@@ -357,8 +354,6 @@ namespace CoreComponents.Organizations.DAL_MySQL
                 _cmdCommand.CommandType = CommandType.StoredProcedure;
                 _cmdCommand.CommandText = "DBPKG_CORE_ORGANIZATIONS_APIS_GET_COMPANIES_IMAGES";
 
-                // Only the company id is bound here. The other filters that Search passes are left
-                // for the procedure to treat as absent.
                 _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID",MySqlDbType.Int32);
                 _CRG_COM_ID.Direction = ParameterDirection.Input;
                 _CRG_COM_ID.Value = COM_ID;

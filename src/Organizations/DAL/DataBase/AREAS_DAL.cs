@@ -39,8 +39,7 @@ namespace Organizations.DAL.DataBase
         #region Public Methods
         /// <summary>
         /// Inserts an area and returns the value the procedure writes to P_CODE. The CODE argument
-        /// is not sent, because P_CODE is bound as output only. The ID out value is also read from
-        /// P_CODE, so after a successful call it equals the return value.
+        /// is not sent, because P_CODE is bound as output only. The ID out value is read from P_ID.
         /// </summary>
         public int Insert(int CODE, string CRG_CNT_CODE, int CRG_CTY_CODE, string NAME, string NAME2, out int? ID)
         {
@@ -102,7 +101,7 @@ namespace Organizations.DAL.DataBase
                         // A NULL in P_CODE turns into an empty string here, and Convert.ToInt32
                         // throws a FormatException on that.
                         int sequenceCol = Convert.ToInt32(_cmdCommand.Parameters["P_CODE"].Value.ToString());
-                        ID = Convert.ToInt32(_cmdCommand.Parameters["P_CODE"].Value.ToString());
+                        ID = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
 
                         _conConnection.Close();
 

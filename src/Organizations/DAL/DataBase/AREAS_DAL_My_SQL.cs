@@ -90,7 +90,7 @@ namespace Organizations.DAL.DataBase
                         Int32 _CRG_AREA_CODE = Convert.ToInt32(_cmdCommand.Parameters["P_CODE"].Value.ToString());
 
 
-                        ID = Convert.ToInt32(_cmdCommand.Parameters["P_CODE"].Value.ToString());
+                        ID = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
 
                         _conConnection.Close();
 

@@ -353,9 +353,7 @@ namespace Organizations.DAL.DataBase
                     //Bind command to Connection.
                     _cmdCommand.Connection = _conConnection;
                     _cmdCommand.CommandType = CommandType.StoredProcedure;
-                    // The procedure name is taken exactly as written, including any trailing
-                    // characters.
-                    _cmdCommand.CommandText = "IDPKG_MENU_BUILDERS_GET_UNASSIGNED_APPLICATIONS	";
+                    _cmdCommand.CommandText = "IDPKG_MENU_BUILDERS_GET_UNASSIGNED_APPLICATIONS";
 
                     //Parameter Declaration
                     _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", MySqlDbType.Int32);

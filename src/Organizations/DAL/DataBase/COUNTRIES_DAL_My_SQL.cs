@@ -556,8 +556,8 @@ namespace Organizations.DAL.DataBase
                         // stored-procedure parameters by name and fails if a declared procedure
                         // parameter has no matching entry.
                         _ID = _cmdCommand.Parameters.Add("P_ID", MySql.Data.MySqlClient.MySqlDbType.Int32);
-                        _ID.Direction = ParameterDirection.Output;
-                        _ID.Value = 0;
+                        _ID.Direction = ParameterDirection.Input;
+                        _ID.Value = ID;
 
                         JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
 
