@@ -208,7 +208,7 @@ namespace Organizations.DAL.DataBase
 
                 _ID = _cmdCommand.Parameters.Add("P_ID", MySqlDbType.VarChar);
                 _ID.Direction = System.Data.ParameterDirection.Input;
-                _ID.Value = CODE;
+                _ID.Value = ID;
 
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
 
