@@ -438,7 +438,7 @@ namespace Securities.BLL
 
             set
             {
-                Company = value;
+                _CRG_COM_ID = value.ID;
             }
 
         }
@@ -1397,7 +1397,7 @@ namespace Securities.BLL
                 mailMessage.Body = EmailTemplate;
                 mailMessage.IsBodyHtml = true;
 
-                if (EmailSettings.getEmailSettings() != null)
+                if (EmailSettings.getEmailSettings().HasValue)
                 {
 
                     USERS oUser = new USERS();
@@ -1456,7 +1456,7 @@ namespace Securities.BLL
                 mailMessage.IsBodyHtml = true;
 
 
-                if (EmailSettings.getEmailSettings() != null)
+                if (EmailSettings.getEmailSettings().HasValue)
                 {
                     USERS oUser = new USERS();
                     oUser.GetUserInfo(Username);

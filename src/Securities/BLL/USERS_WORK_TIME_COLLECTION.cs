@@ -19,12 +19,17 @@ namespace Securities.BLL
 
 		public USERS_WORK_TIME_COLLECTION(UtilitiesBLL.FilterType oFilterType, int COM_ID)
 		{
-			// The list is filled only for FilterType.Full on Oracle. Any other filter or backend
-			// leaves it empty and raises no error.
+			// The list is filled only for FilterType.Full; any other filter leaves it empty and
+			// raises no error.
 			if (oFilterType == UtilitiesBLL.FilterType.Full)
 				if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
 				{
 					USERS_WORK_TIME_DAL _USERS_WORK_TIME_DAL = new USERS_WORK_TIME_DAL();
+					FillList(_USERS_WORK_TIME_DAL.LoadAll(COM_ID));
+				}
+				else
+				{
+					USERS_WORK_TIME_DAL_MySQL _USERS_WORK_TIME_DAL = new USERS_WORK_TIME_DAL_MySQL();
 					FillList(_USERS_WORK_TIME_DAL.LoadAll(COM_ID));
 				}
 		}

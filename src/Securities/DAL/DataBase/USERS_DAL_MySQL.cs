@@ -2182,8 +2182,8 @@ namespace Securities.DAL.DataBase
                 MAX_NO_OF_SESSION = (_dtrDataReader["MAX_NO_OF_SESSION"] != System.DBNull.Value ? (int?)Convert.ToInt32(_dtrDataReader["MAX_NO_OF_SESSION"]) : null);
                 USER_TYPE = (_dtrDataReader["USER_TYPE"] != System.DBNull.Value ? (int?)Convert.ToInt32(_dtrDataReader["USER_TYPE"]) : null);
                 IS_DEFAULT_LANDING = Convert.ToInt32(_dtrDataReader["IS_DEFAULT_LANDING"]);
-                // FORGOT_EMAIL_BODY, CSR_PROF_ID and DO_SYSTEM_TOUR are never assigned, so they
-                // keep the caller's values.
+                // FORGOT_EMAIL_BODY and CSR_PROF_ID are never assigned, so they keep the caller's
+                // values.
                 FORGOT_EMAIL_SENDER = Convert.ToString(_dtrDataReader["FORGOT_EMAIL_SENDER"]);
                 FORGOT_EMAIL_SUBJECT = Convert.ToString(_dtrDataReader["FORGOT_EMAIL_SUBJECT"]);
                 // The profile id is read from the PROFILE_ID column into Prof_ID, not into
@@ -2203,6 +2203,7 @@ namespace Securities.DAL.DataBase
                 // arguments are nullable.
                 DEFAULT_PAGE_SMU_ID = (_dtrDataReader["DEFAULT_PAGE_SMU_ID"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["DEFAULT_PAGE_SMU_ID"]) : 0);
                 DEFAULT_PAGE_APP_ID = (_dtrDataReader["DEFAULT_PAGE_APP_ID"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["DEFAULT_PAGE_APP_ID"]) : 0);
+                DO_SYSTEM_TOUR = (_dtrDataReader["DO_SYSTEM_TOUR"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["DO_SYSTEM_TOUR"]) : 0);
             }
                    // The reader and the connection are both closed and disposed, whether or not a
                    // row was found.
@@ -2290,6 +2291,7 @@ namespace Securities.DAL.DataBase
                 IS_PORTAL = (_dtrDataReader["IS_PORTAL"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["IS_PORTAL"]) : 0);
                 DEFAULT_PAGE_SMU_ID = (_dtrDataReader["DEFAULT_PAGE_SMU_ID"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["DEFAULT_PAGE_SMU_ID"]) : 0);
                 DEFAULT_PAGE_APP_ID = (_dtrDataReader["DEFAULT_PAGE_APP_ID"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["DEFAULT_PAGE_APP_ID"]) : 0);
+                DO_SYSTEM_TOUR = (_dtrDataReader["DO_SYSTEM_TOUR"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["DO_SYSTEM_TOUR"]) : 0);
             }
             _dtrDataReader.Close();
             _dtrDataReader.Dispose();
@@ -2358,9 +2360,10 @@ namespace Securities.DAL.DataBase
                 _USERNAME.Value = UserName;
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                 _dtrDataReader = _cmdCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
-                // The error output is read while the reader is still open. A non-empty message
-                // other than "null" closes everything and throws.
-                strMsg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+                // The error output is read while the reader is still open; MySQL sets it only when
+                // the reader is closed, so it is still null here. A non-empty message other than
+                // "null" closes everything and throws.
+                strMsg = Convert.ToString(_cmdCommand.Parameters["P_ERROR_MSG"].Value);
                 if (strMsg != null && strMsg != "null" && strMsg != "")
                 {
                     throw new Exception(strMsg);
