@@ -48,15 +48,17 @@ namespace Modules.BLL
                 this.FillList(DataAccess.LoadBy_TableName_ColName(Table_Name, Col_Name, Lang_ID));
             
                  }
-		/// <summary>
-		/// Has no MySQL branch, so a MySql provider is served by the SQL Server data access class.
-		/// </summary>
 		public void getDomainsValues()
 		{
                  // Creating An Instance Of Business Object According To Database Provider
              if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
             {
                 DOM_VALUES_DAL DataAccess = new DOM_VALUES_DAL();
+                this.FillList(DataAccess.LoadAll());
+            }
+            else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
+            {
+                DOM_VALUES_DAL_My_SQL DataAccess = new DOM_VALUES_DAL_My_SQL();
                 this.FillList(DataAccess.LoadAll());
             }
             else

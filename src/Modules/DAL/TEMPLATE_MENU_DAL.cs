@@ -335,14 +335,11 @@ namespace Modules.DAL
                         _CAM_TEMPLATE_ID.Direction = System.Data.ParameterDirection.Input;
                         _CAM_TEMPLATE_ID.Value = CAM_TEMPLATE_ID;
 
-                        // This name has no P_ prefix, unlike P_CAM_APP_ID in Insert; with
-                        // BindByName it binds only if the procedure declares a parameter named
-                        // CAM_APP_ID.
-                        _CAM_APP_ID = _cmdCommand.Parameters.Add("CAM_APP_ID", OracleDbType.Int32);
+                        _CAM_APP_ID = _cmdCommand.Parameters.Add("P_CAM_APP_ID", OracleDbType.Int32);
                         _CAM_APP_ID.Direction = System.Data.ParameterDirection.Input;
                         _CAM_APP_ID.Value = CAM_APP_ID;
 
-                        _CAM_SMU_ID = _cmdCommand.Parameters.Add("CAM_SMU_ID", OracleDbType.Int32);
+                        _CAM_SMU_ID = _cmdCommand.Parameters.Add("P_CAM_SMU_ID", OracleDbType.Int32);
                         _CAM_SMU_ID.Direction = System.Data.ParameterDirection.Input;
                         _CAM_SMU_ID.Value = CAM_SMU_ID;
 

@@ -222,9 +222,6 @@ namespace CoreComponents.Modules.DAL_MySQL
 	            throw new Exception(LogLibrary.WriteErrorLog(exc), exc.InnerException);
 	        }
         }
-        /// <summary>
-        /// The same procedure as Load is called, but without a P_ID parameter.
-        /// </summary>
         public MySqlDataReader LoadAll()
         {
 	        try
@@ -236,7 +233,7 @@ namespace CoreComponents.Modules.DAL_MySQL
 	            _conConnection.ConnectionString = _ConnectionString;
 	            _cmdCommand.Connection = _conConnection;
 	            _cmdCommand.CommandType = CommandType.StoredProcedure;
-	            _cmdCommand.CommandText = "DBPKG_CORE_MODULES_TEMPLATE_LOAD";
+	            _cmdCommand.CommandText = "DBPKG_CORE_MODULES_TEMPLATE_LOAD_ALL";
 
 	            UtilitiesDAL.ProcessConnection(_conConnection);
 	            // The reader is returned still open. With CloseConnection the connection closes

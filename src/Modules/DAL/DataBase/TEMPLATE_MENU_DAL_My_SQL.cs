@@ -266,9 +266,7 @@ namespace Modules.DAL.DataBase
         }
 
         /// <summary>
-        /// Changes the entry whose key is ID. The names of the last two parameters have no P_
-        /// prefix, unlike the first two and unlike Insert, so they must match the names the
-        /// procedure declares.
+        /// Changes the entry whose key is ID.
         /// </summary>
         public void Update(int ID, int CAM_TEMPLATE_ID, int CAM_APP_ID, int CAM_SMU_ID)
         {
@@ -291,10 +289,10 @@ namespace Modules.DAL.DataBase
                         _CAM_TEMPLATE_ID = _cmdCommand.Parameters.Add("P_CAM_TEMPLATE_ID", MySqlDbType.Int32);
                         _CAM_TEMPLATE_ID.Direction = ParameterDirection.Input;
                         _CAM_TEMPLATE_ID.Value = CAM_TEMPLATE_ID;
-                        _CAM_APP_ID = _cmdCommand.Parameters.Add("CAM_APP_ID", MySqlDbType.Int32);
+                        _CAM_APP_ID = _cmdCommand.Parameters.Add("P_CAM_APP_ID", MySqlDbType.Int32);
                         _CAM_APP_ID.Direction = ParameterDirection.Input;
                         _CAM_APP_ID.Value = CAM_APP_ID;
-                        _CAM_SMU_ID = _cmdCommand.Parameters.Add("CAM_SMU_ID", MySqlDbType.Int32);
+                        _CAM_SMU_ID = _cmdCommand.Parameters.Add("P_CAM_SMU_ID", MySqlDbType.Int32);
                         _CAM_SMU_ID.Direction = ParameterDirection.Input;
                         _CAM_SMU_ID.Value = CAM_SMU_ID;
 
