@@ -6,6 +6,11 @@ using Modules.BLL;
 using Securities.BLL;
 using Xunit;
 
+// Test classes run one after another: under Mono, test classes that first open a MySqlConnection at
+// the same moment intermittently fail in its type initializer (BadImageFormatException "Method has
+// zero rva"). This applies to the whole test assembly; it may move to a file of its own.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Core.Tests
 {
     /// <summary>Shared set-up of the modules tests: an application and menus made through the jobs' own calls.</summary>
@@ -82,6 +87,7 @@ namespace Core.Tests
 
             Assert.Equal(root.ID, MenuBuilder.GetSystemMenus(appId, true, company).ID);
             Assert.Equal("~/tree/page.aspx", MenuBuilder.GetSystemMenus(page.ID, appId, company).URL);
+            Assert.Equal(page.ID, MenuBuilder.GetSystemMenus(4, appId, null, null, null, root.ID, company, "mod.admin").ID);
             DataTable children = MenuBuilder.GetMenuByParent(root.ID, appId, company).Tables[0];
             Assert.Equal(new[] { page.ID }, children.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["ID"])));
 
@@ -112,7 +118,27 @@ namespace Core.Tests
             Assert.Equal(new[] { "~/auth/page.aspx" }, menus.Rows.Cast<DataRow>().Select(r => r["URL"].ToString()));
             Assert.True(MenuBuilder.HasAuthorizationToAccessToURL(appId, 0, user, "~/auth/page.aspx", company));
             Assert.False(MenuBuilder.HasAuthorizationToAccessToURL(appId, 0, user, "~/auth/other.aspx", company));
+            Assert.False(MenuBuilder.HasAuthorizationToAccessToURL(appId, 0, user, "~/auth/page.aspx", company + 1));
             Assert.Contains(ApplicationBuilder.getApplications(user, false, company), a => a.ID == appId);
+        }
+
+        [Fact]
+        public void ApplicationMenuIsReadAgainWhenTheMenuCacheIsDisabled()
+        {
+            // The tests' App.config sets MenuCacheDisabled to true.
+            const int company = 6411;
+            const string user = "mod.cache.user";
+            int appId = ModulesData.NewApplication("MOD Cache");
+            SYSTEMS_MENUS root = ModulesData.NewMenu("MOD Cache root", appId, null, null, company);
+            SYSTEMS_MENUS page = ModulesData.NewMenu("MOD Cache page", appId, root.ID, "~/cache/page.aspx", company);
+            GROUPS group = new GROUPS(0, "MOD cache group", null, "MODC", 1, DateTime.Now, 1, company, 0, 0, 0, 0, 0, 0, null, 0, 0, 0);
+            group.Insert();
+            new USERS_GROUPS(0, user, group.ID, company).InsertUserGroup();
+            new GROUPS_MENU(0, group.ID, root.ID, appId, company) { CREATIONDATE = DateTime.Now }.Insert();
+            Assert.Equal(new[] { root.ID }, MenuBuilder.GetSystemMenus(appId, user, 1, company).Select(m => m.ID));
+
+            new GROUPS_MENU(0, group.ID, page.ID, appId, company) { CREATIONDATE = DateTime.Now }.Insert();
+            Assert.Equal(new[] { root.ID, page.ID }, MenuBuilder.GetSystemMenus(appId, user, 1, company).Select(m => m.ID));
         }
     }
 
@@ -142,7 +168,7 @@ namespace Core.Tests
         public void DomainAndItsValuesAreReadBackInOrder()
         {
             const int appId = 6601;
-            DOMAINS domain = new DOMAINS(0, "MOD colours", "MOD colours 2", "test look-up", null, "MODSYSD", appId, null);
+            DOMAINS domain = new DOMAINS(0, "MOD colours", "MOD colours 2", "test look-up", null, "MODSYSD", appId, 6602);
             int domainId = domain.Insert();
             new DOM_VALUES(2, "Blue", "Blue 2", 2, domainId, appId, "B", null).Insert();
             new DOM_VALUES(1, "Red", "Red 2", 1, domainId, appId, "R", null).Insert();
@@ -150,6 +176,9 @@ namespace Core.Tests
             Assert.Equal("MOD colours", ApplicationBuilder.getDomains(domainId, appId).NAME);
             Assert.Equal(new[] { "Red", "Blue" }, ApplicationBuilder.getDomainValues(domainId, appId).Select(v => v.NAME));
             Assert.Equal("Blue", ApplicationBuilder.getDomainValues(domainId, 2, appId).NAME);
+            DOM_VALUES_Collection all = new DOM_VALUES_Collection();
+            all.getDomainsValues();
+            Assert.Equal(2, all.Count(v => v.CAM_DOM_ID == domainId && v.CAM_APP_ID == appId));
         }
     }
 
