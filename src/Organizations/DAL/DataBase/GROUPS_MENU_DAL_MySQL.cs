@@ -779,7 +779,7 @@ namespace Organizations.DAL.DataBase
                         _conConnection.ConnectionString = _ConnectionString;
                         _cmdCommand.Connection = _conConnection;
                         _cmdCommand.CommandType = CommandType.StoredProcedure;
-                        _cmdCommand.CommandText = "DBPKG_SECURITY_BUSINESS.IS_AUTHORIZED_MENU";
+                        _cmdCommand.CommandText = "DBPKG_SECURITY_BUSINESS_IS_AUTHORIZED_MENU";
 
 
 
@@ -822,11 +822,6 @@ namespace Organizations.DAL.DataBase
                         _IS_AUTHORIZED_MENU.Direction = ParameterDirection.Output;
                         _IS_AUTHORIZED_MENU.Value = null;
                         _IS_AUTHORIZED_MENU.Size = 4000;
-
-                        // CRG_COM_ID Parameter
-                        _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", MySqlDbType.Int32);
-                        _CRG_COM_ID.Direction = ParameterDirection.Input;
-                        _CRG_COM_ID.Value = CRG_COM_ID;
 
                         UtilitiesDAL.ProcessConnection(_conConnection);
 

@@ -91,12 +91,11 @@ namespace Securities.DAL.DataBase
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                 _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
 
-                // With a reader still open, output parameters may not be filled yet. If the value
-                // is DBNull, ToString gives an empty string, which passes the check below and
-                // throws with an empty message. Value being null would throw here instead. Only
-                // the literal text "null" counts as success.
-                MSGError = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
-                if ((MSGError != null) && (MSGError != "null"))
+                // With the reader still open, output parameters are not filled yet (they come
+                // after the rows), so the value is still null here: an empty text and the literal
+                // "null" both count as success.
+                MSGError = Convert.ToString(_cmdCommand.Parameters["P_ERROR_MSG"].Value);
+                if ((MSGError != "") && (MSGError != "null"))
                 {
                     _conConnection.Close();
                     // This exception is caught just below, logged, and wrapped again. Callers
@@ -153,8 +152,8 @@ namespace Securities.DAL.DataBase
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                 _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
 
-                MSGError = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
-                if ((MSGError != null) && (MSGError != "null"))
+                MSGError = Convert.ToString(_cmdCommand.Parameters["P_ERROR_MSG"].Value);
+                if ((MSGError != "") && (MSGError != "null"))
                 {
                     _conConnection.Close();
                     throw new Exception(MSGError);
@@ -213,8 +212,8 @@ namespace Securities.DAL.DataBase
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                 _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
 
-                MSGError = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
-                if ((MSGError != null) && (MSGError != "null"))
+                MSGError = Convert.ToString(_cmdCommand.Parameters["P_ERROR_MSG"].Value);
+                if ((MSGError != "") && (MSGError != "null"))
                 {
                     _conConnection.Close();
                     throw new Exception(MSGError);
@@ -270,8 +269,8 @@ namespace Securities.DAL.DataBase
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                 _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
 
-                MSGError = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
-                if ((MSGError != null) && (MSGError != "null"))
+                MSGError = Convert.ToString(_cmdCommand.Parameters["P_ERROR_MSG"].Value);
+                if ((MSGError != "") && (MSGError != "null"))
                 {
                     _conConnection.Close();
                     throw new Exception(MSGError);
@@ -327,8 +326,8 @@ namespace Securities.DAL.DataBase
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                 _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
 
-                MSGError = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
-                if ((MSGError != null) && (MSGError != "null"))
+                MSGError = Convert.ToString(_cmdCommand.Parameters["P_ERROR_MSG"].Value);
+                if ((MSGError != "") && (MSGError != "null"))
                 {
                     _conConnection.Close();
                     throw new Exception(MSGError);
@@ -384,8 +383,8 @@ namespace Securities.DAL.DataBase
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                 _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
 
-                MSGError = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
-                if ((MSGError != null) && (MSGError != "null"))
+                MSGError = Convert.ToString(_cmdCommand.Parameters["P_ERROR_MSG"].Value);
+                if ((MSGError != "") && (MSGError != "null"))
                 {
                     _conConnection.Close();
                     throw new Exception(MSGError);

@@ -719,9 +719,7 @@ namespace Securities.DAL.DataBase {
 				_conConnection.ConnectionString = _ConnectionString;
 				_cmdCommand.Connection = _conConnection;
 				_cmdCommand.CommandType = CommandType.StoredProcedure;
-				// This procedure name uses a dot where the others use an underscore, so the text
-				// before the dot is taken as the schema.
-				_cmdCommand.CommandText = "DBPKG_CORE_SECURITY.CSR_USERS_BRANCHES_SPEC_Load";
+				_cmdCommand.CommandText = "DBPKG_CORE_SECURITY_CSR_USERS_BRANCHES_SPEC_Load";
 
 				_USERNAME = _cmdCommand.Parameters.Add("P_USERNAME",MySqlDbType.VarChar );
 				_USERNAME.Direction = ParameterDirection.Input;

@@ -1054,11 +1054,11 @@ namespace Securities.DAL.DataBase
             _CSR_GRP_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", OracleDbType.Int32);
             _CSR_GRP_ID.Direction = ParameterDirection.Input;
             _CSR_GRP_ID.Value = Company_ID;
+            _ID = _cmdCommand.Parameters.Add("P_ID", OracleDbType.Int32);
+            _ID.Direction = ParameterDirection.Output;
             UtilitiesDAL.ProcessConnection(_conConnection);
             _cmdCommand.BindByName = true;
             _cmdCommand.ExecuteNonQuery();
-            // Reads a parameter called "P_ID" that this method never adds, so the lookup depends
-            // on that parameter existing in the collection.
             int result = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
            
             _conConnection.Close();

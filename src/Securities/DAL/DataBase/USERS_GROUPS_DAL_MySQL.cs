@@ -1071,6 +1071,8 @@ namespace Securities.DAL.DataBase
 			_CSR_GRP_ID= _cmdCommand.Parameters.Add("P_CRG_COM_ID", MySqlDbType.Int32); 
 			_CSR_GRP_ID.Direction = ParameterDirection.Input;
 			_CSR_GRP_ID.Value = Company_ID;
+			_ID = _cmdCommand.Parameters.Add("P_ID", MySqlDbType.Int32);
+			_ID.Direction = ParameterDirection.Output;
             JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
 			_cmdCommand.ExecuteNonQuery();
 			int iReturn = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
