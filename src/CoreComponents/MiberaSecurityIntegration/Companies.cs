@@ -146,7 +146,7 @@ namespace CoreComponents.MiberaSecurityIntegration
         public static USERS_BRANCHES_Collection getUsersAuthorizedBranchCollection(int intCompanyID, string strUserName)
         {
             USERS_BRANCHES_Collection oUsersBranchCollection = new USERS_BRANCHES_Collection();
-            oUsersBranchCollection.GetAuthorizedBranchesBYSearch(intCompanyID, strUserName);
+            oUsersBranchCollection.FillList(oUsersBranchCollection.GetAuthorizedBranchesBYSearch(intCompanyID, strUserName).Tables[0].CreateDataReader());
 
             return oUsersBranchCollection;
         }

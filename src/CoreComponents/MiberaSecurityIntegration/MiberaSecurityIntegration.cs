@@ -781,7 +781,7 @@ namespace CoreComponents.MiberaSecurityIntegration
         public static global::Securities.BLL.GROUPS_Collection GetGroups(string strName, int intCompanyID, int? intGroupType, int nGroupTypeDomain, string userName)
         {
             global::Securities.BLL.GROUPS_Collection objGroups = new global::Securities.BLL.GROUPS_Collection();
-            objGroups.GetBySearch(strName, intCompanyID, intGroupType, nGroupTypeDomain, userName);
+            objGroups.FillList(objGroups.GetBySearch(strName, intCompanyID, intGroupType, nGroupTypeDomain, userName).Tables[0].CreateDataReader());
             return objGroups;
         }
 

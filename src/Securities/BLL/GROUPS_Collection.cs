@@ -140,7 +140,7 @@ namespace Securities.BLL
         /// <summary>
         /// This method is used to filling the collectins with data
         /// </summary>
-        private void FillList(IDataReader _dtrDataReader)
+        internal void FillList(IDataReader _dtrDataReader)
         {
             // Clearing first makes each load replace the contents rather than append, so calling a
             // loader twice does not duplicate groups.

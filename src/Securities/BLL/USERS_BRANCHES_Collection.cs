@@ -138,7 +138,7 @@ namespace Securities.BLL
         /// reader can be consumed once only. A null database value in ID, CRG_COM_ID or CRG_BRN_ID
         /// makes Convert.ToInt32 throw, and the reader is then left open.
         /// </summary>
-        private void FillList(System.Data.IDataReader _dtrDataReader)
+        internal void FillList(System.Data.IDataReader _dtrDataReader)
         {
             Clear();
             while (_dtrDataReader.Read())
