@@ -5,10 +5,6 @@ using CoreComponents.MiberaSecurityIntegration;
 using Securities.BLL;
 using Xunit;
 
-// Under Mono 6.8 the first MySqlConnection made by several test classes at once now and then fails
-// its type initializer (BadImageFormatException "Method has zero rva"); the classes run one by one.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Core.Tests
 {
     static class GroupsData

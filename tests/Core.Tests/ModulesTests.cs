@@ -6,11 +6,6 @@ using Modules.BLL;
 using Securities.BLL;
 using Xunit;
 
-// Test classes run one after another: under Mono, test classes that first open a MySqlConnection at
-// the same moment intermittently fail in its type initializer (BadImageFormatException "Method has
-// zero rva"). This applies to the whole test assembly; it may move to a file of its own.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Core.Tests
 {
     /// <summary>Shared set-up of the modules tests: an application and menus made through the jobs' own calls.</summary>
