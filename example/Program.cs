@@ -1,6 +1,10 @@
 using System;
 using CoreComponents.MiberaSecurityIntegration;
+using JalvoTro.BLL;
+using Modules.BLL;
+using OBRITIX.Framework.Common;
 using Organizations.BLL;
+using Securities.BLL;
 
 namespace Example
 {
@@ -14,6 +18,48 @@ namespace Example
             foreach (CURRENCIES item in Companies.getCurrencies())
             {
                 Console.WriteLine("Currency: " + item.CODE + " " + item.NAME + " " + item.SIGN);
+            }
+
+            COMPANIES company = new COMPANIES { NAME = "Example Trading", PHONE = "555-0100", DATE_FORMAT = DateTime.Now };
+            company.Insert();
+            Console.WriteLine("Added company " + company.NAME + " with id " + company.ID);
+            foreach (COMPANIES item in Companies.getCompanies(UtilitiesBLL.FilterType.Full))
+            {
+                Console.WriteLine("Company: " + item.ID + " " + item.NAME + " " + item.PHONE);
+            }
+
+            USERS user = new USERS
+            {
+                USERNAME = "demo.user", NAME = "Demo User", EMAIL = "demo.user@example.com", PASSWORD = CRYPTO.Encrypt("Demo#2024"),
+                EFFECTIVE_DATE = DateTime.Today, EXPIRY_DATE = DateTime.Today.AddDays(90), STATUS = (int)UtilitiesBLL.UserStatus.Active,
+                STATUS_DATE = DateTime.Now, CRG_COM_ID = company.ID, CRG_BRN_ID = 1, CREATED_BY = "example", CREATION_DATE = DateTime.Now
+            };
+            string message = string.Empty;
+            user.InsertUsers(ref message);
+            string error = string.Empty;
+            bool signedIn = UsersInfo.IsUserAuthorized(user.USERNAME, "Demo#2024", ref error);
+            Console.WriteLine("User " + user.USERNAME + " signed in: " + signedIn);
+            signedIn = UsersInfo.IsUserAuthorized(user.USERNAME, "wrong password", ref error);
+            Console.WriteLine("With a wrong password: " + signedIn + " (" + error + ")");
+
+            GROUPS group = new GROUPS { NAME = "Accountants", CRG_COM_ID = company.ID, STATUS = 1, STATUS_DATE = DateTime.Today };
+            group.Insert();
+            new USERS_GROUPS(0, user.USERNAME, group.ID, company.ID).InsertUserGroup();
+            foreach (USERS_GROUPS membership in ApplicationBuilder.getGroupsByUsername(user.USERNAME, company.ID))
+            {
+                Console.WriteLine("Group of " + user.USERNAME + ": " + membership.CSR_GRP_ID + " " + membership.Groups.NAME);
+            }
+
+            APPLICATIONS application = new APPLICATIONS(0, "Ledger", "Ledger", "LDG");
+            application.CreationDate = DateTime.Now;
+            int applicationId = application.Insert();
+            SYSTEMS system = new SYSTEMS("LDGSYS", "General ledger", "General ledger", "GL", "~/ledger", applicationId);
+            system.CreationDate = DateTime.Now;
+            system.Insert();
+            Console.WriteLine("Application: " + ApplicationBuilder.getApplications(applicationId).NAME);
+            foreach (SYSTEMS item in ApplicationBuilder.getSystemsByAppID(applicationId))
+            {
+                Console.WriteLine("System: " + item.CODE + " " + item.NAME + " of application " + item.CAM_APP_ID);
             }
         }
     }
