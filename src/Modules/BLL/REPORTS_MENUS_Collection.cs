@@ -13,8 +13,7 @@ namespace Modules.BLL
     public class REPORTS_MENUS_Collection : List<REPORTS_MENUS>
     {
         /// <summary>
-        /// Only FilterType.Full loads anything; any other value gives an empty collection. Every
-        /// non-Oracle database, MySql included, uses REPORTS_MENUS_DAL_SQL here.
+        /// Only FilterType.Full loads anything; any other value gives an empty collection.
         /// </summary>
         public REPORTS_MENUS_Collection(UtilitiesBLL.FilterType oFilterType)
         {
@@ -23,6 +22,11 @@ namespace Modules.BLL
                 if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
                 {
                     REPORTS_MENUS_DAL oREPORTS_MENUS_DAL = new REPORTS_MENUS_DAL();
+                    FillList(oREPORTS_MENUS_DAL.LoadAll());
+                }
+                else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
+                {
+                    REPORTS_MENUS_DAL_My_SQL oREPORTS_MENUS_DAL = new REPORTS_MENUS_DAL_My_SQL();
                     FillList(oREPORTS_MENUS_DAL.LoadAll());
                 }
                 else

@@ -628,9 +628,9 @@ namespace Modules.DAL.DataBase
             if (!(string.IsNullOrEmpty(CompanySymbol) || string.IsNullOrEmpty(ReportName)))
             {
                 // Example: symbol "ab" with report name " RPT_SALES " gives the command text
-                // "DBPK_AB_REPORTS.RPT_SALES". The symbol is upper-cased, and the name is trimmed
+                // "DBPK_AB_REPORTS_RPT_SALES". The symbol is upper-cased, and the name is trimmed
                 // but keeps its case.
-                string SchemaName = "DBPK_" + CompanySymbol.ToUpper() + "_REPORTS.";
+                string SchemaName = "DBPK_" + CompanySymbol.ToUpper() + "_REPORTS_";
                 string PackageName = ReportName.Trim();
                 _cmdCommand.CommandText = SchemaName + PackageName;
 

@@ -267,6 +267,7 @@ namespace Modules.DAL.DataBase
                         _ID = _cmdCommand.Parameters.Add("P_ID", MySqlDbType.Int32);
                         _ID.Direction = ParameterDirection.Input;
                         _ID.Value = ID;
+                        _cmdCommand.Parameters.Add("P_ERR_MSG", MySqlDbType.VarChar, 200).Direction = ParameterDirection.Output;
 
                         JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.ExecuteNonQuery();

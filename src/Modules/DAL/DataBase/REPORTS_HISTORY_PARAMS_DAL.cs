@@ -288,6 +288,8 @@ namespace Modules.DAL.DataBase
                         _ID = _cmdCommand.Parameters.Add("P_ID", OracleDbType.Decimal);
                         _ID.Direction = ParameterDirection.Input;
                         _ID.Value = ID;
+                        _cmdCommand.Parameters.Add("P_ERR_MSG", OracleDbType.Varchar2).Direction = ParameterDirection.Output;
+                        _cmdCommand.Parameters["P_ERR_MSG"].Size = 200;
 
 
                         JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);

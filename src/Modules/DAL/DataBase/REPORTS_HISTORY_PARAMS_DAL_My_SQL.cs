@@ -229,6 +229,7 @@ namespace Modules.DAL.DataBase
                         _ID = _cmdCommand.Parameters.Add("P_ID", MySql.Data.MySqlClient.MySqlDbType.Int32);
                         _ID.Direction = System.Data.ParameterDirection.Input;
                         _ID.Value = ID;
+                        _cmdCommand.Parameters.Add("P_ERR_MSG", MySql.Data.MySqlClient.MySqlDbType.VarChar, 200).Direction = System.Data.ParameterDirection.Output;
                         JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.ExecuteNonQuery();
 

@@ -252,7 +252,7 @@ namespace Modules.DAL.DataBase
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", MySqlDbType.VarChar);
                 _ERR_MSG.Direction = ParameterDirection.Output;
                 _ERR_MSG.Value = null;
-                _ERR_MSG.Value = 4000;
+                _ERR_MSG.Size = 4000;
 
                 _COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", MySqlDbType.Int32);
                 _COM_ID.Direction = ParameterDirection.Input;
@@ -273,9 +273,9 @@ namespace Modules.DAL.DataBase
                 
                 UtilitiesDAL.ProcessConnection(_conConnection);
                 _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
-                // The message is turned into text before it is checked. A message that comes back
-                // as the literal word "null" counts as success.
-                strerror = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+                // The output is not filled in while the reader is open, so it is still null here.
+                // A null message or the literal word "null" counts as success.
+                strerror = _cmdCommand.Parameters["P_ERROR_MSG"].Value?.ToString();
                 if (strerror != null && strerror != "null")
                 {
                     // This throw lands in the catch below, which closes the open connection and
