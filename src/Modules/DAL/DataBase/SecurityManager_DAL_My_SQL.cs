@@ -1548,7 +1548,7 @@ namespace Modules.DAL.DataBase
                     _cmdCommand.Connection = _conConnection;
                     _cmdCommand.CommandType = CommandType.StoredProcedure;
 
-                    _cmdCommand.CommandText = "DBPKG_ON_SPOT_SECURITY_UPD_CSR_CONTROLS_ORDERS ";
+                    _cmdCommand.CommandText = "DBPKG_ON_SPOT_SECURITY_UPD_CSR_CONTROLS_ORDERS";
 
                     _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", MySqlDbType.VarChar);
                     _ERR_CODE.Direction = ParameterDirection.Output;
