@@ -1,8 +1,11 @@
 using System;
+using System.Data;
+using System.IO;
 using CoreComponents.MiberaSecurityIntegration;
 using JalvoTro.BLL;
 using Modules.BLL;
 using OBRITIX.Framework.Common;
+using OBRITIX.Framework.Reporting;
 using Organizations.BLL;
 using Securities.BLL;
 
@@ -61,6 +64,18 @@ namespace Example
             {
                 Console.WriteLine("System: " + item.CODE + " " + item.NAME + " of application " + item.CAM_APP_ID);
             }
+
+            new REPORTS_HISTORY(0, new DateTime(2024, 2, 10, 9, 30, 0), 1, 0, "example_user", "EXAMPLE_REPORT", company.ID).Insert();
+            REP_PARAMS_Collection reportParams = new REP_PARAMS_Collection();
+            reportParams.Add(new REP_PARAMS(0, "CAM_RPT_CODE", 3, 1, "P_CAM_RPT_CODE", null, "Report", null, null, null, "EXAMPLE_REPORT", null, 1, 0, null, "RPT_PRINT_HISTORY", 1));
+            reportParams.Add(new REP_PARAMS(0, "PRINTING_DATE", 2, 2, "P_FROM_DATE", "P_TO_DATE", "From", "To", null, null, "01-02-2024", "29-02-2024", 0, 0, null, "RPT_PRINT_HISTORY", 1));
+            ReportData reportData = new ReportData { ReportCode = "RPT_PRINT_HISTORY", CompanyID = company.ID, Application = ApplicationsEnum.iCore3, ReportLanguage = LangugesEnum.English, ReportParams = reportParams };
+            string reportFile = Path.Combine(Path.GetTempPath(), "RPT_PRINT_HISTORY.pdf");
+            new ReportViewer().SaveReport(reportData, new COMPANIES { ID = company.ID, SYMBOL = "EX" }, null, reportFile);
+            Console.WriteLine(File.ReadAllText(reportFile));
+
+            DataTable preferences = UsersInfo.GeSitePreferences();
+            Console.WriteLine("Site preferences: " + preferences.Rows.Count);
         }
     }
 }
