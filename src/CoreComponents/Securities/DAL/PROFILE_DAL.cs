@@ -747,8 +747,8 @@ namespace CoreComponents.Securities.DAL
         }
 
         /// <summary>
-        /// Removes a profile's policy row through DEL_PROFILE_DETAILS. Only the id is sent; Com_ID
-        /// is not bound.
+        /// Removes the profile itself through DEL_CSR_PROFILES. Only the id is sent; Com_ID is not
+        /// bound.
         /// </summary>
         public void Delete(int ID, int Com_ID)
         {
@@ -764,7 +764,7 @@ namespace CoreComponents.Securities.DAL
                         _conConnection.ConnectionString = _ConnectionString;
                         _cmdCommand.Connection = _conConnection;
                         _cmdCommand.CommandType = CommandType.StoredProcedure;
-                        _cmdCommand.CommandText = "IDPKG_SECURITY_POLICIES.DEL_PROFILE_DETAILS";
+                        _cmdCommand.CommandText = "IDPKG_SECURITY_POLICIES.DEL_CSR_PROFILES";
 
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                         _ERR_CODE.Direction = ParameterDirection.Output;
@@ -803,8 +803,8 @@ namespace CoreComponents.Securities.DAL
         }
 
         /// <summary>
-        /// Removes the profile itself through DEL_CSR_PROFILES. Only the id is sent; Com_ID is not
-        /// bound.
+        /// Removes a profile's policy row through DEL_PROFILE_DETAILS. Only the id is sent; Com_ID
+        /// is not bound.
         /// </summary>
         public void DeleteDetails(int ID, int Com_ID)
         {
@@ -820,7 +820,7 @@ namespace CoreComponents.Securities.DAL
                         _conConnection.ConnectionString = _ConnectionString;
                         _cmdCommand.Connection = _conConnection;
                         _cmdCommand.CommandType = CommandType.StoredProcedure;
-                        _cmdCommand.CommandText = "IDPKG_SECURITY_POLICIES.DEL_CSR_PROFILES";
+                        _cmdCommand.CommandText = "IDPKG_SECURITY_POLICIES.DEL_PROFILE_DETAILS";
 
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.NVarchar2);
                         _ERR_CODE.Direction = ParameterDirection.Output;

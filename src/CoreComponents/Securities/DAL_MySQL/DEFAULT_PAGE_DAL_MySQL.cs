@@ -53,7 +53,7 @@ namespace CoreComponents.Securities.DAL_MySQL
                         _conConnection.ConnectionString = _ConnectionString;
                         _cmdCommand.Connection = _conConnection;
                         _cmdCommand.CommandType = CommandType.StoredProcedure;
-                        _cmdCommand.CommandText = "DBPKG_SECURITY_BUSINESS.UPDATE_DEFAULT_PAGES";
+                        _cmdCommand.CommandText = "DBPKG_SECURITY_BUSINESS_UPDATE_DEFAULT_PAGES";
 
 
 
@@ -130,7 +130,7 @@ namespace CoreComponents.Securities.DAL_MySQL
                         _conConnection.ConnectionString = _ConnectionString;
                         _cmdCommand.Connection = _conConnection;
                         _cmdCommand.CommandType = CommandType.StoredProcedure;
-                        _cmdCommand.CommandText = "DBPKG_SECURITY_BUSINESS.DELETE_DEFAULT_PAGES";
+                        _cmdCommand.CommandText = "DBPKG_SECURITY_BUSINESS_DELETE_DEFAULT_PAGES";
 
 
 

@@ -81,7 +81,7 @@ namespace CoreComponents.Securities.DAL_MySQL
                         _CAM_APP_ID.Direction = ParameterDirection.Input;
                         _CAM_APP_ID.Value = CAM_APP_ID;
 
-                        _URL = _cmdCommand.Parameters.Add("P_USERNAME", MySqlDbType.VarChar);
+                        _URL = _cmdCommand.Parameters.Add("P_SHORTCUT_URL", MySqlDbType.VarChar);
                         _URL.Direction = ParameterDirection.Input;
                         _URL.Value = (URL == null)? DBNull.Value : (object)URL;
 

@@ -99,11 +99,11 @@ namespace Securities.DAL.DataBase
                 // The caller owns the returned reader and closes the connection by closing it.
                 _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 // The procedure reports failure through P_ERROR_MSG rather than by raising an
-                // error. Any value other than null is treated as a failure, and the message text
-                // is rethrown.
+                // error. Any value other than null, a database null or the text "null" is treated
+                // as a failure, and the message text is rethrown.
                 oDBError = _cmdCommand.Parameters["P_ERROR_MSG"].Value;
                 if (oDBError != null)
-                    if (oDBError != "null")
+                    if (oDBError != DBNull.Value && oDBError.ToString() != "null")
                     {
                         _conConnection.Close();
                         throw new Exception(oDBError.ToString());
@@ -188,8 +188,12 @@ namespace Securities.DAL.DataBase
                     Created_By = _dtrDataReader["CREATED_BY"] != DBNull.Value ? (string)_dtrDataReader["CREATED_BY"] : "";
                 }
 
-                // Here the error message is read while the reader is still open, and it is
-                // converted with ToString.
+                // The reader is closed before the connection, which matches the CloseConnection
+                // behaviour chosen at execution. The output parameter is only set once it is closed.
+                _dtrDataReader.Close();
+                _dtrDataReader.Dispose();
+
+                // The error message is converted with ToString.
                 strErrMsg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
 
                 if (strErrMsg != null)
@@ -199,10 +203,6 @@ namespace Securities.DAL.DataBase
                         throw new Exception(strErrMsg);
                     }
 
-                // The reader is closed before the connection, which matches the CloseConnection
-                // behaviour chosen at execution.
-                _dtrDataReader.Close();
-                _dtrDataReader.Dispose();
                 _conConnection.Close();
                 _conConnection.Dispose();
             }
@@ -414,7 +414,7 @@ namespace Securities.DAL.DataBase
 
                 oDBError = _cmdCommand.Parameters["P_ERROR_MSG"].Value;
                 if (oDBError != null)
-                    if (oDBError != "null")
+                    if (oDBError != DBNull.Value && oDBError.ToString() != "null")
                     {
                         _conConnection.Close();
                         throw new Exception(oDBError.ToString());
@@ -909,7 +909,7 @@ namespace Securities.DAL.DataBase
 
                         oDBError = _cmdCommand.Parameters["P_ERROR_MSG"].Value;
                         if (oDBError != null)
-                            if (oDBError != "null")
+                            if (oDBError != DBNull.Value && oDBError.ToString() != "null")
                             {
                                 _conConnection.Close();
                                 throw new Exception(oDBError.ToString());
@@ -992,7 +992,7 @@ namespace Securities.DAL.DataBase
 
                 oDBError = _cmdCommand.Parameters["P_ERROR_MSG"].Value;
                 if (oDBError != null)
-                    if (oDBError != "null")
+                    if (oDBError != DBNull.Value && oDBError.ToString() != "null")
                     {
                         _conConnection.Close();
                         throw new Exception(oDBError.ToString());

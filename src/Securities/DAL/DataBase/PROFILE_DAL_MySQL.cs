@@ -547,8 +547,8 @@ namespace Securities.DAL.DataBase {
         }
 
         /// <summary>
-        /// Calls IDPKG_SECURITY_POLICIES_DEL_PROFILE_DETAILS with only ID. Com_ID is not sent to
-        /// the procedure.
+        /// Calls IDPKG_SECURITY_POLICIES_DEL_CSR_PROFILES (the profile) with only ID. Com_ID is
+        /// not sent to the procedure.
         /// </summary>
         public void Delete(int ID, int Com_ID) {
             _conConnection = new MySqlConnection();
@@ -562,7 +562,7 @@ namespace Securities.DAL.DataBase {
                         _conConnection.ConnectionString = _ConnectionString;
                         _cmdCommand.Connection = _conConnection;
                         _cmdCommand.CommandType = CommandType.StoredProcedure;
-                        _cmdCommand.CommandText = "IDPKG_SECURITY_POLICIES_DEL_PROFILE_DETAILS";
+                        _cmdCommand.CommandText = "IDPKG_SECURITY_POLICIES_DEL_CSR_PROFILES";
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", MySqlDbType.VarChar);
                         _ERR_CODE.Direction = ParameterDirection.Output;
                         _ERR_CODE.Value = null;
@@ -592,9 +592,7 @@ namespace Securities.DAL.DataBase {
         }
 
         /// <summary>
-        /// Calls IDPKG_SECURITY_POLICIES_DEL_CSR_PROFILES with only ID. The procedure names of this
-        /// method and of Delete run opposite to the method names, so callers must pick by procedure
-        /// rather than by name.
+        /// Calls IDPKG_SECURITY_POLICIES_DEL_PROFILE_DETAILS (one detail row) with only ID.
         /// </summary>
         public void DeleteDetails(int ID, int Com_ID) {
             _conConnection = new MySqlConnection();
@@ -609,7 +607,7 @@ namespace Securities.DAL.DataBase {
                         _conConnection.ConnectionString = _ConnectionString;
                         _cmdCommand.Connection = _conConnection;
                         _cmdCommand.CommandType = CommandType.StoredProcedure;
-                        _cmdCommand.CommandText = "IDPKG_SECURITY_POLICIES_DEL_CSR_PROFILES";
+                        _cmdCommand.CommandText = "IDPKG_SECURITY_POLICIES_DEL_PROFILE_DETAILS";
                         // Unlike the other methods, no size is set for the error code here.
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", MySqlDbType.VarChar);
                         _ERR_CODE.Direction = ParameterDirection.Output;
