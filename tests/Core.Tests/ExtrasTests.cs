@@ -3,11 +3,14 @@ using System.Collections;
 using System.Data;
 using System.Linq;
 using System.Text.RegularExpressions;
+using CoreComponents.Cloud.Security.Manager;
 using CoreComponents.MiberaSecurityIntegration;
 using CoreComponents.Securities.BLL;
 using CoreComponents.Securities.BLL.Collections;
 using MySql.Data.MySqlClient;
 using OBRITIX.Framework.Common;
+using Organizations.BLL;
+using Securities.BLL;
 using Xunit;
 
 namespace Core.Tests
@@ -27,6 +30,12 @@ namespace Core.Tests
                 connection.Open();
                 return command.ExecuteScalar();
             }
+        }
+
+        /// <summary>A company with a mail sender (organisations' job O1).</summary>
+        internal static int NewCompany()
+        {
+            return new COMPANIES { NAME = "Extras " + Run, FORGOT_EMAIL_SENDER = "noreply@extras.test", DATE_FORMAT = DateTime.Now }.Insert();
         }
     }
 
@@ -61,6 +70,24 @@ namespace Core.Tests
             Assert.Equal(("#123456", "#364150"), (colors.TOP_MENU_COLOR, colors.SIDE_MENU_COLOR));
             Assert.Contains(UsersInfo.GetLayoutSettings("EXT_THEME"), s => s.CODE == "TOP_MENU_COLOR" && s.VALUE == "#123456");
             Assert.Contains(UsersInfo.GetLayoutSkins("EXT_THEME"), s => s.CODE == "DEFAULT" && s.TOP_MENU_COLOR == "#2b3643");
+        }
+    }
+
+    public class ExtrasDefaultPageTests
+    {
+        [Fact]
+        public void StartPageIsSetAndCleared()
+        {
+            // The user is made through the users part's job S5; the start page is kept on its row.
+            string user = "EXT_START_" + ExtrasData.Run, msg = "";
+            new USERS { USERNAME = user, NAME = "Start page user", EFFECTIVE_DATE = DateTime.Today, EXPIRY_DATE = DateTime.Today.AddDays(30), STATUS = 1, STATUS_DATE = DateTime.Now, CRG_COM_ID = ExtrasData.NewCompany(), CREATED_BY = "EXT_ADMIN", CREATION_DATE = DateTime.Now }.InsertUsers(ref msg);
+
+            new DefaultPage { USERNAME = user, DEFAULT_PAGE_SMU_ID = 41, DEFAULT_PAGE_APP_ID = 32 }.Update();
+            USERS loaded = UsersInfo.GetUserInfo(user);
+            Assert.Equal((41, 32), (loaded.DEFAULT_PAGE_SMU_ID, loaded.DEFAULT_PAGE_APP_ID));
+
+            new DefaultPage { USERNAME = user }.Delete();
+            Assert.Equal(0, UsersInfo.GetUserInfo(user).DEFAULT_PAGE_SMU_ID);
         }
     }
 
@@ -179,4 +206,28 @@ namespace Core.Tests
             Assert.Empty(new USERS_PROFILE(header.ID));
         }
     }
+
+#if SMTP_SINK
+    // Runs once the users part's SMTP sink (SmtpSink.cs), e-mail templates and EmailSettings are in.
+    public class ExtrasCloudAccountTests
+    {
+        [Fact]
+        public void EmployeeAccountIsCreatedAndItsPasswordMailed()
+        {
+            SmtpSink.Start();
+            int company = ExtrasData.NewCompany();
+            string email = "ext" + ExtrasData.Run + "@extras.test", err, again;
+            using (new WebSession("EXT_ADMIN", company, 305))
+            {
+                new UserManager().AddEmployeeAccount("Extras Employee", email, "Extras", company, 1, 305, "0500000000", email, 0, "EXT_ADMIN", DateTime.Now, new DateTime(1990, 1, 1), 0, out err);
+                new UserManager().AddEmployeeAccount("Extras Employee", email, "Extras", company, 1, 305, "0500000000", email, 0, "EXT_ADMIN", DateTime.Now, new DateTime(1990, 1, 1), 0, out again);
+            }
+
+            Assert.Equal(("", "Email Already Exisist"), (err, again));
+            USERS account = UsersInfo.GetUserInfo(email);
+            Assert.Equal(("Extras Employee", company), (account.NAME, account.CRG_COM_ID));
+            Assert.Contains(CRYPTO.Decrypt(account.PASSWORD), SmtpSink.WaitFor(email));
+        }
+    }
+#endif
 }
