@@ -143,6 +143,9 @@ namespace Core.Tests
             int id = int.Parse(Regex.Match(shown, @"with ID (\d+) ").Groups[1].Value);
             LOGS row = Assert.Single(new LOGS_COLLECTION(), l => l.ID == id);
             Assert.Equal(("EXT_LOG_USER", text, 32, 0), (row.USERNAME, row.MESSAGE, row.CAM_APP_ID, row.CRG_COM_ID));
+            Assert.Equal(text, new LOGS(id).MESSAGE);
+            // Searched by user from today on; 1900-01-01 as the end date means no end.
+            Assert.Contains(new LOGS_COLLECTION("EXT_LOG_USER", 0, DateTime.Today, new DateTime(1900, 1, 1), 0, null, null, 0), l => l.ID == id);
         }
     }
 
