@@ -14,7 +14,7 @@ fi
 data=$(mktemp -d /tmp/core-mariadb.XXXXXX)
 chown mysql:mysql "$data"
 mariadb-install-db --user=mysql --datadir="$data" >/dev/null
-mariadbd --user=mysql --datadir="$data" --socket="$data/sock" --port="$port" --bind-address=127.0.0.1 \
+mariadbd --user=mysql --datadir="$data" --tmpdir="$data" --socket="$data/sock" --port="$port" --bind-address=127.0.0.1 \
   --pid-file=/tmp/core-mariadb-$port.pid >"$data/server.log" 2>&1 &
 
 for _ in $(seq 1 100); do

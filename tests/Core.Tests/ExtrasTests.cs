@@ -210,8 +210,6 @@ namespace Core.Tests
         }
     }
 
-#if SMTP_SINK
-    // Runs once the users part's SMTP sink (SmtpSink.cs), e-mail templates and EmailSettings are in.
     public class ExtrasCloudAccountTests
     {
         [Fact]
@@ -232,5 +230,4 @@ namespace Core.Tests
             Assert.Contains(CRYPTO.Decrypt(account.PASSWORD), SmtpSink.WaitFor(email));
         }
     }
-#endif
 }
