@@ -1,40 +1,9 @@
--- Active Directory sync (job F6): the procedures that only the directory sync's data-access methods
--- call (USERS_DAL_MySQL.UpdateAD, GROUPS_DAL_MySQL.LoadByName,
--- USERS_BRANCHES_DAL_MySQL.Delete(USERNAME, ...), PROFILE_DAL_MySQL.LoadProfileDetailsByID). Their
--- tables, CSR_USERS, CSR_GROUPS, CSR_USERS_BRANCHES and CSR_PROFILES, belong to the users, groups
--- and extras schema files.
+-- Active Directory sync (job F6): the procedure that only the directory sync's data-access method
+-- PROFILE_DAL_MySQL.LoadProfileDetailsByID calls. Its table, CSR_PROFILES, belongs to the extras
+-- schema file. (The sync's other procedures, UPDATE_USERS_ACTIVE_DIR, CSR_GROUPS_LOAD_ByName and
+-- CSR_USERS_BRANCHES_DELETE_ALL, are in the users and groups schema files.)
 
 DELIMITER //
-
--- The fields a directory user gives its database user. P_ERR_MSG is the text "null" on success
--- (UpdateAD raises any other text). P_MODIFIED_BY and P_MODIFICATION_DATE are taken and not kept.
-CREATE PROCEDURE DBPKG_SECURITY_BUSINESS_UPDATE_USERS_ACTIVE_DIR(
-  OUT P_ERR_MSG VARCHAR(4000), IN P_USERNAME VARCHAR(200), IN P_NAME VARCHAR(200), IN P_NAME2 VARCHAR(200),
-  IN P_SHORT_NAME VARCHAR(200), IN P_STATUS INT, IN P_STATUS_DATE DATE, IN P_EMAIL VARCHAR(200),
-  IN P_MOBILE VARCHAR(200), IN P_MODIFIED_BY VARCHAR(200), IN P_MODIFICATION_DATE DATE)
-BEGIN
-  UPDATE CSR_USERS SET NAME = P_NAME, NAME2 = P_NAME2, SHORT_NAME = P_SHORT_NAME, STATUS = P_STATUS,
-    STATUS_DATE = P_STATUS_DATE, EMAIL = P_EMAIL, MOBILE = P_MOBILE
-  WHERE USERNAME = P_USERNAME;
-  SET P_ERR_MSG = 'null';
-END //
-
--- A company's groups of that name. STATUS comes back as text, 'Active' (1) or 'Inactive' (2): the
--- sync compares it with those words.
-CREATE PROCEDURE DBPKG_SECURITY_BUSINESS_CSR_GROUPS_LOAD_ByName(IN P_CRG_COM_ID DECIMAL(18,0), IN P_NAME VARCHAR(200))
-BEGIN
-  SELECT ID, NAME, NAME2, SHORT_NAME, CASE STATUS WHEN 1 THEN 'Active' WHEN 2 THEN 'Inactive' END AS STATUS,
-    STATUS_DATE, GROUP_TYPE, CRG_COM_ID, PRINT_PDF, PRINT_WORD, PRINT_RTF, PRINT_EXCEL, PRINT_EXCEL_RECORD,
-    CHANGE_LABEL, DESCRIPTION, VIEW_REPORT, DOWNLOAD_REPORT, PRINT_REPORT
-  FROM CSR_GROUPS
-  WHERE NAME = P_NAME AND CRG_COM_ID = P_CRG_COM_ID;
-END //
-
--- Removes every branch of a user (the sync then gives the user the branches the directory lists).
-CREATE PROCEDURE DBPKG_SECURITY_BUSINESS_CSR_USERS_BRANCHES_DELETE_ALL(IN P_USERNAME VARCHAR(200))
-BEGIN
-  DELETE FROM CSR_USERS_BRANCHES WHERE USERNAME = P_USERNAME;
-END //
 
 -- The company's first profile, the one the sync gives the users it adds. P_CSR_PROFILE_ID is its ID
 -- as text.

@@ -134,6 +134,19 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void GroupGoneFromTheDirectoryBecomesInactive()
+        {
+            string group = "ADGONEG" + _ad.Token, message = null;
+            int groupID = ADDBWrapper.AddBusinessGroup(group, _ad.CompanyID);
+            Assert.True(ADManager.GroupExists(group));
+            ADManager.DeleteGroupAccount(group);
+
+            ADSync.Sync(ref message);
+
+            Assert.Equal(2, ApplicationBuilder.getGroupByID(groupID).STATUS);
+        }
+
+        [Fact]
         public void SyncFromTheDatabaseCreatesTheDirectoryUserWithBranchesAndMembership()
         {
             string user = "ADDBU" + _ad.Token, group = "ADDBG" + _ad.Token, message = null;

@@ -90,7 +90,7 @@ namespace Organizations.DAL.DataBase
                         Int32 _CRG_AREA_CODE = Convert.ToInt32(_cmdCommand.Parameters["P_CODE"].Value.ToString());
 
 
-                        ID = Convert.ToInt32(_cmdCommand.Parameters["P_CODE"].Value.ToString());
+                        ID = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
 
                         _conConnection.Close();
 
@@ -208,7 +208,7 @@ namespace Organizations.DAL.DataBase
 
                 _ID = _cmdCommand.Parameters.Add("P_ID", MySqlDbType.VarChar);
                 _ID.Direction = System.Data.ParameterDirection.Input;
-                _ID.Value = CODE;
+                _ID.Value = ID;
 
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
 
