@@ -53,6 +53,15 @@ namespace Example
                 Console.WriteLine("Group of " + user.USERNAME + ": " + membership.CSR_GRP_ID + " " + membership.Groups.NAME);
             }
 
+            // Sign in against the directory (slapd from stubs/ldap/start-slapd.sh stands in for Active Directory).
+            BRANCHES branch = new BRANCHES(0, "Head office", null, null, null, null, null, null, company.ID, 0, 0, null, "HO", null, null);
+            branch.Insert();
+            new USERS_BRANCHES(0, user.USERNAME, company.ID, branch.ID).InsertUserBranches();
+            JalvoTro.DAL.ActiveDirectory.ADManager.CreateADUser(new JalvoTro.DAL.ActiveDirectory.ADUser { UserName = user.USERNAME, FirstName = "Demo", LastName = "User", Password = "Directory#1" });
+            string code = string.Empty;
+            Console.WriteLine("Directory sign-in of " + user.USERNAME + ": " + UsersInfo.IsAutorizedUserAD(user.USERNAME, "Directory#1", company.ID, branch.ID, ref code));
+            Console.WriteLine("With another password: " + UsersInfo.IsAutorizedUserAD(user.USERNAME, "Demo#2024", company.ID, branch.ID, ref code) + " (" + code + ")");
+
             APPLICATIONS application = new APPLICATIONS(0, "Ledger", "Ledger", "LDG");
             application.CreationDate = DateTime.Now;
             int applicationId = application.Insert();
