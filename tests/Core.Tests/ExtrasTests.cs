@@ -7,7 +7,6 @@ using CoreComponents.Cloud.Security.Manager;
 using CoreComponents.MiberaSecurityIntegration;
 using CoreComponents.Securities.BLL;
 using CoreComponents.Securities.BLL.Collections;
-using MySql.Data.MySqlClient;
 using OBRITIX.Framework.Common;
 using Organizations.BLL;
 using Securities.BLL;
@@ -15,22 +14,10 @@ using Xunit;
 
 namespace Core.Tests
 {
-    /// <summary>Names unique to one run of the extras tests, and plain SQL for what no job reads or makes.</summary>
+    /// <summary>Names unique to one run of the extras tests.</summary>
     internal static class ExtrasData
     {
         internal static readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 8);
-
-        internal static object Sql(string sql, params object[] values)
-        {
-            using (MySqlConnection connection = new MySqlConnection(JalvoTro.DAL.UtilitiesDAL.MySQLConnectionString))
-            {
-                MySqlCommand command = new MySqlCommand(sql, connection);
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                connection.Open();
-                return command.ExecuteScalar();
-            }
-        }
 
         /// <summary>A company with a mail sender (organisations' job O1).</summary>
         internal static int NewCompany()
@@ -100,7 +87,7 @@ namespace Core.Tests
             string msg = new EVENT_SHORTCUT { USERNAME = user, CAM_SMU_ID = 7, CAM_APP_ID = 32, URL = "~/Claims/New.aspx" }.Insert();
 
             Assert.Equal("", msg);
-            Assert.Equal("~/Claims/New.aspx", ExtrasData.Sql("SELECT SHORTCUT_URL FROM CSR_EVENT_SHORTCUTS WHERE USERNAME = @p0 AND CAM_APP_ID = 32", user));
+            Assert.Equal("~/Claims/New.aspx", TestDb.Sql("SELECT SHORTCUT_URL FROM CSR_EVENT_SHORTCUTS WHERE USERNAME = @p0 AND CAM_APP_ID = 32", user));
         }
     }
 
@@ -156,8 +143,8 @@ namespace Core.Tests
         {
             // Nothing in the code writes history rows (the Oracle database kept them), so they are made here.
             string user = "EXT_HIST_" + ExtrasData.Run, form = "EXT_FORM_" + ExtrasData.Run;
-            ExtrasData.Sql("INSERT INTO CSR_USERS_HISTORY (USERNAME, NAME, STATUS, CRG_COM_ID, ACTION, ACTION_BY, ACTION_DATE) VALUES (@p0, 'History user', 1, 5, 'UPDATE', 'EXT_ADMIN', NOW())", user);
-            ExtrasData.Sql("INSERT INTO CSR_GROUPS_MENU_HISTORY (CSR_GRP_ID, CAM_FRM_CODE, CAM_SYS_CODE, CAM_APP_ID, CRG_COM_ID, ACTION, ACTION_BY, ACTION_DATE) VALUES (9, @p0, 'SYS', 32, 5, 'INSERT', 'EXT_ADMIN', NOW())", form);
+            TestDb.Sql("INSERT INTO CSR_USERS_HISTORY (USERNAME, NAME, STATUS, CRG_COM_ID, ACTION, ACTION_BY, ACTION_DATE) VALUES (@p0, 'History user', 1, 5, 'UPDATE', 'EXT_ADMIN', NOW())", user);
+            TestDb.Sql("INSERT INTO CSR_GROUPS_MENU_HISTORY (CSR_GRP_ID, CAM_FRM_CODE, CAM_SYS_CODE, CAM_APP_ID, CRG_COM_ID, ACTION, ACTION_BY, ACTION_DATE) VALUES (9, @p0, 'SYS', 32, 5, 'INSERT', 'EXT_ADMIN', NOW())", form);
 
             USERS_LOG_HISTORY users = new USERS_LOG_HISTORY();
             DataTable grid = users.GetUsersSearch(user, null, null, 5, 10, 1, out int total).Tables["USERS"];

@@ -10,7 +10,6 @@ using System.Web;
 using System.Web.Hosting;
 using CoreComponents.MiberaSecurityIntegration;
 using Modules.BLL;
-using MySql.Data.MySqlClient;
 using OBRITIX.Framework.Common;
 using Organizations.BLL;
 using Securities.BLL;
@@ -144,13 +143,7 @@ namespace Core.Tests
         [Fact]
         public void SitePreferencesAreRead()
         {
-            using (MySqlConnection connection = new MySqlConnection(JalvoTro.DAL.UtilitiesDAL.MySQLConnectionString))
-            {
-                connection.Open();
-                MySqlCommand insert = new MySqlCommand("INSERT INTO CSR_PREFERENCES (NAME, VALUE) VALUES (@name, 'on')", connection);
-                insert.Parameters.AddWithValue("@name", "fw_preference");
-                insert.ExecuteNonQuery();
-            }
+            TestDb.Sql("INSERT INTO CSR_PREFERENCES (NAME, VALUE) VALUES (@p0, 'on')", "fw_preference");
             DataTable preferences = UsersInfo.GeSitePreferences();
             Assert.Contains(preferences.Rows.Cast<DataRow>(), r => r["NAME"].ToString() == "fw_preference" && r["VALUE"].ToString() == "on");
         }

@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using CoreComponents.MiberaSecurityIntegration;
 using Modules.BLL;
-using MySql.Data.MySqlClient;
 using Organizations.BLL;
 using Securities.BLL;
 using Xunit;
@@ -32,18 +31,6 @@ namespace Core.Tests
             DEPARTMENTS department = new DEPARTMENTS(0, code, "Department " + code, null, "Street 1", null, "555-0102", null, null, null, null, parentId, "ORG", 0, 0, companyId, branchId, 1);
             department.Insert();
             return department;
-        }
-
-        /// <summary>For rows no job of the library writes (company preferences).</summary>
-        public static void Sql(string text, params object[] nameValues)
-        {
-            using (MySqlConnection connection = new MySqlConnection(JalvoTro.DAL.UtilitiesDAL.MySQLConnectionString))
-            using (MySqlCommand command = new MySqlCommand(text, connection))
-            {
-                for (int i = 0; i < nameValues.Length; i += 2) command.Parameters.AddWithValue((string)nameValues[i], nameValues[i + 1]);
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
         }
     }
 
@@ -89,7 +76,7 @@ namespace Core.Tests
         {
             COMPANIES flat = OrganizationsData.NewCompany("ORG Flat menu");
             COMPANIES plain = OrganizationsData.NewCompany("ORG Plain menu");
-            OrganizationsData.Sql("INSERT INTO CSR_COMPANY_PREFERENCES (CRG_COM_ID, IGNORE_SINGLE_LEAF) VALUES (@id, 1)", "@id", flat.ID);
+            TestDb.Sql("INSERT INTO CSR_COMPANY_PREFERENCES (CRG_COM_ID, IGNORE_SINGLE_LEAF) VALUES (@p0, 1)", flat.ID);
 
             Assert.True(Companies.GetCompanyPreferences(flat.ID).IGNORE_SINGLE_LEAF);
             Assert.False(Companies.GetCompanyPreferences(plain.ID).IGNORE_SINGLE_LEAF);

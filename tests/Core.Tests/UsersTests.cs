@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using CoreComponents.MiberaSecurityIntegration;
 using CoreComponents.Securities.BLL;
 using JalvoTro.BLL;
-using MySql.Data.MySqlClient;
 using OBRITIX.Framework.Common;
 using Organizations.BLL;
 using Securities.BLL;
@@ -31,7 +30,7 @@ namespace Core.Tests
             COMPANIES company = new COMPANIES { NAME = NewName(), FORGOT_EMAIL_SENDER = "noreply@users.test", DATE_FORMAT = DateTime.Now };
             int id = company.Insert();
             if (loginAttempts.HasValue)
-                Sql("UPDATE CRG_COMPANIES SET PASSWORD_LOGIN_ATTEMPTS = @p WHERE ID = @id", "@p", loginAttempts, "@id", id);
+                TestDb.Sql("UPDATE CRG_COMPANIES SET PASSWORD_LOGIN_ATTEMPTS = @p0 WHERE ID = @p1", loginAttempts, id);
             return id;
         }
 
@@ -59,17 +58,6 @@ namespace Core.Tests
             new USERS_GROUPS(0, username, groupId, company).InsertUserGroup();
             new USERS_BRANCHES(0, username, company, 1) { CREATED_BY = "usr-tests" }.InsertUserBranches();
             return groupId;
-        }
-
-        public static void Sql(string text, params object[] nameValues)
-        {
-            using (MySqlConnection connection = new MySqlConnection(JalvoTro.DAL.UtilitiesDAL.MySQLConnectionString))
-            using (MySqlCommand command = new MySqlCommand(text, connection))
-            {
-                for (int i = 0; i < nameValues.Length; i += 2) command.Parameters.AddWithValue((string)nameValues[i], nameValues[i + 1]);
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
         }
     }
 
@@ -158,7 +146,7 @@ namespace Core.Tests
             SmtpSink.Start();
             int company = UsersTestData.NewCompany();
             // Multi-factor sign-in is a company preference that no job writes.
-            UsersTestData.Sql("INSERT INTO CSR_COMPANY_PREFERENCES (CRG_COM_ID, IS_MULTI_AUTHENTICATION, IS_SSO_UNIFIED_MULTI_AUTH) VALUES (@c, 1, 1)", "@c", company);
+            TestDb.Sql("INSERT INTO CSR_COMPANY_PREFERENCES (CRG_COM_ID, IS_MULTI_AUTHENTICATION, IS_SSO_UNIFIED_MULTI_AUTH) VALUES (@p0, 1, 1)", company);
             USERS user = UsersTestData.NewUser(company, "Right#123");
 
             UsersInfo.Authentication(user.EMAIL, user.USERNAME, company, UsersTestData.EmailsPath);
@@ -246,7 +234,7 @@ namespace Core.Tests
         public void StrengthFollowsTheCompanyRules()
         {
             int company = UsersTestData.NewCompany();
-            UsersTestData.Sql("UPDATE CRG_COMPANIES SET PASSWORD_MIN_LENGHT = 8, PASSWORD_MIN_UPPER = 1, PASSWORD_MIN_DIGITS = 1, PASSWORD_MIN_SPECIAL = 1 WHERE ID = @id", "@id", company);
+            TestDb.Sql("UPDATE CRG_COMPANIES SET PASSWORD_MIN_LENGHT = 8, PASSWORD_MIN_UPPER = 1, PASSWORD_MIN_DIGITS = 1, PASSWORD_MIN_SPECIAL = 1 WHERE ID = @p0", company);
             USERS users = new USERS();
             string message;
             Assert.False(users.CheckPasswordStrength("Ab#1", company, out message));
