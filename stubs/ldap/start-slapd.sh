@@ -9,9 +9,10 @@ set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 port=${CORE_LDAP_PORT:-3899}
 
-if [ -f /tmp/core-slapd-$port.pid ] && kill -0 "$(cat /tmp/core-slapd-$port.pid)" 2>/dev/null; then
-  kill "$(cat /tmp/core-slapd-$port.pid)"
-  while kill -0 "$(cat /tmp/core-slapd-$port.pid)" 2>/dev/null; do sleep 0.2; done
+old=$(cat /tmp/core-slapd-$port.pid 2>/dev/null || true)
+if [ -n "$old" ] && kill -0 "$old" 2>/dev/null; then
+  kill "$old"
+  while kill -0 "$old" 2>/dev/null; do sleep 0.2; done
 fi
 
 data=$(mktemp -d /tmp/core-slapd.XXXXXX)
