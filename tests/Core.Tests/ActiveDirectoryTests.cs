@@ -170,6 +170,18 @@ namespace Core.Tests
             Assert.Equal("ADSyncDone", message);
             Assert.Equal(_ad.BranchID.ToString(), ADManager.LoadUser(user).Department);
             Assert.Contains(ADUser.GetUsersByGroup(group).Cast<ADUser>(), u => u.UserName == user);
+
+            // A branch granted and withdrawn with the directory on: the row and the department follow.
+            BRANCHES second = new BRANCHES(0, "AD second " + _ad.Token, null, null, null, null, null, null, _ad.CompanyID, 0, 0, null, "ADS", null, null);
+            second.Insert();
+            ActiveDirectoryFixture.SetAppSettings("TrustedRoot", "Mibera");
+            try { new global::Securities.BLL.USERS_BRANCHES(0, user, _ad.CompanyID, second.ID).InsertUserBranches(); }
+            finally { ActiveDirectoryFixture.SetAppSettings("TrustedRoot", "AD"); }
+            Assert.Single(new global::Securities.BLL.USERS_BRANCHES_Collection(user, _ad.CompanyID, second.ID));
+            Assert.Equal(_ad.BranchID + ",ADS", ADManager.LoadUser(user).Department);
+            Assert.Equal("", new global::Securities.BLL.USERS_BRANCHES().Delete(user, _ad.CompanyID, second.ID, "AD"));
+            Assert.Empty(new global::Securities.BLL.USERS_BRANCHES_Collection(user, _ad.CompanyID, second.ID));
+            Assert.Equal(_ad.BranchID.ToString(), ADManager.LoadUser(user).Department);
         }
 
         [Fact]

@@ -115,6 +115,12 @@ namespace Core.Tests
             Assert.Equal(new[] { "ORG North", "ORG South" }, Companies.getBranches(company.ID).Select(b => b.NAME));
             Assert.Equal("ORG South", Companies.getBranches(south.ID, company.ID).NAME);
             Assert.Equal(company.ID, new BRANCHES(north.ID).CRG_COM_ID);
+
+            BRANCHES west = OrganizationsData.NewBranch(company.ID, "ORG West");
+            string user = "ORG_BRN_" + company.ID;
+            new USERS_BRANCHES(0, user, company.ID, north.ID).InsertUserBranches();
+            new USERS_BRANCHES(0, user, company.ID, west.ID).InsertUserBranches();
+            Assert.Equal(new[] { "ORG North", "ORG West" }, Companies.getAuthBranches(company.ID, user).Select(b => b.NAME));
         }
 
         [Fact]

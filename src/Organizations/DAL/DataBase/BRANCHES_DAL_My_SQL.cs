@@ -519,9 +519,9 @@ namespace Organizations.DAL.DataBase
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                 _dtrDataReader = _cmdCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
 
-                // The error text is read right after the reader opens, while the reader is still
-                // positioned before its first row.
-                string returnMSG = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+                // The error text is read right after the reader opens; output parameters are not
+                // filled until the rows are read, so the value is still null here and reads as "".
+                string returnMSG = Convert.ToString(_cmdCommand.Parameters["P_ERROR_MSG"].Value);
 
                 // Both an empty string and the literal text "null" count as no error. Any other
                 // text is thrown as the exception message.

@@ -115,7 +115,7 @@ namespace Securities.DAL.DataBase {
 
 		private string GetBranchAbb(int intBrnID)
 		{
-			Organizations.DAL.DataBase.BRANCHES_DAL objBRANCHES_DAL = new Organizations.DAL.DataBase.BRANCHES_DAL();
+			Organizations.DAL.DataBase.BRANCHES_DAL_My_SQL objBRANCHES_DAL = new Organizations.DAL.DataBase.BRANCHES_DAL_My_SQL();
 			System.Data.DataTable objBranch = new System.Data.DataTable();
 
 			objBranch.Load(objBRANCHES_DAL.LoadByCompanyIDandBranchID(intBrnID));
