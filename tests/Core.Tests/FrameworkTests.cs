@@ -117,6 +117,7 @@ namespace Core.Tests
             Rule(ruled, controls["txtNotes"], 2, 0);
             Rule(ruled, controls["ddlColour"], 3, colours);
             Rule(ruled, controls["Column_gvStaff_Salary"], 1, 0);
+            Rule(ruled, controls["Column_gvStaff_Unit Price"], 1, 0);
             SecurityManager.OnSpotSecurityInsertDomainSecurity(new ControlsAction { CSR_GRP_ID = ruled, CONTROL_ID = controls["ddlColour"],
                 CAM_DOM_ID = colours, CAM_APP_ID = App, NOT_ALLOWED_VALUE = 2, CREATED_BY = "fw_admin", CREATION_DATE = DateTime.Now });
 
@@ -129,6 +130,7 @@ namespace Core.Tests
             Assert.DoesNotContain(">Green<", alice);
             Assert.DoesNotContain("Any colour", alice);
             Assert.DoesNotContain(">Salary<", alice);
+            Assert.DoesNotContain(">12.50<", alice);
 
             string bob = site.Get("Staff.aspx", "user=fw_bob|8101");
             Assert.Contains("txtSalary", bob);
@@ -136,6 +138,8 @@ namespace Core.Tests
             Assert.Contains("Any colour", bob);
             Assert.DoesNotContain(">Red<", bob);
             Assert.Contains(">Salary<", bob);
+            Assert.Contains(">Unit Price<", bob);
+            Assert.Contains(">12.50<", bob);
 
             Assert.Contains("NO ACCESS", site.Get("Staff.aspx", "user=fw_carol|8101"));
         }
@@ -178,6 +182,15 @@ namespace Core.Tests
 
             manager.OnSpotSecurityDeleteControlAction();
             Assert.Empty(SecurityManager.OnSpotSecurityGetControlActionsByFrmCode(Company, group, "FW_SPOT"));
+
+            int sizes = new DOMAINS(0, "fw sizes", "fw sizes", null, null, null, App, null).Insert();
+            new DOM_VALUES(1, "Small", "Small", 1, sizes, App, "S", null).Insert();
+            new DOM_VALUES(2, "Medium", "Medium", 2, sizes, App, "M", null).Insert();
+            new DOM_VALUES(3, "Large", "Large", 3, sizes, App, "L", null).Insert();
+            SecurityManager.OnSpotSecurityInsertDomainSecurity(new ControlsAction { CSR_GRP_ID = group, CONTROL_ID = control, CAM_DOM_ID = sizes,
+                CAM_APP_ID = App, NOT_ALLOWED_VALUE = 2, CREATED_BY = "fw_admin", CREATION_DATE = DateTime.Now });
+            Assert.Equal(new[] { "2 Medium" }, SecurityManager.OnSpotSecurityGetNotAllowedDomainValues(control, group, sizes).Select(v => v.Value + " " + v.Text));
+            Assert.Equal(new[] { "1 Small", "3 Large" }, SecurityManager.OnSpotSecurityGetAllowedDomainValues(control, group, sizes).Select(v => v.Value + " " + v.Text));
         }
 
         [Fact]

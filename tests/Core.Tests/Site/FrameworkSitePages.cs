@@ -56,7 +56,8 @@ namespace Core.Tests
             DataTable staff = new DataTable();
             staff.Columns.Add("Name");
             staff.Columns.Add("Salary");
-            staff.Rows.Add("Ann", "1000");
+            staff.Columns.Add("UnitPrice");
+            staff.Rows.Add("Ann", "1000", "12.50");
             gvStaff.DataSource = staff;
             gvStaff.DataBind();
         }

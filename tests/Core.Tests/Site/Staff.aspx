@@ -11,6 +11,7 @@
       <Columns>
         <asp:BoundField HeaderText="Name" DataField="Name" />
         <asp:BoundField HeaderText="Salary" DataField="Salary" />
+        <asp:BoundField HeaderText="Unit Price" DataField="UnitPrice" />
       </Columns>
     </mibera:GridView>
   </asp:Panel>

@@ -304,14 +304,15 @@ namespace OBRITIX.Framework.Common
                                     {
                                         gdvw.Columns[i].HeaderText = gdvw.Columns[i].HeaderText.Replace(" ", "");
                                     }
-                                    // Each stored grid-column name is compared against a key built
+                                    // Each stored grid-column name (registered with the raw header)
+                                    // is compared, its spaces removed, against a key built
                                     // here from the literal "COLUMN_", the grid ID, an underscore
                                     // and the header text with spaces removed. Both sides are
                                     // upper-cased, so case never matters. For example, grid
                                     // "gvOrders" with header "Amount" gives
                                     // "COLUMN_GVORDERS_AMOUNT", which matches a stored
                                     // "Column_gvOrders_Amount".
-                                    if (("COLUMN_"+ParentControlName.ToUpper() + "_" + gdvw.Columns[i].HeaderText.ToUpper()) == ControlName.ToUpper())
+                                    if (("COLUMN_"+ParentControlName.ToUpper() + "_" + gdvw.Columns[i].HeaderText.ToUpper()) == ControlName.Replace(" ", "").ToUpper())
                                     {
                                         // Both action 1 and action 2 end with the column hidden.
                                         // Any other action value leaves the column as it is.
