@@ -67,6 +67,8 @@ namespace Core.Tests
             Assert.Equal(new[] { "btnModSave" }, new FORM_CONTROLS_Collection("MODFRM1").Select(c => c.CONTROL_ID));
             Assert.True(FORM_CONTROLS.CheckDuplication("btnModSave", "MODFRM1", null, null));
             Assert.False(FORM_CONTROLS.CheckDuplication("btnModSave", "MODFRM1", null, control.ID));
+            FORMS listed = new FORMS_Collection().Single(f => f.CODE == "MODFRM1");
+            Assert.Equal(new[] { "MODSYSF", "MODMODF" }, new[] { listed.CAM_SYS_CODE, listed.CAM_MOD_CODE });
         }
     }
 
@@ -174,6 +176,11 @@ namespace Core.Tests
             DOM_VALUES_Collection all = new DOM_VALUES_Collection();
             all.getDomainsValues();
             Assert.Equal(2, all.Count(v => v.CAM_DOM_ID == domainId && v.CAM_APP_ID == appId));
+            int bareId = new DOMAINS(0, "MOD sizes", "MOD sizes 2", null, null, "MODSYSE", appId, null).Insert();
+            DOMAINS_Collection domains = new DOMAINS_Collection(JalvoTro.BLL.UtilitiesBLL.FilterType.Full);
+            Assert.Equal("MODSYSD", domains.Single(d => d.ID == domainId && d.CAM_APP_ID == appId).CAM_SYS_CODE);
+            Assert.Null(domains.Single(d => d.ID == bareId && d.CAM_APP_ID == appId).CRG_COM_ID);
+            Assert.Equal("MODSYSE", domains.Single(d => d.ID == bareId && d.CAM_APP_ID == appId).CAM_SYS_CODE);
         }
     }
 

@@ -62,8 +62,8 @@ namespace Modules.BLL
         }
 
         /// <summary>
-        /// DEFAULT_VALUE may be null and becomes a null int; CAM_APP_ID and CRG_COM_ID are
-        /// converted without a null check and throw if either is DBNull.
+        /// DEFAULT_VALUE and CRG_COM_ID may be null and become a null int; CAM_APP_ID is
+        /// converted without a null check and throws if it is DBNull.
         /// </summary>
         private void FillList(IDataReader _dtrDataReader)
         {
@@ -81,11 +81,9 @@ namespace Modules.BLL
                     defaultValue = null;
                 else
                     defaultValue = Convert.ToInt32(_dtrDataReader["DEFAULT_VALUE"]);
-                // The short name is read from the DESCRIPTION column, not a SHORT_NAME column, and
-                // unlike description it is not guarded against DBNull.
-                String shortName = _dtrDataReader["DESCRIPTION"].ToString();
+                String shortName = _dtrDataReader["CAM_SYS_CODE"].ToString();
                 int CamApplicationID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]);
-                int OrgApplicationID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]);
+                int? OrgApplicationID = (_dtrDataReader["CRG_COM_ID"] == DBNull.Value) ? null : (int?)Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]);
                 this.Add(new DOMAINS(id, name, name2, description, defaultValue, shortName, CamApplicationID,OrgApplicationID));
 
             }

@@ -9,8 +9,8 @@ using JalvoTro.DAL;
 namespace Modules.BLL
 {
     /// <summary>
-    /// List of screens; each item is built from a reader row holding CODE, PAGE_NAME, PAGE_NAME2
-    /// and PAGE_HEADER.
+    /// List of screens; each item is built from a reader row holding CODE, PAGE_NAME, PAGE_NAME2,
+    /// PAGE_HEADER, CAM_SYS_CODE and CAM_MOD_CODE.
     /// </summary>
     public class FORMS_Collection : List<FORMS>
     {
@@ -109,10 +109,8 @@ public FORMS_Collection()
                 String name = _dtrDataReader["PAGE_NAME"].ToString();
                 String name2 = _dtrDataReader["PAGE_NAME2"] != DBNull.Value ? _dtrDataReader["PAGE_NAME2"].ToString() : string.Empty;
                 String header = _dtrDataReader["PAGE_HEADER"] != DBNull.Value ? _dtrDataReader["PAGE_HEADER"].ToString() : string.Empty;
-                // View and edit codes both come from the CODE column, so all three codes on each
-                // item are equal.
-                String ViewCode = _dtrDataReader["CODE"].ToString();
-                String EditCode = _dtrDataReader["CODE"].ToString();
+                String ViewCode = _dtrDataReader["CAM_SYS_CODE"].ToString();
+                String EditCode = _dtrDataReader["CAM_MOD_CODE"].ToString();
                 this.Add(new FORMS(code, name, name2, header, ViewCode, EditCode));
             }
             // Closing DataReader And Release Resources
