@@ -1,7 +1,8 @@
 -- Security extras (jobs C1-C10, issue 8): the tables of this part and the procedures its MySQL DALs
 -- call. Procedures whose DAL treats any P_ERROR_MSG but the text 'null' as an error set 'null' on
 -- success. Tables of other parts read here: CSR_USERS (users: USERNAME, NAME, DEFAULT_PAGE_SMU_ID,
--- DEFAULT_PAGE_APP_ID), CRG_COMPANIES (organisations: ID, NAME), CAM_APPLICATIONS (modules: ID, NAME).
+-- DEFAULT_PAGE_APP_ID), CRG_COMPANIES (organisations: ID, NAME), CAM_APPLICATIONS (modules: ID, NAME),
+-- CAM_SYSTEMS_MENUS (modules: ID, CAM_FRM_CODE), CAM_FORMS (modules: CODE, URL).
 
 -- C1 to-do list
 CREATE TABLE CSR_TO_DO_LIST (
@@ -299,6 +300,18 @@ CREATE PROCEDURE DBPKG_SECURITY_BUSINESS_DELETE_DEFAULT_PAGES(
 BEGIN
   UPDATE CSR_USERS SET DEFAULT_PAGE_SMU_ID = NULL, DEFAULT_PAGE_APP_ID = NULL WHERE USERNAME = P_USERNAME;
   SET P_ERROR_MSG = 'null';
+END //
+
+-- C3 (USERS_DAL_MySQL.load_Defualt_page): the form URL of the menu entry on the user's row, NULL when
+-- the user has none; the page ids and company sent are not needed for it.
+CREATE PROCEDURE DBPKG_CORE_ORGANIZATIONS_GET_FORM_PATH(
+  OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000), OUT P_FORM_PATH VARCHAR(4000),
+  IN P_CAM_SMU_ID INT, IN P_CAM_APP_ID INT, IN P_CRG_COM_ID INT, IN P_USERNAME VARCHAR(100))
+BEGIN
+  SELECT f.URL INTO P_FORM_PATH
+  FROM CSR_USERS u JOIN CAM_SYSTEMS_MENUS m ON m.ID = u.DEFAULT_PAGE_SMU_ID
+  JOIN CAM_FORMS f ON f.CODE = m.CAM_FRM_CODE
+  WHERE u.USERNAME = P_USERNAME;
 END //
 
 -- C4 (EVENT_SHORTCUT_DAL_My_SQL): the application id comes under the name P_USER_DEFAULT_PAGE_APP_ID.

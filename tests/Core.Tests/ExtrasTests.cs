@@ -7,6 +7,7 @@ using CoreComponents.Cloud.Security.Manager;
 using CoreComponents.MiberaSecurityIntegration;
 using CoreComponents.Securities.BLL;
 using CoreComponents.Securities.BLL.Collections;
+using Modules.BLL;
 using OBRITIX.Framework.Common;
 using Organizations.BLL;
 using Securities.BLL;
@@ -67,14 +68,22 @@ namespace Core.Tests
         {
             // The user is made through the users part's job S5; the start page is kept on its row.
             string user = "EXT_START_" + ExtrasData.Run, msg = "";
-            new USERS { USERNAME = user, NAME = "Start page user", EFFECTIVE_DATE = DateTime.Today, EXPIRY_DATE = DateTime.Today.AddDays(30), STATUS = 1, STATUS_DATE = DateTime.Now, CRG_COM_ID = ExtrasData.NewCompany(), CREATED_BY = "EXT_ADMIN", CREATION_DATE = DateTime.Now }.InsertUsers(ref msg);
+            int company = ExtrasData.NewCompany();
+            new USERS { USERNAME = user, NAME = "Start page user", EFFECTIVE_DATE = DateTime.Today, EXPIRY_DATE = DateTime.Today.AddDays(30), STATUS = 1, STATUS_DATE = DateTime.Now, CRG_COM_ID = company, CREATED_BY = "EXT_ADMIN", CREATION_DATE = DateTime.Now }.InsertUsers(ref msg);
+            // The page is a menu entry of the modules part's jobs M2/M3; its URL is its form's.
+            new FORMS("EXT_FRM_" + ExtrasData.Run, "Start", "Start", "Start", "EXTSYS", "EXTMOD") { URL = "~/Extras/Start.aspx", CreationDate = DateTime.Now }.Insert();
+            int menu = new SYSTEMS_MENUS { NAME = "Start", NAME2 = "Start", MENU_TYPE = 3, CAM_APP_ID = 32, CAM_FRM_CODE = "EXT_FRM_" + ExtrasData.Run, CRG_COM_ID = company, CREATED_BY = "EXT_ADMIN" }.Insert();
 
-            new DefaultPage { USERNAME = user, DEFAULT_PAGE_SMU_ID = 41, DEFAULT_PAGE_APP_ID = 32 }.Update();
+            new DefaultPage { USERNAME = user, DEFAULT_PAGE_SMU_ID = menu, DEFAULT_PAGE_APP_ID = 32 }.Update();
             USERS loaded = UsersInfo.GetUserInfo(user);
-            Assert.Equal((41, 32), (loaded.DEFAULT_PAGE_SMU_ID, loaded.DEFAULT_PAGE_APP_ID));
+            Assert.Equal((menu, 32), (loaded.DEFAULT_PAGE_SMU_ID, loaded.DEFAULT_PAGE_APP_ID));
+            loaded.getDefulatPage(32, menu, user, company, null);
+            Assert.Equal("~/Extras/Start.aspx", loaded.Path_Page);
 
             new DefaultPage { USERNAME = user }.Delete();
             Assert.Equal(0, UsersInfo.GetUserInfo(user).DEFAULT_PAGE_SMU_ID);
+            loaded.getDefulatPage(null, null, user, company, null);
+            Assert.Equal("", loaded.Path_Page);
         }
     }
 

@@ -317,6 +317,11 @@ namespace Core.Tests
             Assert.Equal(new[] { 2, 1, 0, 1 }, new[] { total, active, inactive, locked });
             Assert.Equal(new[] { first.USERNAME, second.USERNAME }.Max(), Assert.Single(page.Tables["CSR_USERS"].Rows.Cast<DataRow>())["USERNAME"]);
 
+            total = active = inactive = locked = 0;
+            USERS_Collection paged = new USERS_Collection(company, null, null, null, 1, 2, ref total, ref active, ref inactive, ref locked);
+            Assert.Equal(new[] { 2, 1, 0, 1 }, new[] { total, active, inactive, locked });
+            Assert.Equal(new[] { first.USERNAME, second.USERNAME }.Max(), Assert.Single(paged).USERNAME);
+
             Assert.Contains(UsersInfo.getUsersCollection(UtilitiesBLL.FilterType.Full), u => u.USERNAME == first.USERNAME);
             Assert.Equal(new[] { first.USERNAME, second.USERNAME }.OrderBy(n => n), UsersInfo.getUsersCollection(first.USERNAME + "," + second.USERNAME).Select(u => u.USERNAME));
             Assert.Equal(second.NAME, Assert.Single(new USERS_Collection(second.USERNAME)).NAME);

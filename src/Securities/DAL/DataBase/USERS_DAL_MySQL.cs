@@ -184,10 +184,10 @@ namespace Securities.DAL.DataBase
         #endregion
         #region Added for API
         /// <summary>
-        /// This returns an open reader whose connection closes when the reader is closed. The
-        /// caller owns the reader and must close it.
+        /// This returns a reader over the page, read in full first (the totals come only after the
+        /// rows), so the connection is closed already. The caller must close the reader.
         /// </summary>
-        public MySql.Data.MySqlClient.MySqlDataReader LoadUsersBYsearchAPI(int?  iCompanyID, int? iStatus, string strUserName, string strName, int PageSize, int PageNo, ref int TotalCount, ref int TotalActive, ref int TotalInactive, ref int TotalLocked)
+        public System.Data.IDataReader LoadUsersBYsearchAPI(int?  iCompanyID, int? iStatus, string strUserName, string strName, int PageSize, int PageNo, ref int TotalCount, ref int TotalActive, ref int TotalInactive, ref int TotalLocked)
         {
             _conConnection = new MySql.Data.MySqlClient.MySqlConnection();
 
@@ -196,7 +196,11 @@ namespace Securities.DAL.DataBase
             _conConnection.ConnectionString = _ConnectionString;
             _cmdCommand.Connection = _conConnection;
             _cmdCommand.CommandType = System.Data.CommandType.StoredProcedure;
-            _cmdCommand.CommandText = "DBPKG_SECURITY_BUSINESS_CSR_USERS_BY_SEARCH";
+            _cmdCommand.CommandText = "DBPKG_SECURITY_BUSINESS_CSR_USERS_BY_SEARCH_OVER";
+
+            _LOGIN_USERNAME = _cmdCommand.Parameters.Add("P_LOGIN_USERNAME", MySql.Data.MySqlClient.MySqlDbType.VarChar);
+            _LOGIN_USERNAME.Direction = System.Data.ParameterDirection.Input;
+            _LOGIN_USERNAME.Value = System.DBNull.Value;
 
             _USERNAME = _cmdCommand.Parameters.Add("P_USERNAME", MySql.Data.MySqlClient.MySqlDbType.VarChar);
             _USERNAME.Direction = System.Data.ParameterDirection.Input;
@@ -224,6 +228,10 @@ namespace Securities.DAL.DataBase
             _PageNo.Direction = System.Data.ParameterDirection.Input;
             _PageNo.Value = PageNo;
 
+            _USER_TYPE = _cmdCommand.Parameters.Add("P_USER_TYPE", MySql.Data.MySqlClient.MySqlDbType.Int32);
+            _USER_TYPE.Direction = System.Data.ParameterDirection.Input;
+            _USER_TYPE.Value = System.DBNull.Value;
+
             MySql.Data.MySqlClient.MySqlParameter _TotalCount;
             _TotalCount = _cmdCommand.Parameters.Add("P_TOTAL_ROWS", MySql.Data.MySqlClient.MySqlDbType.Int32);
             _TotalCount.Direction = System.Data.ParameterDirection.Output;
@@ -245,13 +253,15 @@ namespace Securities.DAL.DataBase
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                 _dtrDataReader = _cmdCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
 
-                // Output parameters are read straight after ExecuteReader while the reader is
-                // still open.
+                // Output parameters are filled only once the reader is closed, so the page is
+                // loaded into a table (which closes the reader) before they are read.
+                System.Data.DataTable _dtUsers = new System.Data.DataTable();
+                _dtUsers.Load(_dtrDataReader);
                 TotalCount = System.Convert.ToInt32(_cmdCommand.Parameters["P_TOTAL_ROWS"].Value.ToString());
                 TotalActive = System.Convert.ToInt32(_cmdCommand.Parameters["P_TOTAL_ACTIVE"].Value.ToString());
                 TotalInactive = System.Convert.ToInt32(_cmdCommand.Parameters["P_TOTAL_INACTIVE"].Value.ToString());
                 TotalLocked = System.Convert.ToInt32(_cmdCommand.Parameters["P_TOTAL_LOCKED"].Value.ToString());
-                return _dtrDataReader;
+                return _dtUsers.CreateDataReader();
             }
             catch (Exception Exp)
             {
