@@ -53,6 +53,9 @@ namespace Core.Tests
             USERS_GROUPS_Collection groups = ApplicationBuilder.getGroupsByUsername("GRP_USER_A", 4402);
             Assert.Equal("GRP_Members", Assert.Single(groups).Groups.NAME);
             Assert.Equal(groupId, new USERS_GROUPS().LoadGroupIDByNameAndComID("GRP_USER_A", 4402));
+            Assert.Equal("GRP_USER_A", Assert.Single(new USERS_GROUPS_Collection(groupId)).USERNAME);
+            Assert.Equal("GRP_USER_A", Assert.Single(new USERS_GROUPS_Collection().GetGroupUsers(groupId, 4402).Tables[0].Rows.Cast<DataRow>())["USERNAME"]);
+            Assert.Equal("GRP_Members", Assert.Single(new USERS_GROUPS_Collection().GetUserGroups("GRP_USER_A").Tables[0].Rows.Cast<DataRow>())["NAME"]);
 
             membership.DeleteUserGroup();
             Assert.Empty(ApplicationBuilder.getGroupsByUsername("GRP_USER_A", 4402));

@@ -164,6 +164,10 @@ namespace Securities.DAL.DataBase
 						_USERNAME = _cmdCommand.Parameters.Add("P_USERNAME", MySqlDbType.VarChar);
 						_USERNAME.Direction = ParameterDirection.Input;
 						_USERNAME.Value =string.IsNullOrEmpty(UserName)?(object)DBNull.Value:UserName;
+
+                        _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", MySqlDbType.Int32);
+                        _CRG_COM_ID.Direction = ParameterDirection.Input;
+                        _CRG_COM_ID.Value = DBNull.Value;
                         
                         JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
 						_dataAdapter.SelectCommand = _cmdCommand; 
@@ -474,6 +478,26 @@ namespace Securities.DAL.DataBase
                         _CSR_GRP_ID = _cmdCommand.Parameters.Add("P_CSR_GRP_ID", MySqlDbType.Int32);
                         _CSR_GRP_ID.Direction = ParameterDirection.Input;
                         _CSR_GRP_ID.Value = iGroupID;
+
+                        _NAME = _cmdCommand.Parameters.Add("P_NAME", MySqlDbType.VarChar);
+                        _NAME.Direction = ParameterDirection.Input;
+                        _NAME.Value = DBNull.Value;
+
+                        DbParameter p_PAGE_SIZE = _cmdCommand.Parameters.Add("P_PAGE_SIZE", MySqlDbType.Int32);
+                        p_PAGE_SIZE.Direction = ParameterDirection.Input;
+                        p_PAGE_SIZE.Value = DBNull.Value;
+
+                        DbParameter p_PAGE_NO = _cmdCommand.Parameters.Add("P_PAGE_NO", MySqlDbType.Int32);
+                        p_PAGE_NO.Direction = ParameterDirection.Input;
+                        p_PAGE_NO.Value = DBNull.Value;
+
+                        DbParameter p_TOTAL_ROWS = _cmdCommand.Parameters.Add("P_TOTAL_ROWS", MySqlDbType.Int32);
+                        p_TOTAL_ROWS.Direction = ParameterDirection.Output;
+                        p_TOTAL_ROWS.Value = null;
+
+                        _USERNAME = _cmdCommand.Parameters.Add("P_USERNAME", MySqlDbType.VarChar);
+                        _USERNAME.Direction = ParameterDirection.Input;
+                        _USERNAME.Value = DBNull.Value;
                         
                         _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", MySqlDbType.Int32);
                         _CRG_COM_ID.Direction = ParameterDirection.Input;
@@ -515,6 +539,30 @@ namespace Securities.DAL.DataBase
 				_CSR_GRP_ID = _cmdCommand.Parameters.Add("P_CSR_GRP_ID", MySqlDbType.Int32); 
 				_CSR_GRP_ID.Direction = ParameterDirection.Input; 
 				_CSR_GRP_ID.Value = iGroupID;
+
+				_NAME = _cmdCommand.Parameters.Add("P_NAME", MySqlDbType.VarChar);
+				_NAME.Direction = ParameterDirection.Input;
+				_NAME.Value = DBNull.Value;
+
+				DbParameter p_PAGE_SIZE = _cmdCommand.Parameters.Add("P_PAGE_SIZE", MySqlDbType.Int32);
+				p_PAGE_SIZE.Direction = ParameterDirection.Input;
+				p_PAGE_SIZE.Value = DBNull.Value;
+
+				DbParameter p_PAGE_NO = _cmdCommand.Parameters.Add("P_PAGE_NO", MySqlDbType.Int32);
+				p_PAGE_NO.Direction = ParameterDirection.Input;
+				p_PAGE_NO.Value = DBNull.Value;
+
+				DbParameter p_TOTAL_ROWS = _cmdCommand.Parameters.Add("P_TOTAL_ROWS", MySqlDbType.Int32);
+				p_TOTAL_ROWS.Direction = ParameterDirection.Output;
+				p_TOTAL_ROWS.Value = null;
+
+				_USERNAME = _cmdCommand.Parameters.Add("P_USERNAME", MySqlDbType.VarChar);
+				_USERNAME.Direction = ParameterDirection.Input;
+				_USERNAME.Value = DBNull.Value;
+
+				_CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", MySqlDbType.Int32);
+				_CRG_COM_ID.Direction = ParameterDirection.Input;
+				_CRG_COM_ID.Value = DBNull.Value;
 
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
 				try
