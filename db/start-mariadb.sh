@@ -23,7 +23,7 @@ for _ in $(seq 1 100); do
   sleep 0.3
 done
 
-mariadb -S "$data/sock" -u root -e "CREATE DATABASE core; CREATE USER 'core'@'127.0.0.1' IDENTIFIED BY 'core-db-password'; GRANT ALL ON core.* TO 'core'@'127.0.0.1';"
+mariadb -S "$data/sock" -u root -e "CREATE DATABASE core; CREATE USER 'core'@'127.0.0.1' IDENTIFIED BY 'core-db-password'; GRANT ALL ON core.* TO 'core'@'127.0.0.1'; GRANT SELECT ON mysql.proc TO 'core'@'127.0.0.1';"
 for f in "$here"/mysql/*.sql; do
   mariadb -S "$data/sock" -u root core < "$f"
 done

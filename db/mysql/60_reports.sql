@@ -693,4 +693,17 @@ BEGIN
   ORDER BY h.PRINTING_DATE, h.ID;
 END //
 
+-- R2: a company's own report procedure, DBPK_<company symbol>_REPORTS_<code> (here the report
+-- RPT_BRANCH_PRINTS of the company R2CO), whose inputs REPORTS.GetReportParameter lists.
+-- It lists the prints made by the users of one branch between two dates.
+CREATE PROCEDURE DBPK_R2CO_REPORTS_RPT_BRANCH_PRINTS(
+  IN P_BRANCH INT, IN P_FROM DATE, IN P_TO DATE, IN P_LANG INT)
+BEGIN
+  SELECT h.CAM_RPT_CODE, h.USERNAME, h.PRINTING_DATE FROM CAM_REP_HISTORY h
+  JOIN CSR_USERS_BRANCHES ub ON ub.USERNAME = h.USERNAME AND ub.CRG_COM_ID = h.CRG_COM_ID
+  WHERE ub.CRG_BRN_ID = P_BRANCH
+    AND DATE(h.PRINTING_DATE) BETWEEN P_FROM AND P_TO
+  ORDER BY h.PRINTING_DATE, h.ID;
+END //
+
 DELIMITER ;

@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using CoreComponents.MiberaSecurityIntegration;
@@ -102,6 +105,10 @@ namespace Core.Tests
             REP_IMAGES image = Assert.Single(new REP_IMAGES_Collection(code));
             Assert.Equal("LOGO", image.REPORT_FIELD);
             Assert.Null(image.HIGHT);
+
+            // The shipped procedure DBPK_R2CO_REPORTS_RPT_BRANCH_PRINTS (db/mysql/60_reports.sql, created as root).
+            Hashtable derived = new REPORTS().GetReportParameter((int)ApplicationsEnum.iCore3, "r2co", "RPT_BRANCH_PRINTS");
+            Assert.Equal(new object[] { "P_BRANCH$Int32", "P_FROM$Date", "P_TO$Date" }, Enumerable.Range(0, derived.Count).Select(i => derived[i]));
         }
     }
 
@@ -174,6 +181,10 @@ namespace Core.Tests
             new REPORTS_HISTORY(0, new DateTime(2024, 2, 10), 1, 0, "reports_r5_anna", printed, Com).Insert();
             new REPORTS_HISTORY(0, new DateTime(2024, 2, 20), 1, 0, "reports_r5_omar", printed, Com).Insert();
             new REPORTS_HISTORY(0, new DateTime(2024, 3, 1), 1, 0, "reports_r5_late", printed, Com).Insert();
+            // The company's logo, found through the image's path formula; ReportViewer re-encodes it in <ReportManagerPath>/TempImages.
+            new Bitmap(40, 20).Save(Path.Combine(Path.GetTempPath(), "R5CO_logo.png"), ImageFormat.Png);
+            Directory.CreateDirectory(Path.Combine("reports", "TempImages"));
+            new REP_IMAGES(0, Path.Combine(Path.GetTempPath(), "||COMPANY_SYMBOL||_logo.png"), null, null, "", "LOGO", "RPT_PRINT_HISTORY", Com).Insert();
 
             REP_PARAMS_Collection values = ApplicationBuilder.getReportsParams("RPT_PRINT_HISTORY", Com);
             values[0].DEFAULT_FROM = printed;
@@ -190,6 +201,7 @@ namespace Core.Tests
             Assert.Contains("\treports_r5_anna\t", text);
             Assert.Contains("\treports_r5_omar\t", text);
             Assert.DoesNotContain("reports_r5_late", text);
+            Assert.Matches(@"\treports_r5_anna\t.*\t\[[1-9][0-9]* bytes\]\r?\n", text);
 
             viewer.PrintReport(data, Company, null, "Reports R5 printer");
             Assert.Contains(ReportDocument.PrintedJobs, job => job.StartsWith("Printer: Reports R5 printer\t") && job.Contains("RPT_PRINT_HISTORY.rpt"));

@@ -653,9 +653,9 @@ namespace Modules.DAL.DataBase
                     {
                         // The comparison is case-insensitive, so p_lang and P_Lang are excluded as
                         // well.
-                        if (Parameter.ParameterName.ToUpper() != "P_LANG")
+                        if (Parameter.ParameterName.TrimStart('@').ToUpper() != "P_LANG")
                         {
-                            hs.Add(Count, Parameter.ParameterName + "$" + Parameter.MySqlDbType);
+                            hs.Add(Count, Parameter.ParameterName.TrimStart('@') + "$" + Parameter.MySqlDbType);
                             Count++;
                         }
                     }

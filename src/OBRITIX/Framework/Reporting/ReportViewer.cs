@@ -590,7 +590,7 @@ namespace OBRITIX.Framework.Reporting
 
             // The temp file name is the source file name alone, so two concurrent reports using
             // the same image name share one temp path.
-            string imgTemp = ConfigurationManager.AppSettings["ReportManagerPath"] + "\\TempImages\\" + Path.GetFileName(ImagePath);
+            string imgTemp = Path.Combine(ConfigurationManager.AppSettings["ReportManagerPath"], "TempImages", Path.GetFileName(ImagePath));
 
             SaveTempImage(imgTemp, objNewBitmap);
 
