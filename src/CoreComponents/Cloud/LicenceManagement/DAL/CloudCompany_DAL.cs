@@ -289,10 +289,9 @@ namespace CoreComponents.Cloud.LicenceManagement.DAL
             _cmdCommand.CommandType = CommandType.StoredProcedure;
             _cmdCommand.CommandText = "DBPK_CLOUD_CORE.CLOUD_TEMPLATE_USERS_UPDATE";
 
-            // P_ID is an output parameter here too, so the ID being updated is not sent as input;
-            // the procedure must find the row some other way.
+            // P_ID is sent as input so the procedure can find the row being updated.
             _ID = _cmdCommand.Parameters.Add("P_ID", OracleDbType.Int32);
-            _ID.Direction = ParameterDirection.Output;
+            _ID.Direction = ParameterDirection.Input;
             _ID.Value = ID;
 
             _CRG_COM_ID = _cmdCommand.Parameters.Add("P__TEMPLATE_ID", OracleDbType.Int32);
@@ -347,6 +346,11 @@ namespace CoreComponents.Cloud.LicenceManagement.DAL
             _MODIFIED_BY.Direction = ParameterDirection.Input;
             _MODIFIED_BY.Value = MODIFIED_BY != null ? (object)MODIFIED_BY : System.DBNull.Value;
 
+            _ERR_MSG = _cmdCommand.Parameters.Add("P_ERR_MSG", OracleDbType.Char);
+            _ERR_MSG.Direction = ParameterDirection.Output;
+            _ERR_MSG.Size = 200;
+            _ERR_MSG.Value = null;
+
             UtilitiesDAL.ProcessConnection(_conConnection);
             _cmdCommand.BindByName = true;
 
@@ -354,8 +358,7 @@ namespace CoreComponents.Cloud.LicenceManagement.DAL
             // Parameter values stay readable on the command after the connection closes, which the
             // message read below relies on.
             _conConnection.Close();
-            // P_ERR_MSG is read here, but this method never adds a parameter of that name, so the
-            // lookup depends on the collection behaviour rather than on anything bound above.
+            // P_ERR_MSG is the output parameter bound above.
             strMsg = UtilitiesDAL.GetOutputParameter(_cmdCommand.Parameters["P_ERR_MSG"].Value);
         }
 
