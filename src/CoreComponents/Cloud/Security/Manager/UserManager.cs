@@ -93,7 +93,7 @@ namespace CoreComponents.Cloud.Security.Manager
                     UsersInfo.SendEmailToUser(true, user.NAME, EmployeeUserName, user.USERNAME, CRYPTO.Decrypt(user.PASSWORD.Trim()), EmailsPath);
                 }
 
-                return addResult;
+                return true;
             }
             ErrMsg = "Email Already Exisist";
 
@@ -145,7 +145,7 @@ namespace CoreComponents.Cloud.Security.Manager
                     UsersInfo.SendEmailToUser(true, user.NAME, EmployeeUserName, user.USERNAME, CRYPTO.Decrypt(user.PASSWORD.Trim()), EmailsPath);
                 }
 
-                return addResult;
+                return true;
             }
             ErrMsg = "Email Already Exist";
 
