@@ -919,7 +919,7 @@ namespace CoreComponents.OBRITIX.Framework.JalvoTro.DAL_SQL
             _conConnection.ConnectionString = _ConnectionString;
             _cmdCommand.Connection = _conConnection;
             _cmdCommand.CommandType = System.Data.CommandType.Text;
-            _cmdCommand.CommandText = "select " + valueField + "," + textField + " from " + table + " where upper(" + textField + ") like upper(@keyword) and ROWNUM <= 50 order by 2";
+            _cmdCommand.CommandText = "select " + valueField + "," + textField + " from " + table + " where upper(" + textField + ") like upper(@keyword) order by 2 limit 50";
             _cmdCommand.Parameters.AddWithValue("@keyword", keyword.Trim() + "%");
             global::JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
             _dataAdapter.SelectCommand = _cmdCommand;
@@ -946,7 +946,7 @@ namespace CoreComponents.OBRITIX.Framework.JalvoTro.DAL_SQL
             _conConnection.ConnectionString = _ConnectionString;
             _cmdCommand.Connection = _conConnection;
             _cmdCommand.CommandType = System.Data.CommandType.Text;
-            _cmdCommand.CommandText = "select " + valueField + "," + textField + " from " + table + " where upper(" + textField + ") like upper(@keyword) and " + filter + " and ROWNUM <= 50 order by 2";
+            _cmdCommand.CommandText = "select " + valueField + "," + textField + " from " + table + " where upper(" + textField + ") like upper(@keyword) and " + filter + " order by 2 limit 50";
             _cmdCommand.Parameters.AddWithValue("@keyword", keyword.Trim() + "%");
             global::JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
             _dataAdapter.SelectCommand = _cmdCommand;
