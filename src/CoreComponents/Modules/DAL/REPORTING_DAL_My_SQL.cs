@@ -360,10 +360,11 @@ namespace CoreComponents.Modules.DAL
             }
 
             // The password is taken from after "password=" up to the next ';'. The key is matched
-            // in any case, but the value must be followed by a ';'; otherwise the search below
-            // fails and throws.
+            // in any case, and the value ends at the next ';' or at the end of the string.
             int pw = conn.ToLower().IndexOf("password=") + 9;
             int nextIndex = conn.IndexOf(";", pw);
+            if (nextIndex < 0)
+                nextIndex = conn.Length;
             string pass = conn.Substring(pw, nextIndex - pw);
             string decryptedPass = CRYPTO.Decrypt(pass);
             // Replace swaps every place the encrypted text appears in the string, not only the
