@@ -63,21 +63,25 @@ namespace CoreComponents.Modules.DAL
             _CAM_SMU_ID.Direction = ParameterDirection.Input;
             _CAM_SMU_ID.Value = CAM_SMU_ID;
 
-            // ProcessConnection is expected to open the connection; ExecuteNonQuery needs an open
-            // connection.
-            JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
-            // With BindByName, parameters match the procedure by name rather than by the order
-            // they were added.
-            _cmdCommand.BindByName = true;
-            _cmdCommand.ExecuteNonQuery();
+            try
+            {
+                // ProcessConnection is expected to open the connection; ExecuteNonQuery needs an open
+                // connection.
+                JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
+                // With BindByName, parameters match the procedure by name rather than by the order
+                // they were added.
+                _cmdCommand.BindByName = true;
+                _cmdCommand.ExecuteNonQuery();
 
-            // Reads the identifier the procedure returned. A null output makes ToString give an
-            // empty string, and Convert.ToInt32 then throws.
-            tmpResult = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
-
-            // Close is reached only on success; if execution throws, the connection is not closed
-            // here.
-            _conConnection.Close();
+                // Reads the identifier the procedure returned. A null output makes ToString give an
+                // empty string, and Convert.ToInt32 then throws.
+                tmpResult = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
+            }
+            finally
+            {
+                // Close runs whether execution succeeds or throws.
+                _conConnection.Close();
+            }
 
             return tmpResult;
 
@@ -97,11 +101,16 @@ namespace CoreComponents.Modules.DAL
             _ID.Direction = ParameterDirection.Input;
             _ID.Value = ID;
 
-            JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
-            _cmdCommand.BindByName = true;
-            _cmdCommand.ExecuteNonQuery();
-
-            _conConnection.Close();
+            try
+            {
+                JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
+                _cmdCommand.BindByName = true;
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
 
         }
 
@@ -125,24 +134,33 @@ namespace CoreComponents.Modules.DAL
             _RefCursor.Direction = ParameterDirection.Output;
             _RefCursor.Value = null;
 
-            JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
-            _cmdCommand.BindByName = true;
-            _dtrDataReader = _cmdCommand.ExecuteReader();
-            // With no matching row, the ref arguments keep their input values, so the caller sees
-            // no change and gets no error.
-            if (_dtrDataReader.HasRows)
+            _dtrDataReader = null;
+            try
             {
-                _dtrDataReader.Read();
-                // Convert.ToInt32 throws on a DBNull column, so each column must be non-null in
-                // the returned row.
-                ID = Convert.ToInt32(_dtrDataReader["ID"]);
-                CAM_TEMPLATE_ID = Convert.ToInt32(_dtrDataReader["CAM_TEMPLATE_ID"]);
-                CAM_APP_ID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]);
-                CAM_SMU_ID = Convert.ToInt32(_dtrDataReader["CAM_SMU_ID"]);
+                JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
+                _cmdCommand.BindByName = true;
+                _dtrDataReader = _cmdCommand.ExecuteReader();
+                // With no matching row, the ref arguments keep their input values, so the caller sees
+                // no change and gets no error.
+                if (_dtrDataReader.HasRows)
+                {
+                    _dtrDataReader.Read();
+                    // Convert.ToInt32 throws on a DBNull column, so each column must be non-null in
+                    // the returned row.
+                    ID = Convert.ToInt32(_dtrDataReader["ID"]);
+                    CAM_TEMPLATE_ID = Convert.ToInt32(_dtrDataReader["CAM_TEMPLATE_ID"]);
+                    CAM_APP_ID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]);
+                    CAM_SMU_ID = Convert.ToInt32(_dtrDataReader["CAM_SMU_ID"]);
+                }
             }
-
-            _dtrDataReader.Close();
-            _conConnection.Close();
+            finally
+            {
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                }
+                _conConnection.Close();
+            }
 
         }
 
@@ -213,11 +231,16 @@ namespace CoreComponents.Modules.DAL
             _CAM_SMU_ID.Direction = ParameterDirection.Input;
             _CAM_SMU_ID.Value = CAM_SMU_ID;
 
-            JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
-            _cmdCommand.BindByName = true;
-            _cmdCommand.ExecuteNonQuery();
-
-            _conConnection.Close();
+            try
+            {
+                JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
+                _cmdCommand.BindByName = true;
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
         #endregion
 
