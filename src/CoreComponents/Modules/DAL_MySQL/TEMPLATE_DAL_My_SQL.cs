@@ -522,6 +522,8 @@ namespace CoreComponents.Modules.DAL_MySQL
                 {
                     throw new Exception(ErrMsg.ToString());
                 }
+                _conConnection.Close();
+                _cmdCommand.Dispose();
             }
             catch (Exception exc)
             {
@@ -535,8 +537,8 @@ namespace CoreComponents.Modules.DAL_MySQL
         }
 
         /// <summary>
-        /// This updates the system menus and reports. Errors during the call are not rethrown, and
-        /// ErrMsg is filled afterwards in every case.
+        /// This updates the system menus and reports. Errors during the call are logged and
+        /// rethrown, and ErrMsg is filled after a successful call.
         /// </summary>
         public void UpdateSysmtemMenu(string username, int CSR_GRP_ID, int ID, int companyId, string systemMenusSelected,
            string reportsXml, ref string ErrMsg)
@@ -588,9 +590,10 @@ namespace CoreComponents.Modules.DAL_MySQL
                 string esto = exc.Message;
                 _conConnection.Close();
                 _cmdCommand.Dispose();
+                throw new Exception(LogLibrary.WriteErrorLog(exc), exc.InnerException);
             }
-            // The catch above does not rethrow, so this line runs after both a successful call and
-            // a failed one, and ErrMsg takes whatever the output parameter holds at that point.
+            // The catch above rethrows, so this line runs only after a successful call, and ErrMsg
+            // takes whatever the output parameter holds at that point.
             ErrMsg = _cmdCommand.Parameters["P_ERR_MSG"].Value.ToString();
             _conConnection.Close();
 
