@@ -33,7 +33,7 @@ namespace CoreComponents.Modules.DAL_SQL
 
           _cmdCommand.Connection = _conConnection; 
           _cmdCommand.CommandType = CommandType.StoredProcedure; 
-          _cmdCommand.CommandText = "TEMPLATE_INSERT"; 
+          _cmdCommand.CommandText = "CAM_TEMPLATES_MENU_INSERT"; 
 
           // @ID is declared Output, so the ID passed in is never sent to the procedure.
           _ID = _cmdCommand.Parameters.Add("@ID", SqlDbType.Int); 
