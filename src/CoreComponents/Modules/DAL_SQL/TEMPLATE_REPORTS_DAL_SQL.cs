@@ -179,7 +179,7 @@ namespace CoreComponents.Modules.DAL_SQL
 
           _cmdCommand.Connection = _conConnection; 
           _cmdCommand.CommandType = CommandType.StoredProcedure; 
-          _cmdCommand.CommandText = "CAM_TEMPLATES_MENU_UPDATE"; 
+          _cmdCommand.CommandText = "CAM_TEMPLATE_REPORTS_UPDATE"; 
 
           _ID = _cmdCommand.Parameters.Add("@ID", SqlDbType.Int); 
           _ID.Direction = ParameterDirection.Input; 
