@@ -55,8 +55,8 @@ namespace CoreComponents.Organizations.DAL_SQL
 
             _URL = _cmdCommand.Parameters.Add("@URL", SqlDbType.VarChar);
             _URL.Direction = ParameterDirection.Input;
-            // URL has no null check, so a null URL leaves the value null rather than DBNull.Value.
-            _URL.Value = URL;
+            // A null URL is sent as DBNull.Value.
+            _URL.Value = URL != null ? (object)URL : DBNull.Value;
 
             _CRG_COM_ID = _cmdCommand.Parameters.Add("@CRG_COM_ID", SqlDbType.Int);
             _CRG_COM_ID.Direction = ParameterDirection.Input;
@@ -109,7 +109,7 @@ namespace CoreComponents.Organizations.DAL_SQL
 
             _URL = _cmdCommand.Parameters.Add("@URL", SqlDbType.VarChar);
             _URL.Direction = ParameterDirection.Input;
-            _URL.Value = URL;
+            _URL.Value = URL != null ? (object)URL : DBNull.Value;
 
             _CRG_COM_ID = _cmdCommand.Parameters.Add("@CRG_COM_ID", SqlDbType.Int);
             _CRG_COM_ID.Direction = ParameterDirection.Input;
