@@ -119,8 +119,7 @@ namespace CoreComponents.Securities.BLL
         {
             try
             {
-                // The reader is closed only when something throws. On normal completion it stays
-                // open for the caller or the data layer to release.
+                // The reader is closed once the rows are read, or when something throws.
                 while (_dtrDataReader.Read())
                 {
                     int _ID = Convert.ToInt32(_dtrDataReader["ID"]);
@@ -141,6 +140,14 @@ namespace CoreComponents.Securities.BLL
                 // The rethrow keeps the message and inner exception but drops the original
                 // exception type and stack trace.
                 throw new Exception(ex.Message, ex.InnerException);
+            }
+            finally
+            {
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                    _dtrDataReader.Dispose();
+                }
             }
         }
         /// <summary>
@@ -169,6 +176,14 @@ namespace CoreComponents.Securities.BLL
                     _dtrDataReader.Dispose();
                 }
                 throw new Exception(ex.Message, ex.InnerException);
+            }
+            finally
+            {
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                    _dtrDataReader.Dispose();
+                }
             }
         }
         /// <summary>
@@ -199,6 +214,14 @@ namespace CoreComponents.Securities.BLL
                 }
                 throw new Exception(ex.Message, ex.InnerException);
             }
+            finally
+            {
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                    _dtrDataReader.Dispose();
+                }
+            }
         }
         /// <summary>
         /// Same column layout as the withheld-report fill, so granted and withheld reports look
@@ -228,6 +251,14 @@ namespace CoreComponents.Securities.BLL
                 }
                 throw new Exception(ex.Message, ex.InnerException);
             }
+            finally
+            {
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                    _dtrDataReader.Dispose();
+                }
+            }
         }
         /// <summary>
         /// Used for granted applications. Its reading matches FillUnAuthList, and only the source
@@ -254,6 +285,14 @@ namespace CoreComponents.Securities.BLL
                     _dtrDataReader.Dispose();
                 }
                 throw new Exception(ex.Message, ex.InnerException);
+            }
+            finally
+            {
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                    _dtrDataReader.Dispose();
+                }
             }
         }
     }
