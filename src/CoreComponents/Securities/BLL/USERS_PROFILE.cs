@@ -70,8 +70,7 @@ namespace CoreComponents.Securities.BLL
         }
 
         /// <summary>
-        /// The reader is closed here only when an exception is thrown. On success it is left open
-        /// for the caller.
+        /// The reader is closed here, both on success and when an exception is thrown.
         /// </summary>
         private void FillList(IDataReader _dtrDataReader)
         {
@@ -91,6 +90,8 @@ namespace CoreComponents.Securities.BLL
                     int crgComID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"] != DBNull.Value ? _dtrDataReader["CRG_COM_ID"] : 0);
                     this.Add(new PROFILES(num, name, name2, companyName, creationDate, createdBy, crgComID));
                 }
+                _dtrDataReader.Close();
+                _dtrDataReader.Dispose();
             }
             catch (Exception ex)
             {
@@ -121,6 +122,8 @@ namespace CoreComponents.Securities.BLL
                     int csrProfId = Convert.ToInt32(_dtrDataReader["CSR_PROF_ID"]);
                     this.Add(new PROFILES(num1, num2, num3, num4, num5, language, csrProfId));
                 }
+                _dtrDataReader.Close();
+                _dtrDataReader.Dispose();
             }
             catch (Exception ex)
             {
@@ -142,6 +145,8 @@ namespace CoreComponents.Securities.BLL
                     int num = Convert.ToInt32(_dtrDataReader["ID"]);
                     this.Add(new PROFILES(name, num));
                 }
+                _dtrDataReader.Close();
+                _dtrDataReader.Dispose();
             }
             catch (Exception ex)
             {
