@@ -450,8 +450,8 @@ namespace CoreComponents.Securities.DAL
 
 
         /// <summary>
-        /// Removes the grant of report CODE from group GRP_ID. It returns nothing, and the error
-        /// outputs are bound but never read here, so only a provider exception reaches the caller.
+        /// Removes the grant of report CODE from group GRP_ID. It returns nothing, and an error
+        /// message from the procedure is thrown as an exception, as in the loaders.
         /// </summary>
         public void Remove(int GRP_ID,string CODE)
         {
@@ -497,6 +497,11 @@ namespace CoreComponents.Securities.DAL
                         UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.BindByName = true;
                         _cmdCommand.ExecuteNonQuery();
+                        string _Error = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+                        if (_Error != null && _Error != "null")
+                        {
+                            throw new Exception(_Error);
+                        }
                         // The using block would also close the connection. This explicit call just
                         // closes it before disposal.
                         _conConnection.Close();
