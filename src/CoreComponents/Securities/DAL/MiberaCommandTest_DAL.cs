@@ -38,8 +38,8 @@ namespace CoreComponents.Securities.DAL
         private OracleConnection _conConnection = new OracleConnection();
 
         /// <summary>
-        /// A single command instance serves the object's whole lifetime, so every call adds a
-        /// further P_REF_CURSOR parameter to the same collection.
+        /// LoadAll replaces this command instance on each call, so its parameters start empty
+        /// every time.
         /// </summary>
         private MiberaCommand _cmdCommand = new MiberaCommand();
         private System.Data.Common.DbDataReader _dtrDataReader;
@@ -50,6 +50,7 @@ namespace CoreComponents.Securities.DAL
         {
             List<TestClass> lsTmp = new List<TestClass>();
             TestClass Tmp = new TestClass();
+            _cmdCommand = new MiberaCommand();
             _cmdCommand.ConnectionString = _ConnectionString;
             _cmdCommand.CommandType = CommandType.StoredProcedure;
             _cmdCommand.CommandText = "DBPKG_CORE_MODULES.TEMPLATE_LOAD_ALL";
