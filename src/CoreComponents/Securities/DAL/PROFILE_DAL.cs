@@ -825,6 +825,7 @@ namespace CoreComponents.Securities.DAL
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.NVarchar2);
                         _ERR_CODE.Direction = ParameterDirection.Output;
                         _ERR_CODE.Value = null;
+                        _ERR_CODE.Size = 200;
 
                         // This procedure's error output uses NVarchar2 with a 200-character
                         // buffer, so a longer message cannot be returned in full.
