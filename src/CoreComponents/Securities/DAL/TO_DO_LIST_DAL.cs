@@ -150,8 +150,8 @@ namespace CoreComponents.Securities.DAL
         int ID = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
         strMSG = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
 
-        // Cleanup only happens on success. A failure leaves the connection to the catch block,
-        // which does not close it.
+        // Cleanup on success happens here. A failure leaves the connection to the catch block,
+        // which closes it.
         _conConnection.Close();
         _conConnection.Dispose();
         _cmdCommand.Dispose();
@@ -161,6 +161,9 @@ namespace CoreComponents.Securities.DAL
       }
       catch (Exception ex)
       {
+        _conConnection.Close();
+        _conConnection.Dispose();
+        _cmdCommand.Dispose();
 
         // The rethrown exception carries only the text returned by the log call, and the original
         // exception is not attached.
@@ -300,13 +303,12 @@ namespace CoreComponents.Securities.DAL
         P_DESCRIPTION.Direction = ParameterDirection.Input;
         P_DESCRIPTION.Value = DESCRIPTION;
 
-        // START_DATE and END_DATE go in as Varchar2 here but as TimeStamp on insert, so their text
-        // form depends on how the provider converts a DateTime.
-        P_START_DATE = _cmdCommand.Parameters.Add("P_START_DATE", OracleDbType.Varchar2);
+        // START_DATE and END_DATE go in as TimeStamp, as on insert.
+        P_START_DATE = _cmdCommand.Parameters.Add("P_START_DATE", OracleDbType.TimeStamp);
         P_START_DATE.Direction = ParameterDirection.Input;
         P_START_DATE.Value = START_DATE;
 
-        P_END_DATE = _cmdCommand.Parameters.Add("P_END_DATE", OracleDbType.Varchar2);
+        P_END_DATE = _cmdCommand.Parameters.Add("P_END_DATE", OracleDbType.TimeStamp);
         P_END_DATE.Direction = ParameterDirection.Input;
         P_END_DATE.Value = END_DATE;
 
