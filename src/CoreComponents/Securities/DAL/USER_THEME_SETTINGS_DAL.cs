@@ -107,12 +107,11 @@ namespace CoreComponents.Securities.DAL
                 if (_dtrDataReader.HasRows)
                 {
                     _dtrDataReader.Read();
-                    // A direct string cast throws InvalidCastException on a DBNull column. The
-                    // skins and settings loaders use ToString, which turns a DBNull into an empty
-                    // string.
-                    TOP_MENU_COLOR = (string)_dtrDataReader["TOP_MENU_COLOR"];
-                    SIDE_MENU_COLOR = (string)_dtrDataReader["SIDE_MENU_COLOR"];
-                    BACKGROUND_COLOR = (string)_dtrDataReader["BACKGROUND_COLOR"];
+                    // ToString turns a DBNull column into an empty string, as in the skins and
+                    // settings loaders.
+                    TOP_MENU_COLOR = _dtrDataReader["TOP_MENU_COLOR"].ToString();
+                    SIDE_MENU_COLOR = _dtrDataReader["SIDE_MENU_COLOR"].ToString();
+                    BACKGROUND_COLOR = _dtrDataReader["BACKGROUND_COLOR"].ToString();
                 }
 
 
