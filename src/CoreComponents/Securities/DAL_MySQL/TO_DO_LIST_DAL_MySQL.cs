@@ -152,6 +152,10 @@ namespace CoreComponents.Securities.DAL_MySQL
             }
             catch (Exception ex)
             {
+                _conConnection.Close();
+                _conConnection.Dispose();
+                _cmdCommand.Dispose();
+
                 // The failure is logged, then rethrown as a new exception whose message is the
                 // text returned by WriteErrorLog. The original exception is not attached as the
                 // inner exception.
