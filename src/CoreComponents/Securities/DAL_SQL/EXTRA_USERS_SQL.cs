@@ -67,10 +67,12 @@ namespace CoreComponents.Securities.DAL_SQL
 
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", SqlDbType.VarChar);
                 _ERR_CODE.Direction = ParameterDirection.Output;
+                _ERR_CODE.Size = 200;
                 _ERR_CODE.Value = null;
 
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", SqlDbType.VarChar);
                 _ERR_MSG.Direction = ParameterDirection.Output;
+                _ERR_MSG.Size = 200;
                 _ERR_MSG.Value = null; ;
 
                 _LOGEDINUSER = _cmdCommand.Parameters.Add("P_CSR_USERNAME", SqlDbType.VarChar);
@@ -123,10 +125,12 @@ namespace CoreComponents.Securities.DAL_SQL
 
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", SqlDbType.VarChar); ;
                 _ERR_CODE.Direction = ParameterDirection.Output;
+                _ERR_CODE.Size = 200;
                 _ERR_CODE.Value = null;
 
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", SqlDbType.VarChar); 
                 _ERR_MSG.Direction = ParameterDirection.Output;
+                _ERR_MSG.Size = 200;
                 _ERR_MSG.Value = null;
 
                 _USERNAME = _cmdCommand.Parameters.Add("P_USERNAME", SqlDbType.VarChar);
@@ -181,10 +185,12 @@ namespace CoreComponents.Securities.DAL_SQL
 
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", SqlDbType.VarChar);
                 _ERR_CODE.Direction = ParameterDirection.Output;
+                _ERR_CODE.Size = 200;
                 _ERR_CODE.Value = ERR_CODE;
 
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", SqlDbType.VarChar);
                 _ERR_MSG.Direction = ParameterDirection.Output;
+                _ERR_MSG.Size = 200;
                 _ERR_MSG.Value = ERR_MSG;
 
                 _EXTRA_USER_NAME = _cmdCommand.Parameters.Add("P_USERNAME_EXTERNAL", SqlDbType.VarChar);
@@ -258,10 +264,12 @@ namespace CoreComponents.Securities.DAL_SQL
 
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", SqlDbType.VarChar);
                 _ERR_CODE.Direction = ParameterDirection.Output;
+                _ERR_CODE.Size = 200;
                 _ERR_CODE.Value = ERR_CODE;
 
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", SqlDbType.VarChar);
                 _ERR_MSG.Direction = ParameterDirection.Output;
+                _ERR_MSG.Size = 200;
                 _ERR_MSG.Value = ERR_MSG; ;
 
                 _ID = _cmdCommand.Parameters.Add("P_ID", SqlDbType.Int);
@@ -376,10 +384,12 @@ namespace CoreComponents.Securities.DAL_SQL
 
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", SqlDbType.VarChar);
                 _ERR_CODE.Direction = ParameterDirection.Output;
+                _ERR_CODE.Size = 200;
                 _ERR_CODE.Value = null; ;
 
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", SqlDbType.VarChar);
                 _ERR_MSG.Direction = ParameterDirection.Output;
+                _ERR_MSG.Size = 200;
                 _ERR_MSG.Value = null; ;
 
                 _EXTRAPARTY = _cmdCommand.Parameters.Add("P_EXTERNAL_PARTY_VAL", SqlDbType.Int);
