@@ -599,7 +599,7 @@ namespace JalvoTro.BLL.ActiveDirectory
             else
             {
                 USERS_GROUPS_DAL_SQL OUSERS_GROUPS_DAL = new USERS_GROUPS_DAL_SQL();
-                return OUSERS_GROUPS_DAL.LoadGroupUsers(iGroupID, 1000000, 1, out Rows, CRG_COM_ID);
+                return OUSERS_GROUPS_DAL.LoadGroupUsers(iGroupID, 1000000, 1, out Rows, COM_ID);
             }
 
         }
