@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Linq;
+using System.Security.Cryptography;
 using JalvoTro.DAL.ActiveDirectory;
 using Securities.BLL;
 using Securities.DAL.DataBase;
@@ -489,8 +490,8 @@ namespace JalvoTro.BLL.ActiveDirectory
 						var companies = CoreComponents.MiberaSecurityIntegration.Companies.getBranches(intComID, null, 1);
 
 						var dn = ConfigurationManager.AppSettings["Domain"];
-						strPassword = string.IsNullOrEmpty(ConfigurationManager.AppSettings["DefaultPwd"].ToString())
-							? strADUsername.Substring(0, 1) + strADUsername.Substring(strADUsername.Length - 1) + "@" + dn + "2019"
+						strPassword = string.IsNullOrEmpty(ConfigurationManager.AppSettings["DefaultPwd"])
+							? GenerateRandomPassword()
 							: ConfigurationManager.AppSettings["DefaultPwd"];
 						strPassword = OBRITIX.Framework.Common.CRYPTO.Encrypt(strPassword);
 						strEmail = strADUsername + "@" + dn;
@@ -612,8 +613,7 @@ namespace JalvoTro.BLL.ActiveDirectory
 							objUser.MiddleInitial = "";
 							objUser.Mobile = "";
 							objUser.OfficePhone = "";
-							objUser.Password = ADAddUsername.Substring(0, 1) + ADAddUsername.Substring(ADAddUsername.Length - 1) + "@" +
-											   ConfigurationManager.AppSettings["Domain"] + "2019";
+							objUser.Password = GenerateRandomPassword();
 							objUser.PostalAddress = "";
 							objUser.ResidentialAddress = "";
 							objUser.Title = "";
@@ -676,6 +676,17 @@ namespace JalvoTro.BLL.ActiveDirectory
 			}
 
 			Dest.AcceptChanges();
+		}
+
+		private static string GenerateRandomPassword()
+		{
+			var bytes = new byte[18];
+			using (var rng = new RNGCryptoServiceProvider())
+			{
+				rng.GetBytes(bytes);
+			}
+
+			return "Aa1!" + Convert.ToBase64String(bytes);
 		}
 
 		public static void ResetPassword(string Username, string NewPassword, ref string strMSG)
