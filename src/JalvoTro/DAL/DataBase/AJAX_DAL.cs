@@ -22,7 +22,7 @@ namespace JalvoTro.DAL.DataBase
             _conConnection.ConnectionString = _ConnectionString;
             _cmdCommand.Connection = _conConnection;
             _cmdCommand.CommandType = CommandType.Text;
-            _cmdCommand.CommandText = "select " + valueField + "," + textField + " from " + table + " where upper(" + textField + ") like upper('" + keyword.Trim().Replace("'","''") + "%') and ROWNUM <= 50 order by 2";
+            _cmdCommand.CommandText = "select * from (select " + valueField + "," + textField + " from " + table + " where upper(" + textField + ") like upper('" + keyword.Trim().Replace("'","''") + "%') order by 2) where ROWNUM <= 50";
             UtilitiesDAL.ProcessConnection(_conConnection);
             _dataAdapter.SelectCommand = _cmdCommand;
             _dataAdapter.Fill(data, table);
@@ -39,7 +39,7 @@ namespace JalvoTro.DAL.DataBase
             _conConnection.ConnectionString = _ConnectionString;
             _cmdCommand.Connection = _conConnection;
             _cmdCommand.CommandType = CommandType.Text;
-            _cmdCommand.CommandText = "select " + valueField + "," + textField + " from " + table + " where upper(" + textField + ") like upper('" + keyword.Trim().Replace("'", "''") + "%') and " + filter + " and ROWNUM <= 50 order by 2";
+            _cmdCommand.CommandText = "select * from (select " + valueField + "," + textField + " from " + table + " where upper(" + textField + ") like upper('" + keyword.Trim().Replace("'", "''") + "%') and " + filter + " order by 2) where ROWNUM <= 50";
             UtilitiesDAL.ProcessConnection(_conConnection);
             _dataAdapter.SelectCommand = _cmdCommand;
             _dataAdapter.Fill(data, table);
