@@ -162,9 +162,8 @@ namespace Modules.BLL
                     String strName = _dtrDataReader["REPORT_NAME"] != DBNull.Value ? _dtrDataReader["REPORT_NAME"].ToString() : string.Empty;
                     String strName2 = _dtrDataReader["REPORT_NAME2"] != DBNull.Value ? _dtrDataReader["REPORT_NAME2"].ToString() : string.Empty;
                     Int32 intReportOrd = Convert.ToInt32(_dtrDataReader["REPORT_ORDER"]);
-                    // A NULL CRG_COM_ID becomes an empty string, and Convert.ToInt32 throws a
-                    // FormatException on that, which the catch below turns into a plain Exception.
-                    Int32 intReportID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"] != DBNull.Value ? _dtrDataReader["CRG_COM_ID"].ToString() : string.Empty);
+                    // A NULL CRG_COM_ID is read as 0.
+                    Int32 intReportID = _dtrDataReader["CRG_COM_ID"] != DBNull.Value ? Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]) : 0;
                     this.Add(new REPORTS_MENUS(strCode, strName, strName2, intReportOrd, intReportID));
                 }
                 _dtrDataReader.Close();
@@ -192,9 +191,8 @@ namespace Modules.BLL
                 String strName = _dtrDataReader["REPORT_NAME"] != DBNull.Value ? _dtrDataReader["REPORT_NAME"].ToString() : string.Empty;
                 String strName2 = _dtrDataReader["REPORT_NAME2"] != DBNull.Value ? _dtrDataReader["REPORT_NAME2"].ToString() : string.Empty;
                 Int32 intReportOrd = Convert.ToInt32(_dtrDataReader["REPORT_ORDER"]);
-                // A NULL CRG_COM_ID turns into an empty string, which Convert.ToInt32 cannot parse
-                // and throws on.
-                Int32 intReportID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"] != DBNull.Value ? _dtrDataReader["CRG_COM_ID"].ToString() : string.Empty);
+                // A NULL CRG_COM_ID is read as 0.
+                Int32 intReportID = _dtrDataReader["CRG_COM_ID"] != DBNull.Value ? Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]) : 0;
                 this.Add(new REPORTS_MENUS(strCode, strName, strName2, intReportOrd, intReportID));
             }
 
