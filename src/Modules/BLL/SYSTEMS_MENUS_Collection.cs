@@ -123,9 +123,9 @@ namespace Modules.BLL
             if (!cacheEnabeld)
             {
                 // For example, application 5, user "u1", company 3 and language 1 give
-                // "LoadAutorizedMenuApplication(5)Username(u1)31". Company and language are
-                // written back to back with no separator.
-                string rawKey = string.Format("LoadAutorizedMenuApplication({0})Username({1}){2}{3}", CAM_APP_ID, strUserName, CompanyID, Lang_Id);
+                // "LoadAutorizedMenuApplication(5)Username(u1)3-1". Company and language are
+                // separated by a dash.
+                string rawKey = string.Format("LoadAutorizedMenuApplication({0})Username({1}){2}-{3}", CAM_APP_ID, strUserName, CompanyID, Lang_Id);
                 // The as-cast yields null both when the key is missing and when the entry holds
                 // another type, and either case reloads from the database.
                 SYSTEMS_MENUS_Collection oCache = this.GetCacheItem(rawKey) as SYSTEMS_MENUS_Collection;
