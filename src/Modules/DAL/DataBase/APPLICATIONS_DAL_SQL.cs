@@ -241,6 +241,11 @@ namespace Modules.DAL.DataBase
                     throw sqlExc;
                 }
             }
+            finally
+            {
+                _conConnection.Close();
+                _conConnection.Dispose();
+            }
 
             return result;
         }
