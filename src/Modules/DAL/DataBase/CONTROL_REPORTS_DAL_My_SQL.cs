@@ -220,8 +220,8 @@ namespace Modules.DAL.DataBase
 
                         _cmdCommand.ExecuteNonQuery();
                         // The output parameter is read after ExecuteNonQuery and before Close;
-                        // calling ToString on its Value assumes the value is not a null reference.
-                        _ERROR_MSG = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+                        // a database null is read as a null reference, any other value as text.
+                        _ERROR_MSG = Convert.IsDBNull(_cmdCommand.Parameters["P_ERROR_MSG"].Value) ? null : _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
                         _conConnection.Close();
                         // The procedure's output comes back as text, so an empty result can arrive
                         // as the literal string "null"; any other value is treated as a failure
