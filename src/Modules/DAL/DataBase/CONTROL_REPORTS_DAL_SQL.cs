@@ -114,10 +114,16 @@ namespace Modules.DAL.DataBase
             _CAM_APP_ID.Direction = ParameterDirection.Input;
             _CAM_APP_ID.Value = CAM_APP_ID;
             //Open connection and execute stored procedure
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
-            //Close Connection
-            _conConnection.Close();
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                //Close Connection
+                _conConnection.Close();
+            }
         }
         /// <summary>
         /// Returns an empty string on success. If the delete is blocked, it returns a message key
@@ -168,6 +174,11 @@ namespace Modules.DAL.DataBase
                 }
                 else
                     throw SQLException;
+            }
+            finally
+            {
+                //Close Connection
+                _conConnection.Close();
             }
             return RValue;
         }
