@@ -98,6 +98,7 @@ namespace Modules.DAL.DataBase
             }
             catch (SqlException SQLException)
             {
+                _conConnection.Close();
                 // 547 is the SQL Server error number for a constraint conflict, for example rows
                 // that still reference this domain.
                 if (SQLException.Number == 547)
