@@ -95,8 +95,7 @@ namespace Modules.DAL.DataBase
         #region Delete
         /// <summary>
         /// A value is named by the three keys together, VALUE within domain CAM_DOM_ID within
-        /// application CAM_APP_ID. A failure escapes between Open and Close, so the connection
-        /// stays open until it is collected.
+        /// application CAM_APP_ID. A failure closes the connection before it escapes.
         /// </summary>
         public void Delete (int VALUE,int CAM_DOM_ID,int CAM_APP_ID)
         {
@@ -124,9 +123,16 @@ namespace Modules.DAL.DataBase
             _CAM_APP_ID.Value = CAM_APP_ID;
 
             //Execute Query
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
-            _conConnection.Close();
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
+            }
         }
         #endregion
 
@@ -190,9 +196,16 @@ namespace Modules.DAL.DataBase
             _CRG_COM_ID.Value = CRG_COM_ID.HasValue ? CRG_COM_ID : (object)DBNull.Value;
 
             //Execute Query
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
-            _conConnection.Close();
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
+            }
         }
         #endregion
 
@@ -237,31 +250,41 @@ namespace Modules.DAL.DataBase
             _CAM_APP_ID.Value = CAM_APP_ID;
 
             //Execute Query
-            _conConnection.Open();
-            _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
-
-            // Only the first row is read; any further rows are dropped.
-            if (_dtrDataReader.HasRows)
+            _dtrDataReader = null;
+            try
             {
-                _dtrDataReader.Read();
+                _conConnection.Open();
+                _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
 
-                VALUE = Convert.ToInt32(_dtrDataReader["VALUE"]);
-                NAME = Convert.ToString(_dtrDataReader["NAME"]);
-                // NULL in NAME2 or SHORT_NAME comes back as an empty string, so Load followed by
-                // Update stores an empty string where NULL was.
-                NAME2 = _dtrDataReader["NAME2"] != DBNull.Value ? (string)_dtrDataReader["NAME2"] : "";
-                DOMAIN_ORDER = Convert.ToInt32(_dtrDataReader["DOMAIN_ORDER"]);
-                CAM_DOM_ID = Convert.ToInt32(_dtrDataReader["CAM_DOM_ID"]);
-                CAM_APP_ID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]);
-                SHORT_NAME = _dtrDataReader["SHORT_NAME"] != DBNull.Value ? (string)_dtrDataReader["SHORT_NAME"] : "";
-                // Only CRG_COM_ID keeps NULL, returned as a null Nullable<int>.
-                CRG_COM_ID = _dtrDataReader["CRG_COM_ID"] != DBNull.Value ? Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]) : (Nullable<int>)null;
+                // Only the first row is read; any further rows are dropped.
+                if (_dtrDataReader.HasRows)
+                {
+                    _dtrDataReader.Read();
 
+                    VALUE = Convert.ToInt32(_dtrDataReader["VALUE"]);
+                    NAME = Convert.ToString(_dtrDataReader["NAME"]);
+                    // NULL in NAME2 or SHORT_NAME comes back as an empty string, so Load followed by
+                    // Update stores an empty string where NULL was.
+                    NAME2 = _dtrDataReader["NAME2"] != DBNull.Value ? (string)_dtrDataReader["NAME2"] : "";
+                    DOMAIN_ORDER = Convert.ToInt32(_dtrDataReader["DOMAIN_ORDER"]);
+                    CAM_DOM_ID = Convert.ToInt32(_dtrDataReader["CAM_DOM_ID"]);
+                    CAM_APP_ID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]);
+                    SHORT_NAME = _dtrDataReader["SHORT_NAME"] != DBNull.Value ? (string)_dtrDataReader["SHORT_NAME"] : "";
+                    // Only CRG_COM_ID keeps NULL, returned as a null Nullable<int>.
+                    CRG_COM_ID = _dtrDataReader["CRG_COM_ID"] != DBNull.Value ? Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]) : (Nullable<int>)null;
+
+                }
             }
-            // Closing the reader also closes the connection through CloseConnection; the Close
-            // after it does nothing more. Both are skipped if a read throws.
-            _dtrDataReader.Close();
-            _conConnection.Close();
+            finally
+            {
+                // Closing the reader also closes the connection through CloseConnection; the Close
+                // after it does nothing more. Both run even if a read throws.
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                }
+                _conConnection.Close();
+            }
         }
         #endregion
 
@@ -361,9 +384,16 @@ namespace Modules.DAL.DataBase
             _CRG_COM_ID.Value = CRG_COM_ID.HasValue ? CRG_COM_ID : (object)DBNull.Value;
 
             //Execute Query
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
-            _conConnection.Close();
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
+            }
         }
         #endregion
     }
