@@ -67,9 +67,16 @@ namespace Modules.DAL.DataBase
                 }
                 else
                 {
-                    // Throwing the caught variable restarts its stack trace. The connection stays
-                    // open on every error path, including 547.
+                    // Throwing the caught variable restarts its stack trace. The connection is
+                    // closed below on every error path, including 547.
                     throw Ex;
+                }
+            }
+            finally
+            {
+                if (_conConnection != null)
+                {
+                    _conConnection.Close();
                 }
             }
             return Message;
