@@ -137,6 +137,7 @@ namespace Modules.DAL.DataBase
             }
             catch (SqlException ex)
             {
+                _conConnection.Close();
                 //Integrity Constraint Violation
                 if (ex.Number == 547)
                 {
