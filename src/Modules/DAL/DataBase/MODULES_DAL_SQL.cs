@@ -60,6 +60,13 @@ namespace Modules.DAL.DataBase
                     throw ex;
                 }
             }
+            finally
+            {
+                if (_conConnection != null)
+                {
+                    _conConnection.Close();
+                }
+            }
             return ErrorMessageCode;
         }
 
