@@ -685,9 +685,11 @@ namespace Modules.DAL.DataBase
             // "server=h;password=XYZ;database=d", passIndex is 18.
             int passIndex = strConnectionString.ToLower().IndexOf("password=") + "password=".Length;
             // The password runs up to the next semicolon. In the example that semicolon is at
-            // index 21, so the value read is the 3 characters "XYZ". This assumes a semicolon
-            // follows the password.
+            // index 21, so the value read is the 3 characters "XYZ". If no semicolon follows, the
+            // password runs to the end of the string.
             int colonIndex = strConnectionString.IndexOf(";", passIndex);
+            if (colonIndex < 0)
+                colonIndex = strConnectionString.Length;
             string passValue = strConnectionString.Substring(passIndex, colonIndex - passIndex);
 
             string passDecValue = OBRITIX.Framework.Common.CRYPTO.Decrypt(passValue);
