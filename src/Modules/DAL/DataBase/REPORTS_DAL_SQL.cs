@@ -220,8 +220,8 @@ namespace Modules.DAL.DataBase
                 _CODE.Direction = ParameterDirection.Input;
                 _CODE.Value = CODE;
                 _conConnection.Open();
-                // The connection is closed here only on success; when the constraint error is
-                // turned into a message, it is not closed in this method.
+                // The connection is closed here on success and again in the finally block below
+                // when the call fails.
                 _cmdCommand.ExecuteNonQuery();
                 _conConnection.Close();
             }
@@ -239,6 +239,10 @@ namespace Modules.DAL.DataBase
                 }
                 else
                     throw ex;
+            }
+            finally
+            {
+                _conConnection.Close();
             }
             return strStatusMessage;
         }
