@@ -160,7 +160,7 @@ namespace Modules.DAL.DataBase
                         // them, so a failed delete can return normally with a message. Output text
                         // parameters need a size, and text longer than 200 characters cannot be
                         // returned.
-                        _ERR_MSG = _cmdCommand.Parameters.Add("P_ERR_MSG", OracleDbType.Char);
+                        _ERR_MSG = _cmdCommand.Parameters.Add("P_ERR_MSG", OracleDbType.Varchar2);
                         _ERR_MSG.Direction = ParameterDirection.Output;
                         _ERR_MSG.Value = null;
                         _ERR_MSG.Size = 200;
@@ -170,7 +170,10 @@ namespace Modules.DAL.DataBase
                         _cmdCommand.ExecuteNonQuery();
                         // The message is handed back to the caller, who decides whether the delete
                         // worked. The exception path covers only driver and connection failures.
-                        string strErrMsg = _cmdCommand.Parameters["P_ERR_MSG"].Value.ToString();
+                        object errValue = _cmdCommand.Parameters["P_ERR_MSG"].Value;
+                        string strErrMsg = (errValue == null || errValue == DBNull.Value
+                            || (errValue is Oracle.DataAccess.Types.OracleString && ((Oracle.DataAccess.Types.OracleString)errValue).IsNull))
+                            ? "" : errValue.ToString();
                         _conConnection.Close();
                         return strErrMsg;
                     }
