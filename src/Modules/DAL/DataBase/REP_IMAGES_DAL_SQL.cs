@@ -108,6 +108,10 @@ namespace Modules.DAL.DataBase
                     throw err;
                 }
             }
+            finally
+            {
+                _conConnection.Close();
+            }
             return m_sMessage;
         }
 
