@@ -210,7 +210,8 @@ namespace Modules.DAL.DataBase
                 // Runs after both the normal return and the rethrow, so the objects may already be
                 // closed or disposed when it runs.
                 _conConnection.Close();
-                _dtrDataReader.Dispose();
+                if (_dtrDataReader != null)
+                    _dtrDataReader.Dispose();
                 _conConnection.Dispose();
 
                 _cmdCommand.Dispose();
