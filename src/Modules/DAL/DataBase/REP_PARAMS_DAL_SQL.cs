@@ -208,6 +208,10 @@ namespace Modules.DAL.DataBase
                     throw sqlException;
                 }
             }
+            finally
+            {
+                _conConnection.Close();
+            }
             
             return sReturnValue;
         }
