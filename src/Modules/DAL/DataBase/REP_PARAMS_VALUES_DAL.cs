@@ -175,10 +175,10 @@ namespace Modules.DAL.DataBase
                         UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.BindByName = true;
                         _cmdCommand.ExecuteNonQuery();
-                        // ToString is called directly on the output value, so the returned text
-                        // depends on the provider's type for a Char output. It may keep trailing
-                        // padding up to the 200-character size.
-                        string strErrorMsg = _cmdCommand.Parameters["P_ERR_MSG"].Value.ToString();
+                        // The raw output value is converted through
+                        // UtilitiesDAL.GetOutputParameter, as in the other overload, so how a null
+                        // message is handled depends on that helper.
+                        string strErrorMsg = UtilitiesDAL.GetOutputParameter(_cmdCommand.Parameters["P_ERR_MSG"].Value);
                         _conConnection.Close();
                         return strErrorMsg;
                     }
