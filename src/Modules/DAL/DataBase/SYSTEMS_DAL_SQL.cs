@@ -111,6 +111,10 @@ namespace Modules.DAL.DataBase
                 }
 
             }
+            finally
+            {
+                _conConnection.Close();
+            }
             return str_Error;
         }
         public string Insert(string CODE, string NAME, string NAME2, string SHORT_NAME, string DESTINATION, int CAM_APP_ID)
