@@ -1136,8 +1136,8 @@ _cmdCommand.Parameters.Add("P_CAM_MOD_CODE", OracleDbType.Varchar2);
                         UtilitiesDAL.ProcessConnection(_conConnection);
 
                         _cmdCommand.Connection = _conConnection;
-                        _cmdCommand.ExecuteNonQuery();
                         _cmdCommand.BindByName = true;
+                        _cmdCommand.ExecuteNonQuery();
                         int intReturn = int.Parse(_COUNT.Value.ToString());
                         _conConnection.Close();
 
@@ -2293,11 +2293,13 @@ _cmdCommand.Parameters.Add("P_CAM_MOD_CODE", OracleDbType.Varchar2);
                 _RefCursor = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                 _RefCursor.Direction = ParameterDirection.Output;
                 _RefCursor.Value = null;
+                _RefCursor.Size = 4000;
 
 
                 _RefCursor = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                 _RefCursor.Direction = ParameterDirection.Output;
                 _RefCursor.Value = null;
+                _RefCursor.Size = 4000;
 
 
                 _RefCursor = _cmdCommand.Parameters.Add("P_REF_CURSOR", OracleDbType.RefCursor);
