@@ -914,9 +914,12 @@ namespace Modules.DAL.DataBase
             }
             finally
             {
-                _dtrDataReader.Close();
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                    _dtrDataReader.Dispose();
+                }
                 _conConnection.Close();
-                _dtrDataReader.Dispose();
                 _conConnection.Dispose();
                 _cmdCommand.Dispose();
             }
@@ -1066,8 +1069,11 @@ namespace Modules.DAL.DataBase
             {
                 _conConnection.Close();
                 _conConnection.Dispose();
-                _dtrDataReader.Close();
-                _dtrDataReader.Dispose();
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                    _dtrDataReader.Dispose();
+                }
                 _cmdCommand.Dispose();
                 throw new Exception(LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
@@ -2057,10 +2063,10 @@ namespace Modules.DAL.DataBase
                         // message check runs.
                         int lastIndex = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
                         // The procedure reports failures through P_ERROR_MSG rather than by
-                        // raising a MySQL error. This method treats only a null value or the
-                        // literal text "null" as success.
+                        // raising a MySQL error. This method treats only a null or empty value or
+                        // the literal text "null" as success.
                         ErrorMsg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
-                        if (ErrorMsg != null && ErrorMsg != "null")
+                        if (ErrorMsg != null && ErrorMsg != "null" && ErrorMsg != "")
                         {
                             _conConnection.Close();
                             throw new Exception(ErrorMsg.ToString());
@@ -2252,10 +2258,10 @@ namespace Modules.DAL.DataBase
                         UtilitiesDAL.ProcessConnection(_conConnection);
 
                         _cmdCommand.ExecuteNonQuery();
-                        // Same rule as Insert: only a null value or the literal text "null" in
-                        // P_ERROR_MSG counts as success.
+                        // Same rule as Insert: only a null or empty value or the literal text
+                        // "null" in P_ERROR_MSG counts as success.
                         ErrorMsg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
-                        if (ErrorMsg != null && ErrorMsg != "null")
+                        if (ErrorMsg != null && ErrorMsg != "null" && ErrorMsg != "")
                         {
                             _conConnection.Close();
                             throw new Exception(ErrorMsg.ToString());
