@@ -152,6 +152,13 @@ namespace Modules.DAL.DataBase
                     throw Ex;
                 }
             }
+            finally
+            {
+                if (_conConnection != null)
+                {
+                    _conConnection.Close();
+                }
+            }
 
             return toReturn;
         }
