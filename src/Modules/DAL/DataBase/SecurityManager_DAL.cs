@@ -1634,15 +1634,12 @@ namespace Modules.DAL.DataBase
                         _CAM_FRM_CODE = _cmdCommand.Parameters.Add("P_CAM_FORM_CODE", OracleDbType.Varchar2);
                         _CAM_FRM_CODE.Direction = ParameterDirection.Input;
                         _CAM_FRM_CODE.Value = Form;
-                        _CAM_FRM_CODE = _cmdCommand.Parameters.Add("P_CAM_FORM_CODE", OracleDbType.Varchar2);
-                        _CAM_FRM_CODE.Direction = ParameterDirection.Input;
-                        _CAM_FRM_CODE.Value = Form;
 
                         _SORTING_ORDER = _cmdCommand.Parameters.Add("P_SORTING_ORDER", OracleDbType.Varchar2);
                         _SORTING_ORDER.Direction = ParameterDirection.Input;
                         _SORTING_ORDER.Value = SORTING_ORDER;
 
-                        _CONTAINER_CODE = _cmdCommand.Parameters.Add("P_CAM_DOM_ID", OracleDbType.Varchar2);
+                        _CONTAINER_CODE = _cmdCommand.Parameters.Add("P_CONTAINER_CODE", OracleDbType.Varchar2);
                         _CONTAINER_CODE.Direction = ParameterDirection.Input;
                         _CONTAINER_CODE.Value = CONTAINER_CODE;
 
