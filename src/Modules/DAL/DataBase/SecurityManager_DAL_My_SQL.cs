@@ -1569,7 +1569,7 @@ namespace Modules.DAL.DataBase
                     _SORTING_ORDER.Direction = ParameterDirection.Input;
                     _SORTING_ORDER.Value = SORTING_ORDER;
 
-                    _CONTAINER_CODE = _cmdCommand.Parameters.Add("P_CAM_DOM_ID", MySqlDbType.VarChar);
+                    _CONTAINER_CODE = _cmdCommand.Parameters.Add("P_CONTAINER_CODE", MySqlDbType.VarChar);
                     _CONTAINER_CODE.Direction = ParameterDirection.Input;
                     _CONTAINER_CODE.Value = CONTAINER_CODE;
 
