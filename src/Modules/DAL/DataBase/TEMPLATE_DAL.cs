@@ -597,8 +597,8 @@ namespace Modules.DAL.DataBase
         }
 
         /// <summary>
-        /// Unlike CreateCloudSysmtemMenu, this method does not raise on a non-empty P_ERR_MSG and
-        /// does not rethrow execution errors; ErrMsg carries the result.
+        /// Unlike CreateCloudSysmtemMenu, this method does not raise on a non-empty P_ERR_MSG;
+        /// execution errors are logged and rethrown, otherwise ErrMsg carries the result.
         /// </summary>
         public void UpdateSysmtemMenu(string username, int CSR_GRP_ID, int ID, int companyId, string systemMenusSelected, string reportsXml, ref string ErrMsg)
         {
@@ -654,14 +654,14 @@ namespace Modules.DAL.DataBase
                 _cmdCommand.ExecuteNonQuery();
             }
 
-            catch (Exception)
+            catch (Exception ex)
             {
                 _conConnection.Close();
                 _cmdCommand.Dispose();
+                throw new Exception(LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
-            // This read runs after the catch block as well, so when execution failed the method
-            // goes on with a disposed command instead of rethrowing; the caller then only learns
-            // of the outcome through ErrMsg or a later exception here.
+            // This read runs only after a successful execution; the caller learns of the
+            // outcome through ErrMsg.
             ErrMsg = _cmdCommand.Parameters["P_ERR_MSG"].Value.ToString();
             _conConnection.Close();
         }
