@@ -53,10 +53,15 @@ namespace Modules.DAL.DataBase
 			_CODE=_cmdCommand.Parameters.Add(new SqlParameter("@CODE",SqlDbType.NVarChar));
 			_CODE.Direction=ParameterDirection.Input;
 			_CODE.Value=CODE;
-			_conConnection.Open();
-			int returnValue = Convert.ToInt32(_cmdCommand.ExecuteScalar());
-			_conConnection.Close();
-			return returnValue;
+			try
+			{
+				_conConnection.Open();
+				return Convert.ToInt32(_cmdCommand.ExecuteScalar());
+			}
+			finally
+			{
+				_conConnection.Close();
+			}
 		}
 
 
@@ -73,9 +78,15 @@ namespace Modules.DAL.DataBase
 			_ID=_cmdCommand.Parameters.Add(new SqlParameter("@ID",SqlDbType.Int));
 			_ID.Direction=ParameterDirection.Input;
 			_ID.Value=ID;
-			_conConnection.Open();
-			_cmdCommand.ExecuteNonQuery();
-			_conConnection.Close();
+			try
+			{
+				_conConnection.Open();
+				_cmdCommand.ExecuteNonQuery();
+			}
+			finally
+			{
+				_conConnection.Close();
+			}
 		}
 
 
@@ -92,21 +103,27 @@ namespace Modules.DAL.DataBase
 			_ID=_cmdCommand.Parameters.Add(new SqlParameter("@ID",SqlDbType.Int));
 			_ID.Direction=ParameterDirection.Input;
 			_ID.Value=ID;
-			_conConnection.Open();
-			_dtrDataReader=_cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
-			if(_dtrDataReader.HasRows)
+			try
 			{
-				_dtrDataReader.Read();
-				ID=Convert.ToInt32(_dtrDataReader["ID"]);
-				NAME=Convert.ToString(_dtrDataReader["NAME"]);
-				STATUS=Convert.ToInt32(_dtrDataReader["STATUS"]);
-				CODE=Convert.ToString(_dtrDataReader["CODE"]);
-				DESCRIPTION=_dtrDataReader["DESCRIPTION"]==System.DBNull.Value?"":(string)_dtrDataReader["DESCRIPTION"];
-				NAME2=_dtrDataReader["NAME2"]==System.DBNull.Value?"":(string)_dtrDataReader["NAME2"];
-				BUSINESS_UNIT=Convert.ToInt32(_dtrDataReader["BUSINESS_UNIT"]);
+				_conConnection.Open();
+				_dtrDataReader=_cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
+				if(_dtrDataReader.HasRows)
+				{
+					_dtrDataReader.Read();
+					ID=Convert.ToInt32(_dtrDataReader["ID"]);
+					NAME=Convert.ToString(_dtrDataReader["NAME"]);
+					STATUS=Convert.ToInt32(_dtrDataReader["STATUS"]);
+					CODE=Convert.ToString(_dtrDataReader["CODE"]);
+					DESCRIPTION=_dtrDataReader["DESCRIPTION"]==System.DBNull.Value?"":(string)_dtrDataReader["DESCRIPTION"];
+					NAME2=_dtrDataReader["NAME2"]==System.DBNull.Value?"":(string)_dtrDataReader["NAME2"];
+					BUSINESS_UNIT=Convert.ToInt32(_dtrDataReader["BUSINESS_UNIT"]);
+				}
+				_dtrDataReader.Close();
 			}
-			_dtrDataReader.Close();
-			_conConnection.Close();
+			finally
+			{
+				_conConnection.Close();
+			}
 		}
 
 
@@ -175,9 +192,15 @@ namespace Modules.DAL.DataBase
 			_CODE=_cmdCommand.Parameters.Add(new SqlParameter("@CODE",SqlDbType.NVarChar));
 			_CODE.Direction=ParameterDirection.Input;
 			_CODE.Value=CODE;
-			_conConnection.Open();
-			_cmdCommand.ExecuteNonQuery();
-			_conConnection.Close();
+			try
+			{
+				_conConnection.Open();
+				_cmdCommand.ExecuteNonQuery();
+			}
+			finally
+			{
+				_conConnection.Close();
+			}
 		}
 
 		public SqlDataReader Search(string NAME,string NAME2,string DESCRIPTION,int BUSINESS_UNIT,int STATUS,string CODE)
