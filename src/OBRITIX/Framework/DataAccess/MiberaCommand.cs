@@ -152,9 +152,9 @@ namespace OBRITIX.Framework.DataAccess
                 case MiberaDbType.Varchar2:
                     return SqlDbType.VarChar;
                 case MiberaDbType.Blob:
-                    // Blob maps to fixed-length Binary on SQL Server, so the Size set from the
-                    // parameter governs the length sent.
-                    return SqlDbType.Binary;
+                    // Blob maps to variable-length VarBinary on SQL Server, so the Size set from the
+                    // parameter is an upper bound on the length sent.
+                    return SqlDbType.VarBinary;
                 default:
                     return SqlDbType.Char;
             }
