@@ -130,14 +130,17 @@ namespace OBRITIX.Framework.Globalization
             // database again.
             if (_MiberaApplicationID != 32)
             {
-                if (_resourceCache == null)
+                lock (_SyncLock)
                 {
-                    _resourceCache = new ListDictionary();
-                }
+                    if (_resourceCache == null)
+                    {
+                        _resourceCache = new ListDictionary();
+                    }
 
-                // The cache holds one dictionary per two-letter culture, keyed by that culture
-                // name.
-                localResourceCache = _resourceCache[cultureName] as IDictionary;
+                    // The cache holds one dictionary per two-letter culture, keyed by that culture
+                    // name.
+                    localResourceCache = _resourceCache[cultureName] as IDictionary;
+                }
 
                 // If cache is empty, load cache then retrieve to return
                 if (localResourceCache == null || localResourceCache.Count == 0)
@@ -166,7 +169,10 @@ namespace OBRITIX.Framework.Globalization
             {
                 // Replacing the dictionary discards every cached culture on each call for this
                 // application.
-                _resourceCache = new ListDictionary();
+                lock (_SyncLock)
+                {
+                    _resourceCache = new ListDictionary();
+                }
                 localResourceCache = null;
                 // If cache is empty, load cache then retrieve to return
                 if (localResourceCache == null || localResourceCache.Count == 0)
@@ -231,7 +237,9 @@ namespace OBRITIX.Framework.Globalization
                     }
                     // The company is taken from the user name the same way as on load, defaulting
                     // to 1 for anonymous users.
-                    if (!String.IsNullOrEmpty(HttpContext.Current.User.Identity.Name))
+                    if (JalvoTro.BLL.UtilitiesBLL.DirectLogin == "On" && JalvoTro.BLL.UtilitiesBLL.ADIntegration == "On")
+                        AddResource(_MiberaApplicationID, resourceKey, translatedEnglishToArabic, _virtualPath, _className, cultureName, 1);
+                    else if (!String.IsNullOrEmpty(HttpContext.Current.User.Identity.Name))
                         AddResource(_MiberaApplicationID, resourceKey, translatedEnglishToArabic, _virtualPath, _className, cultureName, int.Parse(HttpContext.Current.User.Identity.Name.Split('|')[1]));
                     else
                         AddResource(_MiberaApplicationID, resourceKey, translatedEnglishToArabic, _virtualPath, _className, cultureName, 1);
@@ -265,7 +273,10 @@ namespace OBRITIX.Framework.Globalization
         public void ClearResourceCache()
         {
             // Note: Resources will be loaded on demand in GetObject and IResourceProvider.ResourceReader
-            _resourceCache.Clear();
+            lock (_SyncLock)
+            {
+                _resourceCache.Clear();
+            }
         }
         #endregion
 
