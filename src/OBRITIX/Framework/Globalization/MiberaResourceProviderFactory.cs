@@ -63,9 +63,9 @@ namespace OBRITIX.Framework.Globalization
             // Strips the application root plus "/" so local resources are keyed by a path relative
             // to the application; for "/shop", "/shop/orders/list.aspx" becomes
             // "orders/list.aspx".
-            string appPath = HttpContext.Current.Request.ApplicationPath + "/";
+            string appPath = HttpContext.Current.Request.ApplicationPath.TrimEnd('/') + "/";
             // Replace removes every occurrence of the prefix, not only a leading one.
-            virtualPath = virtualPath.Replace(appPath, "");
+            virtualPath = appPath == "/" ? virtualPath.TrimStart('/') : virtualPath.Replace(appPath, "");
 
           return new MiberaResourceProvider(virtualPath, null, _MiberaApplicationID);
 
