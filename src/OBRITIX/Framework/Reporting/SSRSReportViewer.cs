@@ -130,10 +130,17 @@ namespace OBRITIX.Framework.Reporting
                             case ReportExportTypesEnum.RichText:
                                 formatType = "word";
                                 break;
+                            case ReportExportTypesEnum.WebPage:
+                                formatType = "pdf";
+                                break;
                         }
                         if (!string.IsNullOrEmpty(FileName))
                         {
-                            SaveReportOnDisk(oReportViewer, oReportData, Response, formatType);
+                            string savedPath = SaveReportOnDisk(oReportViewer, oReportData, Response, formatType);
+                            if (!string.IsNullOrEmpty(savedPath))
+                            {
+                                File.Copy(savedPath, FileName, true);
+                            }
                         }
                         else if (!string.IsNullOrEmpty(PrinterName))
                         {
@@ -149,6 +156,10 @@ namespace OBRITIX.Framework.Reporting
             }
             catch (Exception ex)
             {
+                if (Response == null)
+                {
+                    throw;
+                }
                 Response.Write(ex.Message + "<br/>");
                 Response.Write(ex.InnerException + "<br/>");
             }
@@ -226,7 +237,7 @@ namespace OBRITIX.Framework.Reporting
                 Warning[] warnings;
                 byte[] renderedBytes = report.LocalReport.Render(formatType, _deviceInfo, out mimeType, out encoding, out filenameExtension, out streams, out warnings);
 
-                if (warnings.Length == 0 && renderedBytes.Length != 0)
+                if (renderedBytes.Length != 0)
                 {
                     switch (oReportData.ReportExportType)
                     {
@@ -241,7 +252,7 @@ namespace OBRITIX.Framework.Reporting
                             oResponse.ContentType = mimeType;
                             if (oReportData.ReportExportType == ReportExportTypesEnum.ExcelRecords)
                             {
-                                oResponse.AddHeader("content-disposition", "attachment;filename=" + oReportData.ReportCode + " - " + DateTime.Now.ToShortDateString() + ".csv");
+                                oResponse.AddHeader("content-disposition", "attachment;filename=" + oReportData.ReportCode + " - " + DateTime.Now.ToShortDateString() + "." + filenameExtension);
                             }
                             else if (oReportData.ReportExportType == ReportExportTypesEnum.RichText)
                             {
@@ -283,7 +294,7 @@ namespace OBRITIX.Framework.Reporting
             Warning[] warnings;
             string fullPath = string.Empty;
             byte[] renderedBytes = report.LocalReport.Render(formatType, _deviceInfo, out mimeType, out encoding, out filenameExtension, out streams, out warnings);
-            if (warnings.Length == 0 && renderedBytes.Length != 0)
+            if (renderedBytes.Length != 0)
             {
                 string searchPath = ConfigurationManager.AppSettings["SSRSReportPath"];
 
@@ -343,8 +354,8 @@ namespace OBRITIX.Framework.Reporting
             {
                 System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo();
                 info.UseShellExecute = true;
-                info.Verb = "Print";
-                info.Arguments = printerName;
+                info.Verb = "PrintTo";
+                info.Arguments = "\"" + printerName + "\"";
                 info.CreateNoWindow = false;
                 info.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
                 info.FileName = fullPath;
@@ -355,6 +366,10 @@ namespace OBRITIX.Framework.Reporting
             }
             catch (Exception ex)
             {
+                if (oResponce == null)
+                {
+                    throw;
+                }
                 oResponce.Write(ex.Message + "<br/>");
                 oResponce.Write(ex.InnerException + "<br/>");
             }
