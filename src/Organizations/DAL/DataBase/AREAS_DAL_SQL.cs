@@ -141,7 +141,7 @@ namespace Organizations.DAL.DataBase
             //Input Parameters
             _ID = _cmdCommand.Parameters.Add("@ID", SqlDbType.NVarChar);
             _ID.Direction = ParameterDirection.Input;
-            _ID.Value = CODE;
+            _ID.Value = ID;
              
 
             _conConnection.Open();
@@ -188,7 +188,8 @@ namespace Organizations.DAL.DataBase
             catch (Exception Ex)
             {
                 _conConnection.Close();
-                _dtrDataReader.Close();
+                if (_dtrDataReader != null)
+                    _dtrDataReader.Close();
                 // Only the message is carried into the new exception. The original type, stack
                 // trace and SqlException details such as Number are not kept.
                 throw new Exception(Ex.Message);
@@ -375,7 +376,8 @@ namespace Organizations.DAL.DataBase
             {
                 // SQL Server error 547 is a constraint conflict, raised when other rows still
                 // reference this area. It is reported to the caller as a message instead of an
-                // exception. The connection opened above is not closed on this path.
+                // exception. The connection opened above is closed first on this path.
+                _conConnection.Close();
                 if (ex.Number == 547)
                 {
                     // The key is the fixed prefix followed by the CRG_AREAS table name from
