@@ -420,7 +420,7 @@ namespace Organizations.DAL.DataBase
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.NVarchar2);
                         _ERR_CODE.Direction = ParameterDirection.Output;
                         _ERR_CODE.Value = null;
-                        _ERR_MSG = _cmdCommand.Parameters.Add("  P_ERROR_MSG", OracleDbType.NVarchar2);
+                        _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.NVarchar2);
                         _ERR_MSG.Direction = ParameterDirection.Output;
                         _ERR_MSG.Value = null;
                         _USERNAME = _cmdCommand.Parameters.Add("P_USERNAME", OracleDbType.Varchar2);
