@@ -94,7 +94,7 @@ namespace Organizations.DAL.DataBase
             _APPREVIATION.Value = APPREVIATION;
             _CRG_BRN_ID = _cmdCommand.Parameters.Add("@CRG_BRN_ID", System.Data.SqlDbType.Int);
             _CRG_BRN_ID.Direction = System.Data.ParameterDirection.Input;
-            _CRG_BRN_ID.Value = CRG_BRN_ID;
+            _CRG_BRN_ID.Value = CRG_BRN_ID.HasValue ? (object)CRG_BRN_ID.Value : DBNull.Value;
             _CRG_CUR_CODE = _cmdCommand.Parameters.Add("@CRG_CUR_CODE", System.Data.SqlDbType.NVarChar);
             _CRG_CUR_CODE.Direction = System.Data.ParameterDirection.Input;
             _CRG_CUR_CODE.Value = CRG_CUR_CODE;
@@ -254,7 +254,7 @@ namespace Organizations.DAL.DataBase
           _APPREVIATION.Value = APPREVIATION;
           _CRG_BRN_ID = _cmdCommand.Parameters.Add("@CRG_BRN_ID", SqlDbType.Int);
           _CRG_BRN_ID.Direction = System.Data.ParameterDirection.Input;
-          _CRG_BRN_ID.Value = CRG_BRN_ID;
+          _CRG_BRN_ID.Value = CRG_BRN_ID.HasValue ? (object)CRG_BRN_ID.Value : DBNull.Value;
           _CRG_CUR_CODE = _cmdCommand.Parameters.Add("@CRG_CUR_CODE", SqlDbType.NVarChar);
           _CRG_CUR_CODE.Direction = System.Data.ParameterDirection.Input;
           _CRG_CUR_CODE.Value = CRG_CUR_CODE;
@@ -352,6 +352,10 @@ namespace Organizations.DAL.DataBase
                 }
 
 
+            }
+            finally
+            {
+                _conConnection.Dispose();
             }
 
             return ReturnValue;
