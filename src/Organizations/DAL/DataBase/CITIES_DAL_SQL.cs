@@ -114,8 +114,6 @@ namespace Organizations.DAL.DataBase
 
                 this._cmdCommand.ExecuteNonQuery();
 
-                // If ExecuteNonQuery throws, this Close is skipped and the connection stays open
-                // until it is collected.
                 this._conConnection.Close();
             }
 
@@ -135,6 +133,10 @@ namespace Organizations.DAL.DataBase
                     // Rethrowing with "throw ex" resets the stack trace to this line.
                     throw ex;
                 }
+            }
+            finally
+            {
+                this._conConnection.Close();
             }
 
             return errMsg;
@@ -179,26 +181,26 @@ namespace Organizations.DAL.DataBase
 
             this._CITY_TYPE = this._cmdCommand.Parameters.Add("@CITY_TYPE", SqlDbType.Int);
             this._CITY_TYPE.Direction = ParameterDirection.Input;
-            this._CITY_TYPE.Value = CITY_TYPE;
+            this._CITY_TYPE.Value = CITY_TYPE == null? DBNull.Value : (object)CITY_TYPE;
 
             this._CRG_CTY_CODE = this._cmdCommand.Parameters.Add("@CRG_CTY_CODE", SqlDbType.Int);
             this._CRG_CTY_CODE.Direction = ParameterDirection.Input;
-            // A null CITY_TYPE or CRG_CTY_CODE is assigned as a null object, so SqlClient sends no
-            // value for the parameter instead of NULL; only NAME2 is mapped to DBNull. The
-            // procedure then needs a default for these parameters or the call fails.
-            this._CRG_CTY_CODE.Value = CRG_CTY_CODE;
+            // A null CITY_TYPE or CRG_CTY_CODE is mapped to DBNull, as NAME2 is, so SqlClient
+            // sends NULL for the parameter.
+            this._CRG_CTY_CODE.Value = CRG_CTY_CODE == null? DBNull.Value : (object)CRG_CTY_CODE;
 
             this._conConnection.Open();
 
-            // ID comes from the first column of the first row the procedure returns; if it returns
-            // no row, ExecuteScalar gives null and Convert.ToInt32 turns that into 0, not null.
-            ID = Convert.ToInt32(this._cmdCommand.ExecuteScalar());
-            // The error text is read from a parameter named "P_ERR_MSG", which this method never
-            // adds to the collection. The indexer therefore throws when the name is not found,
-            // after the insert has already run.
-            strErrorMessage = UtilitiesDAL.GetOutputParameter(this._cmdCommand.Parameters["P_ERR_MSG"].Value);
-
-            this._conConnection.Close();
+            try
+            {
+                // ID comes from the first column of the first row the procedure returns; if it returns
+                // no row, ExecuteScalar gives null and Convert.ToInt32 turns that into 0, not null.
+                ID = Convert.ToInt32(this._cmdCommand.ExecuteScalar());
+            }
+            finally
+            {
+                this._conConnection.Close();
+            }
 
             return strErrorMessage;
         }
@@ -368,11 +370,11 @@ namespace Organizations.DAL.DataBase
 
             this._CITY_TYPE = this._cmdCommand.Parameters.Add("@CITY_TYPE", SqlDbType.Int);
             this._CITY_TYPE.Direction = ParameterDirection.Input;
-            this._CITY_TYPE.Value = CITY_TYPE;
+            this._CITY_TYPE.Value = CITY_TYPE == null? DBNull.Value : (object)CITY_TYPE;
 
             this._CRG_CTY_CODE = this._cmdCommand.Parameters.Add("@CRG_CTY_CODE", SqlDbType.Int);
             this._CRG_CTY_CODE.Direction = ParameterDirection.Input;
-            this._CRG_CTY_CODE.Value = CRG_CTY_CODE;
+            this._CRG_CTY_CODE.Value = CRG_CTY_CODE == null? DBNull.Value : (object)CRG_CTY_CODE;
 
             this._conConnection.Open();
 
@@ -422,11 +424,11 @@ namespace Organizations.DAL.DataBase
 
             this._CITY_TYPE = this._cmdCommand.Parameters.Add("@CITY_TYPE", SqlDbType.Int);
             this._CITY_TYPE.Direction = ParameterDirection.Input;
-            this._CITY_TYPE.Value = CITY_TYPE;
+            this._CITY_TYPE.Value = CITY_TYPE == null? DBNull.Value : (object)CITY_TYPE;
 
             this._CRG_CTY_CODE = this._cmdCommand.Parameters.Add("@CRG_CTY_CODE", SqlDbType.Int);
             this._CRG_CTY_CODE.Direction = ParameterDirection.Input;
-            this._CRG_CTY_CODE.Value = CRG_CTY_CODE;
+            this._CRG_CTY_CODE.Value = CRG_CTY_CODE == null? DBNull.Value : (object)CRG_CTY_CODE;
 
             this._conConnection.Open();
 
