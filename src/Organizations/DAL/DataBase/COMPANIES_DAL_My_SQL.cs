@@ -592,6 +592,7 @@ namespace Organizations.DAL.DataBase
                             // MAX_NUM_USERS keeps NULL as null, so "no limit set" stays distinct
                             // from 0.
                             MAX_NUM_USERS = _dtrDataReader["MAX_NUM_USERS"] == DBNull.Value ? null : (int?)Convert.ToInt32(_dtrDataReader["MAX_NUM_USERS"]);
+                            IMS_CUSTOMER_ID = _dtrDataReader["IMS_CUSTOMER_ID"] == DBNull.Value ? null : (int?)Convert.ToInt32(_dtrDataReader["IMS_CUSTOMER_ID"]);
                             // SAVE_USER_LOG and PASSWORD_EXPIRY_PERIOD default to 0 when NULL. For
                             // example, a NULL expiry period is returned as 0.
                             SAVE_USER_LOG = Convert.ToInt32(_dtrDataReader["SAVE_USER_LOG"] == DBNull.Value ? 0 : _dtrDataReader["SAVE_USER_LOG"]);
