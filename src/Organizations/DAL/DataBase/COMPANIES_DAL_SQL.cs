@@ -293,6 +293,7 @@ namespace Organizations.DAL.DataBase {
             }
             catch (SqlException objSQLException)
             {
+                _conConnection.Dispose();
 
                 // Only SQL error number 547 becomes a message for the caller. On success the
                 // method returns an empty string, so callers should treat a non-empty result as
