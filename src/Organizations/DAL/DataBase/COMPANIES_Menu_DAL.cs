@@ -423,7 +423,7 @@ namespace Organizations.DAL.DataBase
                             _conConnection.ConnectionString = _ConnectionString;
                             _cmdCommand.Connection = _conConnection;
                             _cmdCommand.CommandType = CommandType.StoredProcedure;
-                            _cmdCommand.CommandText = "IDPKG_MENU_BUILDERS.GET_UNASSIGNED_APPLICATIONS\t";
+                            _cmdCommand.CommandText = "IDPKG_MENU_BUILDERS.GET_UNASSIGNED_APPLICATIONS";
 
                             _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", OracleDbType.Int32);
                             _CRG_COM_ID.Direction = ParameterDirection.Input;
