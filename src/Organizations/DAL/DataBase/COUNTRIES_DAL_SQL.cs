@@ -124,6 +124,10 @@ namespace Organizations.DAL.DataBase
 				else
 					throw err;
 			}
+			finally
+			{
+				_conConnection.Close();
+			}
             // An empty string means the delete ran without a constraint conflict. A non-empty
             // value is a resource key built from a fixed prefix plus the table name, not text
             // ready to show.
