@@ -179,7 +179,7 @@ namespace Organizations.DAL.DataBase
                         _FRACTION_SIGN.Direction = ParameterDirection.Input;
                         _FRACTION_SIGN.Value = FRACTION_SIGN == null ? DBNull.Value : (object)FRACTION_SIGN;
 
-                        _FRACTION_RATE = _cmdCommand.Parameters.Add("P_FRACTION_RATE", OracleDbType.Int32);
+                        _FRACTION_RATE = _cmdCommand.Parameters.Add("P_FRACTION_RATE", OracleDbType.Decimal);
                         _FRACTION_RATE.Direction = ParameterDirection.Input;
                         _FRACTION_RATE.Value = (FRACTION_RATE == null) ? (object)DBNull.Value : FRACTION_RATE;
 
@@ -208,10 +208,6 @@ namespace Organizations.DAL.DataBase
 
                         //VARIABLE RETURN VALUES
                         string outCODE = _cmdCommand.Parameters["P_CODE"].Value.ToString();
-                        // P_ID is converted through its string form. An empty or non-numeric
-                        // output makes Convert.ToInt32 throw, and the catch below turns that into
-                        // a logged exception.
-                        ID = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
                         string err_msg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
                         _conConnection.Close();
                         // The procedure reports success with the literal text "null" in
@@ -221,6 +217,10 @@ namespace Organizations.DAL.DataBase
                         {
                             throw new Exception(err_msg.ToString()); ;
                         }
+                        // P_ID is converted through its string form. An empty or non-numeric
+                        // output makes Convert.ToInt32 throw, and the catch below turns that into
+                        // a logged exception.
+                        ID = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
                         return outCODE;
                     }
                 }
@@ -453,9 +453,9 @@ namespace Organizations.DAL.DataBase
                         _FRACTION_SIGN.Direction = ParameterDirection.Input;
                         _FRACTION_SIGN.Value = FRACTION_SIGN == null ? DBNull.Value : (object)FRACTION_SIGN;
 
-                        // The fraction rate is sent with an Int32 parameter type even though the
-                        // argument is a decimal.
-                        _FRACTION_RATE = _cmdCommand.Parameters.Add("P_FRACTION_RATE", OracleDbType.Int32);
+                        // The fraction rate is sent with a Decimal parameter type to match the
+                        // decimal argument.
+                        _FRACTION_RATE = _cmdCommand.Parameters.Add("P_FRACTION_RATE", OracleDbType.Decimal);
                         _FRACTION_RATE.Direction = ParameterDirection.Input;
                         // The cast to object is needed because both branches of the conditional
                         // must have the same type, DBNull or the boxed value.
@@ -538,7 +538,7 @@ namespace Organizations.DAL.DataBase
                         _FRACTION_SIGN.Direction = ParameterDirection.Input;
                         _FRACTION_SIGN.Value = FRACTION_SIGN == null ? DBNull.Value : (object)FRACTION_SIGN;
 
-                        _FRACTION_RATE = _cmdCommand.Parameters.Add("P_FRACTION_RATE", OracleDbType.Int32);
+                        _FRACTION_RATE = _cmdCommand.Parameters.Add("P_FRACTION_RATE", OracleDbType.Decimal);
                         _FRACTION_RATE.Direction = ParameterDirection.Input;
                         _FRACTION_RATE.Value = (FRACTION_RATE == null) ? (object)DBNull.Value : FRACTION_RATE;
 
