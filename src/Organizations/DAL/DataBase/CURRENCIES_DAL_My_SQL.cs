@@ -260,9 +260,9 @@ namespace Organizations.DAL.DataBase
                         _FRACTION_SIGN.Direction = ParameterDirection.Input;
                         _FRACTION_SIGN.Value = FRACTION_SIGN == null ? (object)DBNull.Value : FRACTION_SIGN;
 
-                        // The rate is declared as Int32 on the parameter while the argument is a
-                        // decimal. The connector converts the value to that parameter type.
-                        _FRACTION_RATE = _cmdCommand.Parameters.Add("P_FRACTION_RATE", MySqlDbType.Int32);
+                        // The rate is declared as Decimal on the parameter, matching the decimal
+                        // argument, so its fractional part is kept.
+                        _FRACTION_RATE = _cmdCommand.Parameters.Add("P_FRACTION_RATE", MySqlDbType.Decimal);
                         _FRACTION_RATE.Direction = ParameterDirection.Input;
                         // A missing rate is sent as DBNull rather than zero.
                         _FRACTION_RATE.Value = FRACTION_RATE.HasValue ? (object)FRACTION_RATE.Value : System.DBNull.Value;
@@ -607,8 +607,8 @@ namespace Organizations.DAL.DataBase
                         _FRACTION_SIGN.Direction = ParameterDirection.Input;
                         _FRACTION_SIGN.Value = FRACTION_SIGN == null ? (object)DBNull.Value : FRACTION_SIGN;
 
-                        // Same Int32 declaration for a decimal rate as in Insert.
-                        _FRACTION_RATE = _cmdCommand.Parameters.Add("P_FRACTION_RATE", MySqlDbType.Int32);
+                        // Same Decimal declaration for the rate as in Insert.
+                        _FRACTION_RATE = _cmdCommand.Parameters.Add("P_FRACTION_RATE", MySqlDbType.Decimal);
                         _FRACTION_RATE.Direction = ParameterDirection.Input;
                         _FRACTION_RATE.Value = FRACTION_RATE.HasValue ? (object)FRACTION_RATE.Value : System.DBNull.Value;
 
@@ -698,7 +698,7 @@ namespace Organizations.DAL.DataBase
                         _FRACTION_SIGN.Direction = ParameterDirection.Input;
                         _FRACTION_SIGN.Value = FRACTION_SIGN == null ? (object)DBNull.Value : FRACTION_SIGN;
 
-                        _FRACTION_RATE = _cmdCommand.Parameters.Add("P_FRACTION_RATE", MySqlDbType.Int32);
+                        _FRACTION_RATE = _cmdCommand.Parameters.Add("P_FRACTION_RATE", MySqlDbType.Decimal);
                         _FRACTION_RATE.Direction = ParameterDirection.Input;
                         _FRACTION_RATE.Value = FRACTION_RATE.HasValue ? (object)FRACTION_RATE.Value : System.DBNull.Value;
 
