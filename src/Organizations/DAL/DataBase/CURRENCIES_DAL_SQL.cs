@@ -105,6 +105,10 @@ namespace Organizations.DAL.DataBase
                     throw Ex;
                 }
             }
+            finally
+            {
+                _conConnection.Dispose();
+            }
             return strErrorMsgId;
         }
 
@@ -155,11 +159,18 @@ namespace Organizations.DAL.DataBase
             _FORMAT_MASK_NG.Direction = ParameterDirection.Input;
             _FORMAT_MASK_NG.Value = ((FORMAT_MASK_NG == null) ? (object)DBNull.Value : FORMAT_MASK_NG);
             _conConnection.Open();
-            // ExecuteScalar reads the first column of the first row the procedure returns. If no
-            // row comes back, the result is null and Convert.ToInt32 turns it into 0. A DBNull
-            // result would make Convert.ToInt32 throw.
-            ID = Convert.ToInt32(_cmdCommand.ExecuteScalar());
-            _conConnection.Close();
+            try
+            {
+                // ExecuteScalar reads the first column of the first row the procedure returns. If no
+                // row comes back, the result is null and Convert.ToInt32 turns it into 0. A DBNull
+                // result would make Convert.ToInt32 throw.
+                ID = Convert.ToInt32(_cmdCommand.ExecuteScalar());
+            }
+            finally
+            {
+                _conConnection.Close();
+                _conConnection.Dispose();
+            }
 
             // The parameter value is read after the connection has closed. It is the same value
             // that was set as input.
