@@ -132,9 +132,8 @@ namespace Organizations.DAL.DataBase
 				_cmdCommand.CommandText = "CRG_DEPARTMENTS_LOAD_CHILDS";
 				_ID = _cmdCommand.Parameters.Add("@ID", SqlDbType.Int);
 				_ID.Direction = ParameterDirection.Input;
-				// Assigning a null int? boxes to null. SqlClient treats a null Value as "use the
-				// procedure default" rather than as DBNull.
-				_ID.Value = nParentID;
+				// A null int? is mapped to DBNull so that the procedure receives a SQL NULL.
+				_ID.Value = nParentID.HasValue ? ((object) nParentID.Value) : ((object) DBNull.Value);
 				_CRG_COM_ID = _cmdCommand.Parameters.Add("@CRG_COM_ID", SqlDbType.Int);
 				_CRG_COM_ID.Direction = ParameterDirection.Input;
 				_CRG_COM_ID.Value = CRG_COM_ID;
@@ -189,6 +188,10 @@ namespace Organizations.DAL.DataBase
                 // name, not as an exception. The caller must check for a non-empty return to tell
                 // it from success, which returns an empty string.
                 str = "ErrMsgCannotDeleteFromTable" + UtilitiesDAL.TableName.CRG_DEPARTMENTS.ToString();
+            }
+            finally
+            {
+                this._conConnection.Close();
             }
             return str;
         }
@@ -264,11 +267,17 @@ namespace Organizations.DAL.DataBase
             this._DEPT_TYPE.Direction = ParameterDirection.Input;
             this._DEPT_TYPE.Value = DEPT_TYPE;
             this._conConnection.Open();
-            // Convert.ToInt32 of a missing result (null) gives 0. A DBNull result throws instead.
-            int num = Convert.ToInt32(this._cmdCommand.ExecuteScalar());
-            // There is no try/finally here. If ExecuteScalar throws, the connection is left open
-            // until it is collected.
-            this._conConnection.Close();
+            int num;
+            try
+            {
+                // Convert.ToInt32 of a missing result (null) gives 0. A DBNull result throws instead.
+                num = Convert.ToInt32(this._cmdCommand.ExecuteScalar());
+            }
+            finally
+            {
+                // The connection is closed even when ExecuteScalar throws.
+                this._conConnection.Close();
+            }
             return num;
         }
 
@@ -438,10 +447,16 @@ namespace Organizations.DAL.DataBase
             this._DEPT_TYPE.Direction = ParameterDirection.Input;
             this._DEPT_TYPE.Value = DEPT_TYPE;
             this._conConnection.Open();
-            // Affected rows are not checked, so updating an id that does not exist completes
-            // without any error.
-            this._cmdCommand.ExecuteNonQuery();
-            this._conConnection.Close();
+            try
+            {
+                // Affected rows are not checked, so updating an id that does not exist completes
+                // without any error.
+                this._cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                this._conConnection.Close();
+            }
         }
     }
 }
