@@ -290,19 +290,37 @@ namespace Securities.BLL
                 string OU = System.Configuration.ConfigurationManager.AppSettings["ActiveDirectoryPath"] + ouOU;
                 DirectoryEntry dirEntry = new DirectoryEntry(OU);
 
-                // Add the new user
-                DirectoryEntry newUser = dirEntry.Children.Add("CN=" + userName, "user");
-                newUser.Properties["samAccountName"].Value = userName;
-                // The object must be committed before SetPassword, because the password can only
-                // be set on an existing account.
-                newUser.CommitChanges();
+                DirectoryEntry newUser = null;
+                try
+                {
+                    // Add the new user
+                    newUser = dirEntry.Children.Add("CN=" + userName, "user");
+                    newUser.Properties["samAccountName"].Value = userName;
+                    // The object must be committed before SetPassword, because the password can only
+                    // be set on an existing account.
+                    newUser.CommitChanges();
 
-                // Set the default password
-                newUser.Invoke("SetPassword", new object[] { userPassword });
-                newUser.CommitChanges();
-
-                dirEntry.Close();
-                newUser.Close();
+                    try
+                    {
+                        // Set the default password
+                        newUser.Invoke("SetPassword", new object[] { userPassword });
+                        newUser.CommitChanges();
+                    }
+                    catch
+                    {
+                        // Remove the account created without a password so a retry can create it again.
+                        dirEntry.Children.Remove(newUser);
+                        throw;
+                    }
+                }
+                finally
+                {
+                    dirEntry.Close();
+                    if (newUser != null)
+                    {
+                        newUser.Close();
+                    }
+                }
 
                 // An empty string means success; a non-empty string is the already-exists message.
                 return strRetVal;
