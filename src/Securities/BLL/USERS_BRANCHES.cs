@@ -160,8 +160,8 @@ namespace Securities.BLL
             {
                 Securities.DAL.DataBase.USERS_BRANCHES_DAL _dalUsersBranches = new Securities.DAL.DataBase.USERS_BRANCHES_DAL();
                 // The data layer's return value replaces _ID, so whatever ID was set before the
-                // insert is only passed as input. ErrMsg is filled here but then dropped, so a
-                // failed insert is not reported to the caller.
+                // insert is only passed as input. ErrMsg is filled here, and a non-empty message
+                // is raised to the caller as an exception once the insert returns.
                 this._ID = _dalUsersBranches.Insert(this._ID, this._USERNAME, this._CRG_COM_ID, this._CRG_BRN_ID,this._CREATED_BY,ref ErrMsg);
             }
             else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
@@ -176,6 +176,8 @@ namespace Securities.BLL
                 // and MySQL.
                 this._ID = _dalUsersBranches.Insert(this._ID, this._USERNAME, this._CRG_COM_ID, this._CRG_BRN_ID);
             }
+            if (!string.IsNullOrEmpty(ErrMsg))
+                throw new System.Exception(ErrMsg);
         }
 
         /// <summary>
