@@ -183,7 +183,7 @@ namespace Securities.BLL
             {
                 USERS_GROUPS_DAL _dalUsersGroup = new USERS_GROUPS_DAL();
                 // Oracle and MySQL get the company, user name and CREATED_BY as well, and ErrMsg
-                // is filled there but then dropped, so callers never see a delete failure.
+                // is filled there; a non-empty message is raised to the caller below.
                 _dalUsersGroup.Delete(this._ID, this._CRG_COM_ID, this._USERNAME, ref ErrMsg, this._CREATED_BY);
             }
             else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
@@ -198,6 +198,8 @@ namespace Securities.BLL
                 // this path.
                 _dalUsersGroup.Delete(this._ID);
             }
+            if (!string.IsNullOrEmpty(ErrMsg))
+                throw new System.InvalidOperationException(ErrMsg);
         }
 
         public void Load()
