@@ -44,15 +44,14 @@ namespace Securities.BLL
 		private void FillList()
 		{
 			Clear();
-			// Convert maps a NULL USERNAME to an empty string, while Convert.ToInt32 maps a NULL
-			// numeric column to 0.
+			// Convert maps a NULL USERNAME to an empty string, and a NULL company becomes null.
 			while (_dtrDataReader.Read())
 			{
 				Add(new USER_PORTS(
 					Convert.ToInt32(_dtrDataReader["ID"]),
 					Convert.ToString(_dtrDataReader["USERNAME"]),
 					Convert.ToInt32(_dtrDataReader["PortID"]),
-					Convert.ToInt32(_dtrDataReader["CRG_COM_ID"])
+					_dtrDataReader["CRG_COM_ID"] == DBNull.Value ? (int?)null : Convert.ToInt32(_dtrDataReader["CRG_COM_ID"])
 				));
 			}
 			_dtrDataReader.Close();
@@ -64,12 +63,8 @@ namespace Securities.BLL
 		{
 			USER_PORTS_DAL_SQL objUSER_BRIEFCASE_DAL = new USER_PORTS_DAL_SQL();
 			_dtrDataReader = objUSER_BRIEFCASE_DAL.Get_By_USERNAME(USERNAME);
-			// With no rows, FillList is skipped: the list keeps its earlier contents and the
-			// reader is left open.
-			if (_dtrDataReader.HasRows)
-			{
-				FillList();
-			}
+			// FillList runs even with no rows, so the list is cleared and the reader is closed.
+			FillList();
 		}
 	}
 }
