@@ -344,9 +344,18 @@ namespace Securities.DAL.DataBase
             _PRINT_EXCEL_RECORD.Size = 200;
             _PRINT_EXCEL_RECORD.Value = 0;
 
-            JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
-            _cmdCommand.BindByName = true;
-            _cmdCommand.ExecuteNonQuery();
+            try
+            {
+                JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
+                _cmdCommand.BindByName = true;
+                _cmdCommand.ExecuteNonQuery();
+            }
+            catch
+            {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
+                throw;
+            }
             // Output values are already bound to the parameters once execution returns, so reading
             // them after Close is valid.
             _conConnection.Close();
@@ -588,13 +597,22 @@ namespace Securities.DAL.DataBase
             _PRINT_REPORT.Direction = ParameterDirection.Input;
             _PRINT_REPORT.Value = PRINT_REPORT;
 
-            JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
-            _cmdCommand.BindByName = true;
-            _cmdCommand.ExecuteNonQuery();
+            try
+            {
+                JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
+                _cmdCommand.BindByName = true;
+                _cmdCommand.ExecuteNonQuery();
 
-            int Id = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
-            _conConnection.Close();
-            return Id;
+                int Id = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
+                _conConnection.Close();
+                return Id;
+            }
+            catch
+            {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
+                throw;
+            }
         }
 
         /// <summary>
