@@ -82,6 +82,13 @@ namespace Securities.DAL.DataBase
                     throw SQLException;
                 }
             }
+            finally
+            {
+                if (_conConnection != null)
+                {
+                    _conConnection.Close();
+                }
+            }
             return result;
         }
 
