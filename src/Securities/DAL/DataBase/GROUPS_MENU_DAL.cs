@@ -548,10 +548,12 @@ namespace Securities.DAL.DataBase
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                         _ERR_CODE.Direction = ParameterDirection.Output;
                         _ERR_CODE.Value = null;
+                        _ERR_CODE.Size = 4000;
 
                         _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                         _ERR_MSG.Direction = ParameterDirection.Output;
                         _ERR_MSG.Value = null;
+                        _ERR_MSG.Size = 4000;
 
                         _CREATION_DATE = _cmdCommand.Parameters.Add("P_CREATION_DATE", OracleDbType.Date);
                         _CREATION_DATE.Direction = ParameterDirection.Input;
@@ -655,10 +657,12 @@ namespace Securities.DAL.DataBase
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                         _ERR_CODE.Direction = ParameterDirection.Output;
                         _ERR_CODE.Value = null;
+                        _ERR_CODE.Size = 4000;
 
                         _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                         _ERR_MSG.Direction = ParameterDirection.Output;
                         _ERR_MSG.Value = null;
+                        _ERR_MSG.Size = 4000;
 
                         _CREATION_DATE = _cmdCommand.Parameters.Add("P_CREATION_DATE", OracleDbType.Date);
                         _CREATION_DATE.Direction = ParameterDirection.Input;
@@ -975,9 +979,10 @@ namespace Securities.DAL.DataBase
                         _cmdCommand.BindByName = true;
                         _cmdCommand.ExecuteNonQuery();
 
-                        // Any text other than "0" counts as authorized. For example, "1" and "2"
-                        // both give true, and only "0" gives false.
-                        int isAuthrized = _cmdCommand.Parameters["P_IS_AUTHORIZED_MENU"].Value.ToString() != "0" ? 1 : 0;
+                        // Any text other than "0", "null" or empty counts as authorized. For
+                        // example, "1" and "2" both give true, while "0" and a null give false.
+                        string authorizedText = Convert.ToString(_cmdCommand.Parameters["P_IS_AUTHORIZED_MENU"].Value);
+                        int isAuthrized = (authorizedText != "0" && authorizedText != "null" && authorizedText != "") ? 1 : 0;
 
 
                         _conConnection.Close();
