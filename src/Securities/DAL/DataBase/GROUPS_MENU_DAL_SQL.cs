@@ -158,8 +158,8 @@ namespace Securities.DAL.DataBase
             _CAM_APP_ID.Direction = ParameterDirection.Input;
             _CAM_APP_ID.Value = CAM_APP_ID.HasValue ? CAM_APP_ID.Value : (object)DBNull.Value;
 
-            // This parameter name has no @ prefix, unlike the one in the other overload.
-            _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", SqlDbType.Int);
+            // This parameter name is the same as the one in the other overload.
+            _CRG_COM_ID = _cmdCommand.Parameters.Add("@CRG_COM_ID", SqlDbType.Int);
             _CRG_COM_ID.Direction = ParameterDirection.Input;
             _CRG_COM_ID.Value = CRG_COM_ID.HasValue ? CRG_COM_ID.Value : (object)DBNull.Value;
 
