@@ -118,7 +118,7 @@ namespace Securities.DAL.DataBase
 					CAM_RPT_CODE = Convert.ToString(OraReader["CAM_RPT_CODE"]);
 					// A stored company id of 0 comes back as null. So a company id of 0 cannot
 					// survive a round trip.
-					CRG_COM_ID = Convert.ToInt32(OraReader["CRG_COM_ID"]) == 0 ? (int?)null : Convert.ToInt32(OraReader["CRG_COM_ID"]);
+					CRG_COM_ID = OraReader["CRG_COM_ID"] == DBNull.Value || Convert.ToInt32(OraReader["CRG_COM_ID"]) == 0 ? (int?)null : Convert.ToInt32(OraReader["CRG_COM_ID"]);
 					return; // because we expect one record only
 				 }
 
