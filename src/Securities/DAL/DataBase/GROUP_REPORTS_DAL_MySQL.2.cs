@@ -106,7 +106,7 @@ namespace Securities.DAL.DataBase
 					CAM_RPT_CODE = Convert.ToString(OraReader["CAM_RPT_CODE"]);
 					// A stored company id of 0 is read back as null, the same as in the Oracle
 					// version.
-					CRG_COM_ID = Convert.ToInt32(OraReader["CRG_COM_ID"]) == 0 ? (int?)null : Convert.ToInt32(OraReader["CRG_COM_ID"]);
+					CRG_COM_ID = Convert.IsDBNull(OraReader["CRG_COM_ID"]) || Convert.ToInt32(OraReader["CRG_COM_ID"]) == 0 ? (int?)null : Convert.ToInt32(OraReader["CRG_COM_ID"]);
 					return; // because we expect one record only
 				 }
 
