@@ -45,7 +45,7 @@ namespace Securities.DAL.DataBase
                 SQLCmdIns.Parameters.Add("@ID", SqlDbType.Int).Direction = ParameterDirection.Output;
 				SQLCmdIns.Parameters.Add("@CSR_GRP_ID", SqlDbType.Int).Value = CSR_GRP_ID;
 				SQLCmdIns.Parameters.Add("@CAM_RPT_CODE", SqlDbType.VarChar).Value = CAM_RPT_CODE;
-				SQLCmdIns.Parameters.Add("@CRG_COM_ID", SqlDbType.Int).Value = CRG_COM_ID;
+				SQLCmdIns.Parameters.Add("@CRG_COM_ID", SqlDbType.Int).Value = (object)CRG_COM_ID ?? DBNull.Value;
                		
 				SQLConn.Open();
 
@@ -68,7 +68,7 @@ namespace Securities.DAL.DataBase
 				SQLCmdUpd.Parameters.Add("@ID", SqlDbType.Int).Value = ID;
 				SQLCmdUpd.Parameters.Add("@CSR_GRP_ID", SqlDbType.Int).Value = CSR_GRP_ID;
 				SQLCmdUpd.Parameters.Add("@CAM_RPT_CODE", SqlDbType.VarChar).Value = CAM_RPT_CODE;
-				SQLCmdUpd.Parameters.Add("@CRG_COM_ID", SqlDbType.Int).Value = CRG_COM_ID;
+				SQLCmdUpd.Parameters.Add("@CRG_COM_ID", SqlDbType.Int).Value = (object)CRG_COM_ID ?? DBNull.Value;
 
 				SQLConn.Open();
 
@@ -118,7 +118,7 @@ namespace Securities.DAL.DataBase
 					CAM_RPT_CODE = Convert.ToString(SQLReader["CAM_RPT_CODE"]);
 					// A company id of 0 reads back as null here, the same as in the other two
 					// versions.
-					CRG_COM_ID = Convert.ToInt32(SQLReader["CRG_COM_ID"]) == 0 ? (int?)null : Convert.ToInt32(SQLReader["CRG_COM_ID"]);
+					CRG_COM_ID = SQLReader["CRG_COM_ID"] == DBNull.Value || Convert.ToInt32(SQLReader["CRG_COM_ID"]) == 0 ? (int?)null : Convert.ToInt32(SQLReader["CRG_COM_ID"]);
 					return; // because we expect one record only
 					
 				 }
