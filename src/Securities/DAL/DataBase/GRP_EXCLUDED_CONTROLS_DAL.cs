@@ -231,9 +231,11 @@ namespace Securities.DAL.DataBase
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                         _ERR_CODE.Direction = ParameterDirection.Output;
                         _ERR_CODE.Value = null;
+                        _ERR_CODE.Size = 200;
                         _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                         _ERR_MSG.Direction = ParameterDirection.Output;
                         _ERR_MSG.Value = null;
+                        _ERR_MSG.Size = 200;
                         _ID = _cmdCommand.Parameters.Add("P_ID", OracleDbType.Int32);
                         _ID.Direction = ParameterDirection.Output;
                         _ID.Value = null;
