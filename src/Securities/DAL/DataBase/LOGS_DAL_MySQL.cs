@@ -224,10 +224,8 @@ namespace Securities.DAL.DataBase
                     INNER_EXCEPTION = Convert.ToString(_dtrDataReader["INNER_EXCEPTION"] != DBNull.Value ? (string)_dtrDataReader["INNER_EXCEPTION"] : "");
                     SOURCE = Convert.ToString(_dtrDataReader["SOURCE"] != DBNull.Value ? (string)_dtrDataReader["SOURCE"] : "");
                     TARGET_SITE = Convert.ToString(_dtrDataReader["TARGET_SITE"] != DBNull.Value ? (string)_dtrDataReader["TARGET_SITE"] : "");
-                    // This field is converted without a DBNull check, so the row must hold a
-                    // company ID. Convert.ToInt32 throws on DBNull, and the catch below rethrows
-                    // that.
-                    CRG_COM_ID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]);
+                    // A DBNull company ID comes back as 0, matching how Insert stores 0 as NULL.
+                    CRG_COM_ID = (_dtrDataReader["CRG_COM_ID"] == DBNull.Value ? 0 : Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]));
                     VERSION = Convert.ToString(_dtrDataReader["VERSION"] != DBNull.Value ? (string)_dtrDataReader["VERSION"] : "");
                     MACHINE_NAME = Convert.ToString(_dtrDataReader["MACHINE_NAME"] != DBNull.Value ? (string)_dtrDataReader["MACHINE_NAME"] : "");
                     PROCEDURE_NAME = Convert.ToString(_dtrDataReader["PROCEDURE_NAME"] != DBNull.Value ? (string)_dtrDataReader["PROCEDURE_NAME"] : "");
