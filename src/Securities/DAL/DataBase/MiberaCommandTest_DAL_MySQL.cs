@@ -27,9 +27,14 @@ namespace Securities.DAL.DataBase
             _cmdCommand.Connection = _conConnection;
             _cmdCommand.CommandType = CommandType.StoredProcedure;
             _cmdCommand.CommandText = "DBPKG_CORE_MODULES_TEMPLATE_LOAD_ALL";
-            // The connection is never given a connection string or opened here, so this call only
-            // succeeds when the connection is already open. CloseConnection makes closing the
+            // The connection is given its connection string and opened here when it is not already
+            // open. CloseConnection makes closing the
             // reader close the connection as well.
+            if (_conConnection.State != ConnectionState.Open)
+            {
+                _conConnection.ConnectionString = _ConnectionString;
+                _conConnection.Open();
+            }
             _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
             try
             {
