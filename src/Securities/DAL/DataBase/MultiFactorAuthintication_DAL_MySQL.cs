@@ -151,6 +151,9 @@ namespace Securities.DAL.DataBase
                 {
                     throw new Exception();
                 }
+                _conConnection.Close();
+                _conConnection.Dispose();
+                _cmdCommand.Dispose();
                 return _returnValue;
             }
             catch (Exception ex)
