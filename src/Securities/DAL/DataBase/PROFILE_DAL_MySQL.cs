@@ -78,7 +78,7 @@ namespace Securities.DAL.DataBase {
                 // The error message is read while the reader is still open, right after execution,
                 // before any rows are consumed.
                 Error = _cmdCommand.Parameters["P_ERROR_MSG"].Value;
-                if (Error != null && Error != (Object)"null") {
+                if (Error != null && !"null".Equals(Error)) {
                     _conConnection.Close();
                     throw new System.Exception(Error.ToString());
                 }
@@ -154,11 +154,11 @@ namespace Securities.DAL.DataBase {
                             Creation_Date = Convert.ToDateTime(_dtrDataReader["CREATION_DATE"] != DBNull.Value ? _dtrDataReader["CREATION_DATE"].ToString() : null);
                             Created_By = _dtrDataReader["CREATED_BY"] != DBNull.Value ? (string)_dtrDataReader["CREATED_BY"] : "";
                         }
-                        // The error message is taken before the reader is closed below.
-                        Error = _cmdCommand.Parameters["P_ERROR_MSG"].Value;
                         _dtrDataReader.Close();
                         _dtrDataReader.Dispose();
-                        if (Error != null && Error != (Object)"null") {
+                        // The error message is taken after the reader is closed above.
+                        Error = _cmdCommand.Parameters["P_ERROR_MSG"].Value;
+                        if (Error != null && !"null".Equals(Error)) {
                             _conConnection.Close();
                             _conConnection.Dispose();
                             throw new System.Exception(Error.ToString());
@@ -329,7 +329,7 @@ namespace Securities.DAL.DataBase {
                 // The error message is checked before the reader is handed out. On error the
                 // connection is closed and the reader is not returned.
                 Error = _cmdCommand.Parameters["P_ERROR_MSG"].Value;
-                if (Error != null && Error != (Object)"null") {
+                if (Error != null && !"null".Equals(Error)) {
                     _conConnection.Close();
                     throw new System.Exception(Error.ToString());
                 }
@@ -385,16 +385,15 @@ namespace Securities.DAL.DataBase {
                             DEFAULT_LANGUAGE = Convert.ToInt32(_dtrDataReader["DEFAULT_LANGUAGE"]);
                         }
 
+                        _dtrDataReader.Close();
+                        _dtrDataReader.Dispose();
                         Error = _cmdCommand.Parameters["P_ERROR_MSG"].Value;
-                        // On an error message the reader is left to the disposal of the
-                        // connection, because the throw skips the explicit close below.
-                        if (Error != null && Error != (Object)"null") {
+                        // The reader is closed above, before the error message is read.
+                        if (Error != null && !"null".Equals(Error)) {
                             _conConnection.Close();
                             _conConnection.Dispose();
                             throw new System.Exception(Error.ToString());
                         }
-                        _dtrDataReader.Close();
-                        _dtrDataReader.Dispose();
                         _conConnection.Close();
                         _conConnection.Dispose();
                     }
