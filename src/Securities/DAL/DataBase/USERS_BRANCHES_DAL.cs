@@ -171,13 +171,14 @@ namespace Securities.DAL.DataBase
                     // Update the user Branches                                      
                     if (oADUser.Department != null)
                     {
-                        // Only the first occurrence of the branch abbreviation is cut out of the
+                        // Only the first entry equal to the branch abbreviation is cut out of the
                         // comma-separated department list. For example, "AB,CD,EF" with "CD"
                         // removed becomes "AB,,EF". The following steps then tidy the commas.
-                        oADUser.Department = oADUser.Department.Remove(oADUser.Department.IndexOf(strADDept), strADDept.Length);
+                        int intDeptIndex = ("," + oADUser.Department + ",").IndexOf("," + strADDept + ",");
+                        oADUser.Department = oADUser.Department.Remove(intDeptIndex, strADDept.Length);
                         // Removing the last entry leaves a trailing comma. For example, "AB,CD"
                         // without "CD" becomes "AB,", and this step trims it to "AB".
-                        if (oADUser.Department[oADUser.Department.Length - 1] == ',')
+                        if (oADUser.Department.Length > 0 && oADUser.Department[oADUser.Department.Length - 1] == ',')
                         {
                             oADUser.Department = oADUser.Department.Substring(0, oADUser.Department.Length - 1);
                         }
@@ -186,7 +187,7 @@ namespace Securities.DAL.DataBase
                         oADUser.Department = oADUser.Department.Replace(",,", ",");
                         // Removing the first entry leaves a leading comma. For example, ",CD" is
                         // trimmed to "CD".
-                        if (oADUser.Department[0] == ',')
+                        if (oADUser.Department.Length > 0 && oADUser.Department[0] == ',')
                         {
                             oADUser.Department = oADUser.Department.Substring(1);
                         }
