@@ -436,18 +436,20 @@ namespace Securities.DAL.DataBase {
 
                 _IDs = _cmdCommand.Parameters.Add("P_ID", MySqlDbType.Int32);
                 _IDs.Direction = ParameterDirection.Input;
-                // The string is bound to an Int32 parameter, so the provider must convert it; a
-                // list such as "1,2" cannot be converted that way.
-                _IDs.Value = BranchesIDs;
 
                 JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
-                _cmdCommand.ExecuteNonQuery();
-                string _SQLErrorMessage = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
-
-                if (_SQLErrorMessage != null && _SQLErrorMessage != "null")
+                // A list such as "1,2" is split, and each ID is deleted with its own call.
+                foreach (string strBranchID in BranchesIDs.Split(','))
                 {
-                    _conConnection.Close();
-                    throw new Exception(_SQLErrorMessage.ToString());
+                    _IDs.Value = Convert.ToInt32(strBranchID.Trim());
+                    _cmdCommand.ExecuteNonQuery();
+                    string _SQLErrorMessage = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+
+                    if (_SQLErrorMessage != null && _SQLErrorMessage != "null")
+                    {
+                        _conConnection.Close();
+                        throw new Exception(_SQLErrorMessage.ToString());
+                    }
                 }
 
                 _conConnection.Close();
