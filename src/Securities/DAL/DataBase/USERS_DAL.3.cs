@@ -172,8 +172,8 @@ namespace Securities.DAL.DataBase
 				// An output left unset comes back as a null database value whose ToString is
 				// "null", so that text means success.
 				_strError = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
-				// Close runs only on the success path; if ExecuteNonQuery throws, the connection
-				// stays open until it is collected.
+				// Close also runs in the finally block, so the connection is released even if
+				// ExecuteNonQuery throws.
 				_conConnection.Close();
 				// The null check never fails after ToString; only a value other than "null"
 				// signals an error.
@@ -186,6 +186,8 @@ namespace Securities.DAL.DataBase
 				// rethrown as a new exception whose text is what the log call returns; the
 				// original exception type is lost.
 				throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex));
+			} finally {
+				_conConnection.Close();
 			}
 		}
 
@@ -229,6 +231,8 @@ namespace Securities.DAL.DataBase
 				return _strError;
 			} catch (Exception ex) {
 				throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex));
+			} finally {
+				_conConnection.Close();
 			}
 		}
 	}
