@@ -233,6 +233,8 @@ namespace Securities.DAL.DataBase
                     }
                     catch (Exception ex)
                     {
+                        _conConnection.Dispose();
+                        _cmdCommand.Dispose();
                         // The returned string is whatever the logging library produces for the
                         // exception. The caller receives that string, not the raw procedure
                         // message.
