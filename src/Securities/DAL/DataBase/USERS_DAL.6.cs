@@ -49,6 +49,7 @@ namespace Securities.DAL.DataBase
                         _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                         _ERR_MSG.Direction = ParameterDirection.Output;
                         _ERR_MSG.Value = null;
+                        _ERR_MSG.Size = 4000;
 
                         _RefCursor = _cmdCommand.Parameters.Add("P_REF_CURSOR", OracleDbType.RefCursor);
                         _RefCursor.Direction = ParameterDirection.Output;
