@@ -138,6 +138,7 @@ namespace Securities.DAL.DataBase
             }
             catch (SqlException SqlEx)
             {
+                _conConnection.Close();
                 // SQL Server error 547 is a constraint conflict, typically rows in other tables
                 // still referencing this user. It is reported to the caller as a message key
                 // instead of an exception.
