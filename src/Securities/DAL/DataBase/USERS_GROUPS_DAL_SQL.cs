@@ -347,7 +347,7 @@ namespace Securities.DAL.DataBase
             this._cmdCommand.Connection = this._conConnection;
             this._cmdCommand.CommandType = System.Data.CommandType.StoredProcedure;
             this._cmdCommand.CommandText = "GetGroupUsersByGroupID";
-            _CSR_GRP_ID = _cmdCommand.Parameters.Add("@P_CSR_GRP_ID", System.Data.SqlDbType.Int);
+            _CSR_GRP_ID = _cmdCommand.Parameters.Add("@CSR_GRP_ID", System.Data.SqlDbType.Int);
             _CSR_GRP_ID.Direction = System.Data.ParameterDirection.Input;
             _CSR_GRP_ID.Value = iGroupID;
             _conConnection.Open();
