@@ -455,9 +455,9 @@ namespace Securities.DAL.DataBase
                         // Missing text columns come back as empty strings, not null. Missing
                         // integer columns come back as null.
                         USERNAME = _dtrDataReader["USERNAME"] != DBNull.Value ? (string)_dtrDataReader["USERNAME"] : "";
-                        // LOGIN_DATE has no DBNull check, unlike the other columns, so a NULL in
-                        // this column makes Convert.ToDateTime throw.
-                        LOGIN_DATE = LOGIN_DATE = Convert.ToDateTime(_dtrDataReader["LOGIN_DATE"]);
+                        // A NULL LOGIN_DATE comes back as a date in the year 1900, the same value
+                        // that Insert and Update send as SQL NULL.
+                        LOGIN_DATE = LOGIN_DATE = _dtrDataReader["LOGIN_DATE"] != DBNull.Value ? Convert.ToDateTime(_dtrDataReader["LOGIN_DATE"]) : new DateTime(1900, 1, 1);
                         LOGIN_STATUS = _dtrDataReader["LOGIN_STATUS"] != DBNull.Value ? Convert.ToInt32(_dtrDataReader["LOGIN_STATUS"]) : (Nullable<Int32>)null;
                         MACHIN_IP = _dtrDataReader["MACHIN_IP"] != DBNull.Value ? (string)_dtrDataReader["MACHIN_IP"] : "";
                         MAC_ADDRESS = _dtrDataReader["MAC_ADDRESS"] != DBNull.Value ? (string)_dtrDataReader["MAC_ADDRESS"] : "";
@@ -498,10 +498,12 @@ namespace Securities.DAL.DataBase
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.NVarchar2);
                 _ERR_CODE.Direction = ParameterDirection.Output;
                 _ERR_CODE.Value = null;
+                _ERR_CODE.Size = 4000;
 
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.NVarchar2);
                 _ERR_MSG.Direction = ParameterDirection.Output;
                 _ERR_MSG.Value = null;
+                _ERR_MSG.Size = 4000;
 
                 _RefCursor = _cmdCommand.Parameters.Add("P_REF_CURSOR", OracleDbType.RefCursor);
                 _RefCursor.Direction = ParameterDirection.Output;
