@@ -258,8 +258,11 @@ namespace Securities.DAL.DataBase
             {
                 _conConnection.Close();
                 _conConnection.Dispose();
-                _dtrDataReader.Close();
-                _dtrDataReader.Dispose();
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                    _dtrDataReader.Dispose();
+                }
                 throw new Exception(LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
@@ -300,8 +303,11 @@ namespace Securities.DAL.DataBase
             {
                 _conConnection.Close();
                 _conConnection.Dispose();
-                _dtrDataReader.Close();
-                _dtrDataReader.Dispose();
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                    _dtrDataReader.Dispose();
+                }
                 throw new Exception(LogLibrary.WriteErrorLog(ex), ex.InnerException);
             }
         }
@@ -418,11 +424,12 @@ namespace Securities.DAL.DataBase
                         _CRG_COM_ID.Value = CRG_COM_ID != null ? CRG_COM_ID : (Object)DBNull.Value;
                         UtilitiesDAL.ProcessConnection(_conConnection); 
                         _cmdCommand.ExecuteNonQuery();
-                        // Only the text "0" means "not allowed". Any other text returned for
-                        // P_IS_VALIDATE counts as allowed. The error outputs are not read, so a
-                        // failure the procedure reports only through them does not raise an
-                        // exception here.
-                        IS_VALIDATE = _cmdCommand.Parameters["P_IS_VALIDATE"].Value.ToString() != "0" ? true : false;
+                        // The text "0", an empty value or "null" means "not allowed". Any other
+                        // text returned for P_IS_VALIDATE counts as allowed. The error outputs are
+                        // not read, so a failure the procedure reports only through them does not
+                        // raise an exception here.
+                        String P_IS_VALIDATE = _cmdCommand.Parameters["P_IS_VALIDATE"].Value.ToString();
+                        IS_VALIDATE = P_IS_VALIDATE != "0" && P_IS_VALIDATE != "null" && P_IS_VALIDATE != "" ? true : false;
                         _conConnection.Close();
                         _conConnection.Dispose();
                         return IS_VALIDATE;
