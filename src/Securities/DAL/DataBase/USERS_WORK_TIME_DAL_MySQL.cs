@@ -189,9 +189,8 @@ namespace Securities.DAL.DataBase
                             throw new Exception(ErrorMsg);
                         }
 
-                        // The new id is read back only when a day was given; with a null day this
-                        // method returns 0 even after a successful insert.
-                        if (DAY != null)
+                        // The new id is read back whenever the procedure assigned one.
+                        if (_cmdCommand.Parameters["P_ID"].Value != DBNull.Value)
                             ret = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
 
                         _conConnection.Close();
@@ -272,9 +271,17 @@ namespace Securities.DAL.DataBase
                         _CRG_COM_ID.Value = ((CRG_COM_ID != null) ? (object)CRG_COM_ID : DBNull.Value);
                         UtilitiesDAL.ProcessConnection(_conConnection);
 
-                        // P_ERROR_MSG is not read after the update, so a message set by the
-                        // procedure does not reach the caller; only database exceptions do.
+                        // P_ERROR_MSG is read after the update, as in Insert, so a message set by
+                        // the procedure reaches the caller as an exception.
                         _cmdCommand.ExecuteNonQuery();
+
+                        string ErrorMsg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+
+                        if (!(ErrorMsg == null) && ErrorMsg != "null" && ErrorMsg != "")
+                        {
+                            _conConnection.Close();
+                            throw new Exception(ErrorMsg);
+                        }
 
                         _conConnection.Close();
                     }
