@@ -153,6 +153,8 @@ namespace Securities.DAL.DataBase
             }
             catch (Exception ex)
             {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
                 // Unlike Delete, this passes on no inner exception, only the logged message.
                 throw new Exception(LogLibrary.WriteErrorLog(ex));
             }
@@ -355,6 +357,8 @@ namespace Securities.DAL.DataBase
             }
             catch (Exception ex)
             {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
                 // The logged message replaces the original exception, and no inner exception is
                 // kept.
                 throw new Exception(LogLibrary.WriteErrorLog(ex));
