@@ -45,10 +45,10 @@ namespace Securities.DAL.DataBase
 						this._ID = _cmdCommand.Parameters.Add("P_ID", OracleDbType.Int32);
 						this._ID.Direction = ParameterDirection.Input;
 						this._ID.Value = ID;
-						this._ERR_MSG = _cmdCommand.Parameters.Add("P_ERR_MSG", OracleDbType.Char);
+						this._ERR_MSG = _cmdCommand.Parameters.Add("P_ERR_MSG", OracleDbType.Varchar2);
 						this._ERR_MSG.Direction = ParameterDirection.Output;
 						this._ERR_MSG.Value = null;
-						// Size must be set for an output Char parameter so the provider reserves
+						// Size must be set for an output string parameter so the provider reserves
 						// room for the returned message; here the buffer holds up to 200
 						// characters.
 						this._ERR_MSG.Size = 200;
