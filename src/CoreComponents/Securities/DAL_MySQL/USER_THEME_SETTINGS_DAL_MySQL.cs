@@ -111,12 +111,11 @@ namespace CoreComponents.Securities.DAL_MySQL
                 {
                     _dtrDataReader.Read();
 
-                    // A direct string cast throws if a colour column comes back as DBNull. The
-                    // catch then rethrows it, and any colours already assigned keep their new
-                    // values.
-                    TOP_MENU_COLOR      = (string)_dtrDataReader["TOP_MENU_COLOR"];
-                    SIDE_MENU_COLOR     = (string)_dtrDataReader["SIDE_MENU_COLOR"];
-                    BACKGROUND_COLOR    = (string)_dtrDataReader["BACKGROUND_COLOR"];
+                    // ToString turns a DBNull colour column into an empty string, as in the
+                    // skins loader.
+                    TOP_MENU_COLOR      = _dtrDataReader["TOP_MENU_COLOR"].ToString();
+                    SIDE_MENU_COLOR     = _dtrDataReader["SIDE_MENU_COLOR"].ToString();
+                    BACKGROUND_COLOR    = _dtrDataReader["BACKGROUND_COLOR"].ToString();
                 }
 
                 _conConnection.Close();
@@ -171,7 +170,7 @@ namespace CoreComponents.Securities.DAL_MySQL
                 while (_dtrDataReader.Read())
                 {
                     // ToString() turns DBNull into an empty string, so null columns come through
-                    // as "" here instead of throwing. This differs from LoadLayoutColors.
+                    // as "" here instead of throwing.
                     BLL.LAYOUT_SKINS layout = new Securities.BLL.LAYOUT_SKINS()
                     {
                         CODE                = (string)(_dtrDataReader["CODE"].ToString()),
