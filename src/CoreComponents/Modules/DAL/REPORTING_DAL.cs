@@ -642,11 +642,13 @@ namespace CoreComponents.Modules.DAL
 
 
             // The password is taken as the text after the first "password=" (matched in any case)
-            // up to the next ';'. The stored string must therefore contain that key and end the
-            // password with ';'. For example, in "Password=abc;User Id=u", firstIndex is 0 + 9 =
-            // 9, secondIndex is 12, and the encrypted text is the 3 characters "abc".
+            // up to the next ';' or the end of the string. For example, in "Password=abc;User
+            // Id=u", firstIndex is 0 + 9 = 9, secondIndex is 12, and the encrypted text is the 3
+            // characters "abc".
             int firstIndex = ConnString.ToLower().IndexOf("password=") + 9;
             int secondIndex = ConnString.IndexOf(";", firstIndex);
+            if (secondIndex < 0)
+                secondIndex = ConnString.Length;
             string EncryptedPass = ConnString.Substring(firstIndex, secondIndex - firstIndex);
             string decryptedPass = CRYPTO.Decrypt(EncryptedPass);
             // Replace swaps every occurrence of the encrypted text in the whole string, not only
