@@ -106,9 +106,11 @@ namespace CoreComponents.Securities.DAL
                 _cmdCommand.CommandText = "IDPKG_EXTERNAL_USERS.GET_EXTERNAL_USERS";
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                 _ERR_CODE.Direction = ParameterDirection.Output;
+                _ERR_CODE.Size = 4000;
                 _ERR_CODE.Value = null;
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                 _ERR_MSG.Direction = ParameterDirection.Output;
+                _ERR_MSG.Size = 4000;
                 _ERR_MSG.Value = null;
                 _RefCursor = _cmdCommand.Parameters.Add("P_REF_CURSOR", OracleDbType.RefCursor);
                 _RefCursor.Direction = ParameterDirection.Output;
@@ -153,9 +155,11 @@ namespace CoreComponents.Securities.DAL
 
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                 _ERR_CODE.Direction = ParameterDirection.Output;
+                _ERR_CODE.Size = 4000;
                 _ERR_CODE.Value = ERR_CODE;
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                 _ERR_MSG.Direction = ParameterDirection.Output;
+                _ERR_MSG.Size = 4000;
                 _ERR_MSG.Value = ERR_MSG;
                 _EXTRA_USER_NAME = _cmdCommand.Parameters.Add("P_USERNAME_EXTERNAL", OracleDbType.Varchar2);
                 _EXTRA_USER_NAME.Direction = ParameterDirection.Input;
@@ -291,9 +295,11 @@ namespace CoreComponents.Securities.DAL
 
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                 _ERR_CODE.Direction = ParameterDirection.Output;
+                _ERR_CODE.Size = 4000;
                 _ERR_CODE.Value = ERR_CODE;
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                 _ERR_MSG.Direction = ParameterDirection.Output;
+                _ERR_MSG.Size = 4000;
                 _ERR_MSG.Value = ERR_MSG;
                 _ID = _cmdCommand.Parameters.Add("P_ID", OracleDbType.Int32);
                 _ID.Direction = ParameterDirection.Input;
@@ -404,9 +410,11 @@ namespace CoreComponents.Securities.DAL
 
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                 _ERR_CODE.Direction = ParameterDirection.Output;
+                _ERR_CODE.Size = 4000;
                 _ERR_CODE.Value = null;
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                 _ERR_MSG.Direction = ParameterDirection.Output;
+                _ERR_MSG.Size = 4000;
                 _ERR_MSG.Value = null;
                 _RefCursor = _cmdCommand.Parameters.Add("P_REF_CURSOR", OracleDbType.RefCursor);
                 _RefCursor.Direction = ParameterDirection.Output;

@@ -141,10 +141,12 @@ namespace CoreComponents.Securities.DAL
                 // Only P_ERROR_MSG is read back afterwards.
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.NVarchar2);
                 _ERR_CODE.Direction = ParameterDirection.Output;
+                _ERR_CODE.Size = 4000;
                 _ERR_CODE.Value = null;
 
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.NVarchar2);
                 _ERR_MSG.Direction = ParameterDirection.Output;
+                _ERR_MSG.Size = 4000;
                 _ERR_MSG.Value = null;
 
                 // The policy rows come back through this output cursor, not through a plain result
@@ -233,10 +235,12 @@ namespace CoreComponents.Securities.DAL
 
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.NVarchar2);
                 _ERR_CODE.Direction = ParameterDirection.Output;
+                _ERR_CODE.Size = 4000;
                 _ERR_CODE.Value = null;
 
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.NVarchar2);
                 _ERR_MSG.Direction = ParameterDirection.Output;
+                _ERR_MSG.Size = 4000;
                 _ERR_MSG.Value = null;
 
                 _RefCursor = _cmdCommand.Parameters.Add("P_REF_CURSOR", OracleDbType.RefCursor);
@@ -346,12 +350,14 @@ namespace CoreComponents.Securities.DAL
 
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                         _ERR_CODE.Direction = ParameterDirection.Output;
+                        _ERR_CODE.Size = 4000;
                         // On an output parameter this assigned value is replaced by what the
                         // procedure returns.
                         _ERR_CODE.Value = ERR_CODE;
 
                         _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                         _ERR_MSG.Direction = ParameterDirection.Output;
+                        _ERR_MSG.Size = 4000;
                         _ERR_MSG.Value = ERR_MSG;
 
                         _ID = _cmdCommand.Parameters.Add("P_ID", OracleDbType.Int32);
@@ -438,10 +444,12 @@ namespace CoreComponents.Securities.DAL
 
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                         _ERR_CODE.Direction = ParameterDirection.Output;
+                        _ERR_CODE.Size = 4000;
                         _ERR_CODE.Value = ERR_CODE;
 
                         _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                         _ERR_MSG.Direction = ParameterDirection.Output;
+                        _ERR_MSG.Size = 4000;
                         _ERR_MSG.Value = ERR_MSG;
 
                         _NAME = _cmdCommand.Parameters.Add("P_NAME", OracleDbType.Varchar2);
@@ -519,10 +527,12 @@ namespace CoreComponents.Securities.DAL
 
                 _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.NVarchar2);
                 _ERR_CODE.Direction = ParameterDirection.Output;
+                _ERR_CODE.Size = 4000;
                 _ERR_CODE.Value = null;
 
                 _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.NVarchar2);
                 _ERR_MSG.Direction = ParameterDirection.Output;
+                _ERR_MSG.Size = 4000;
                 _ERR_MSG.Value = null;
 
                 _RefCursor = _cmdCommand.Parameters.Add("P_REF_CURSOR", OracleDbType.RefCursor);
@@ -682,10 +692,12 @@ namespace CoreComponents.Securities.DAL
 
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                         _ERR_CODE.Direction = ParameterDirection.Output;
+                        _ERR_CODE.Size = 4000;
                         _ERR_CODE.Value = ERR_CODE;
 
                         _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                         _ERR_MSG.Direction = ParameterDirection.Output;
+                        _ERR_MSG.Size = 4000;
                         _ERR_MSG.Value = ERR_MSG;
 
                         _SAVE_USER_LOG = _cmdCommand.Parameters.Add("P_SAVE_USER_LOG", OracleDbType.Int32);
@@ -803,10 +815,12 @@ namespace CoreComponents.Securities.DAL
 
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                         _ERR_CODE.Direction = ParameterDirection.Output;
+                        _ERR_CODE.Size = 4000;
                         _ERR_CODE.Value = ERR_CODE;
 
                         _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                         _ERR_MSG.Direction = ParameterDirection.Output;
+                        _ERR_MSG.Size = 4000;
                         _ERR_MSG.Value = ERR_MSG;
 
                         _ID = _cmdCommand.Parameters.Add("P_ID", OracleDbType.Int32);
@@ -989,10 +1003,12 @@ namespace CoreComponents.Securities.DAL
 
                         _ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.NVarchar2);
                         _ERR_CODE.Direction = ParameterDirection.Output;
+                        _ERR_CODE.Size = 4000;
                         _ERR_CODE.Value = null;
 
                         _ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.NVarchar2);
                         _ERR_MSG.Direction = ParameterDirection.Output;
+                        _ERR_MSG.Size = 4000;
                         _ERR_MSG.Value = null;
 
                         _RefCursor = _cmdCommand.Parameters.Add("P_REF_CURSOR", OracleDbType.RefCursor);
