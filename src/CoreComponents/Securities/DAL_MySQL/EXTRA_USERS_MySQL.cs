@@ -93,6 +93,7 @@ namespace CoreComponents.Securities.DAL_MySQL
             }
             catch (Exception _err)
             {
+                _conConnection.Close();
                 // Only the message and the inner exception are carried over. The type and stack
                 // trace of the caught exception are not kept.
                 throw new Exception(_err.Message, _err.InnerException);
@@ -216,6 +217,7 @@ namespace CoreComponents.Securities.DAL_MySQL
             }
             catch (Exception _err)
             {
+                _conConnection.Close();
                 throw new Exception(_err.Message, _err.InnerException);
             }
         }

@@ -99,6 +99,7 @@ namespace CoreComponents.Securities.DAL_SQL
             }
             catch (Exception ex)
             {
+                _conConnection.Close();
                 // The new exception keeps the message and ex's inner exception, but not ex itself,
                 // so ex's stack trace is not carried over.
                 throw new Exception(ex.Message, ex.InnerException);
@@ -240,6 +241,7 @@ namespace CoreComponents.Securities.DAL_SQL
             }
             catch (Exception ex)
             {
+                _conConnection.Close();
                 throw new Exception(ex.Message, ex.InnerException);
             }
   

@@ -121,12 +121,12 @@ namespace CoreComponents.Cloud.LicenceManagement.DAL
             try
             {
                 // Any provider error is rethrown as a plain Exception carrying only the message,
-                // so the original type, stack and inner exception are lost, and the connection is
-                // left open on that path.
+                // so the original type, stack and inner exception are lost.
                 _cmdCommand.ExecuteNonQuery();
             }
             catch (Exception ex )
             {
+                _conConnection.Close();
                 throw new Exception(ex.Message);
             }
 
@@ -351,6 +351,7 @@ namespace CoreComponents.Cloud.LicenceManagement.DAL
             }
             catch (Exception ex)
             {
+                _conConnection.Close();
                 throw new Exception(ex.Message);
             }
 
