@@ -52,17 +52,22 @@ namespace CoreComponents.Modules.DAL_SQL
           _CAM_SMU_ID.Direction = ParameterDirection.Input; 
           _CAM_SMU_ID.Value = CAM_SMU_ID;
 
-          // Unlike the MySQL class, the connection is opened directly, and there is no try block
-          // here; an exception leaves the connection open.
-          _conConnection.Open(); 
+          // Unlike the MySQL class, the connection is opened directly; the finally block closes
+          // it when an exception is thrown.
+          try
+          {
+              _conConnection.Open(); 
 
-          // Convert.ToInt32 returns 0 when the procedure returns no result set (null); a DBNull
-          // value throws InvalidCastException instead.
-          int iRowAffected = Convert.ToInt32(_cmdCommand.ExecuteScalar()); 
+              // Convert.ToInt32 returns 0 when the procedure returns no result set (null); a DBNull
+              // value throws InvalidCastException instead.
+              int iRowAffected = Convert.ToInt32(_cmdCommand.ExecuteScalar()); 
 
-          _conConnection.Close(); 
-          
-          return iRowAffected;
+              return iRowAffected;
+          }
+          finally
+          {
+              _conConnection.Close();
+          }
         }
 
 
@@ -84,11 +89,16 @@ namespace CoreComponents.Modules.DAL_SQL
           _ID.Direction = ParameterDirection.Input; 
           _ID.Value = ID;
 
-          _conConnection.Open(); 
+          try
+          {
+              _conConnection.Open(); 
           
-          _cmdCommand.ExecuteNonQuery(); 
-          
-          _conConnection.Close(); 
+              _cmdCommand.ExecuteNonQuery(); 
+          }
+          finally
+          {
+              _conConnection.Close();
+          }
         }
 
 
@@ -110,22 +120,28 @@ namespace CoreComponents.Modules.DAL_SQL
           _ID.Direction = ParameterDirection.Input; 
           _ID.Value = ID;
 
-          _conConnection.Open(); 
+          try
+          {
+              _conConnection.Open(); 
           
-          _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection); 
+              _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection); 
 
-          if (_dtrDataReader.HasRows) 
-          { 
-            // Only the first row is read, even if the procedure returns more.
-            _dtrDataReader.Read(); 
-            ID = Convert.ToInt32(_dtrDataReader["ID"]); 
-            CAM_TEMPLATE_ID = Convert.ToInt32(_dtrDataReader["CAM_TEMPLATE_ID"]); 
-            CAM_APP_ID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]); 
-            CAM_SMU_ID = Convert.ToInt32(_dtrDataReader["CAM_SMU_ID"]);
-          } 
+              if (_dtrDataReader.HasRows) 
+              { 
+                // Only the first row is read, even if the procedure returns more.
+                _dtrDataReader.Read(); 
+                ID = Convert.ToInt32(_dtrDataReader["ID"]); 
+                CAM_TEMPLATE_ID = Convert.ToInt32(_dtrDataReader["CAM_TEMPLATE_ID"]); 
+                CAM_APP_ID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]); 
+                CAM_SMU_ID = Convert.ToInt32(_dtrDataReader["CAM_SMU_ID"]);
+              } 
 
-          _dtrDataReader.Close(); 
-          _conConnection.Close(); 
+              _dtrDataReader.Close(); 
+          }
+          finally
+          {
+              _conConnection.Close();
+          }
         }
 
 
@@ -202,11 +218,16 @@ namespace CoreComponents.Modules.DAL_SQL
           _CAM_SMU_ID.Direction = ParameterDirection.Input; 
           _CAM_SMU_ID.Value = CAM_SMU_ID;
 
-          _conConnection.Open(); 
+          try
+          {
+              _conConnection.Open(); 
           
-          _cmdCommand.ExecuteNonQuery();
-          
-          _conConnection.Close(); 
+              _cmdCommand.ExecuteNonQuery();
+          }
+          finally
+          {
+              _conConnection.Close();
+          }
         }
 
       /// <summary>

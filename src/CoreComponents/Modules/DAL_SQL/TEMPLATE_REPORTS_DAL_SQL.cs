@@ -50,13 +50,18 @@ namespace CoreComponents.Modules.DAL_SQL
           _CAM_RPT_CODE.Direction = ParameterDirection.Input; 
           _CAM_RPT_CODE.Value = CAM_RPT_CODE;
 
-          _conConnection.Open(); 
+          try
+          {
+              _conConnection.Open(); 
 
-          int iRowAffected = Convert.ToInt32(_cmdCommand.ExecuteScalar()); 
+              int iRowAffected = Convert.ToInt32(_cmdCommand.ExecuteScalar()); 
 
-          _conConnection.Close(); 
-          
-          return iRowAffected;
+              return iRowAffected;
+          }
+          finally
+          {
+              _conConnection.Close();
+          }
         }
 
 
@@ -78,11 +83,16 @@ namespace CoreComponents.Modules.DAL_SQL
           _ID.Direction = ParameterDirection.Input; 
           _ID.Value = ID;
 
-          _conConnection.Open(); 
+          try
+          {
+              _conConnection.Open(); 
           
-          _cmdCommand.ExecuteNonQuery(); 
-          
-          _conConnection.Close(); 
+              _cmdCommand.ExecuteNonQuery(); 
+          }
+          finally
+          {
+              _conConnection.Close();
+          }
         }
 
 
@@ -104,22 +114,28 @@ namespace CoreComponents.Modules.DAL_SQL
           _ID.Direction = ParameterDirection.Input; 
           _ID.Value = ID;
 
-          _conConnection.Open(); 
+          try
+          {
+              _conConnection.Open(); 
           
-          _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection); 
+              _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection); 
 
-          if (_dtrDataReader.HasRows) 
-          { 
-            _dtrDataReader.Read(); 
-            ID = Convert.ToInt32(_dtrDataReader["ID"]); 
-            CAM_TEMPLATE_ID = Convert.ToInt32(_dtrDataReader["CAM_TEMPLATE_ID"]); 
-            // Convert.ToString turns DBNull into an empty string rather than null.
-            CAM_RPT_CODE = Convert.ToString(_dtrDataReader["CAM_RPT_CODE"]);
-          } 
+              if (_dtrDataReader.HasRows) 
+              { 
+                _dtrDataReader.Read(); 
+                ID = Convert.ToInt32(_dtrDataReader["ID"]); 
+                CAM_TEMPLATE_ID = Convert.ToInt32(_dtrDataReader["CAM_TEMPLATE_ID"]); 
+                // Convert.ToString turns DBNull into an empty string rather than null.
+                CAM_RPT_CODE = Convert.ToString(_dtrDataReader["CAM_RPT_CODE"]);
+              } 
 
-          _dtrDataReader.Close(); 
-          _dtrDataReader.Dispose();
-          _conConnection.Close(); 
+              _dtrDataReader.Close(); 
+              _dtrDataReader.Dispose();
+          }
+          finally
+          {
+              _conConnection.Close();
+          }
           _conConnection.Dispose();
         }
 
@@ -193,11 +209,16 @@ namespace CoreComponents.Modules.DAL_SQL
           _CAM_RPT_CODE.Direction = ParameterDirection.Input; 
           _CAM_RPT_CODE.Value = CAM_RPT_CODE;
 
-          _conConnection.Open(); 
+          try
+          {
+              _conConnection.Open(); 
           
-          _cmdCommand.ExecuteNonQuery();
-          
-          _conConnection.Close(); 
+              _cmdCommand.ExecuteNonQuery();
+          }
+          finally
+          {
+              _conConnection.Close();
+          }
         }
 
     }

@@ -66,16 +66,21 @@ namespace CoreComponents.Organizations.DAL_SQL
             _CAM_APP_ID.Direction = ParameterDirection.Input;
             _CAM_APP_ID.Value = CAM_APP_ID.HasValue ? (object)CAM_APP_ID.Value : DBNull.Value;
 
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
 
-            // The returned key is read after ExecuteNonQuery has run. If the procedure leaves @ID
-            // as NULL, ToString gives an empty string and Convert.ToInt32 throws.
-            int _intOut = Convert.ToInt32(_cmdCommand.Parameters["@ID"].Value.ToString());
-            // The connection is closed only on success; an exception thrown above skips this line.
-            _conConnection.Close();
+                // The returned key is read after ExecuteNonQuery has run. If the procedure leaves @ID
+                // as NULL, ToString gives an empty string and Convert.ToInt32 throws.
+                int _intOut = Convert.ToInt32(_cmdCommand.Parameters["@ID"].Value.ToString());
 
-            return _intOut;
+                return _intOut;
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
 
         public void Update(Int32 ID, string NAME, string CODE, int TYPE, string URL, int CRG_COM_ID, int? CAM_APP_ID)
@@ -119,9 +124,15 @@ namespace CoreComponents.Organizations.DAL_SQL
             _CAM_APP_ID.Direction = ParameterDirection.Input;
             _CAM_APP_ID.Value = CAM_APP_ID.HasValue ? (object)CAM_APP_ID.Value : DBNull.Value;
 
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
-            _conConnection.Close();
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
 
         public void Delete(int ID)
@@ -139,9 +150,15 @@ namespace CoreComponents.Organizations.DAL_SQL
             _ID.Direction = ParameterDirection.Input;
             _ID.Value = ID;
 
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
-            _conConnection.Close();
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
 
         /// <summary>
@@ -162,34 +179,40 @@ namespace CoreComponents.Organizations.DAL_SQL
             _ID.Direction = ParameterDirection.Input;
             _ID.Value = ID;
 
-            _conConnection.Open();
-            // CloseConnection closes the connection when the reader closes, so the explicit Close
-            // below is a second, harmless close.
-            _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
-
-            if (_dtrDataReader.HasRows)
+            try
             {
-                _dtrDataReader.Read();
+                _conConnection.Open();
+                // CloseConnection closes the connection when the reader closes, so the Close in
+                // the finally block is a second, harmless close.
+                _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
 
-                ID = Convert.ToInt32(_dtrDataReader["ID"]);
-                // The direct string cast needs the NAME and CODE columns to be character types;
-                // DBNull becomes an empty string.
-                NAME = _dtrDataReader["NAME"] != DBNull.Value ? (string)_dtrDataReader["NAME"] : "";
-                CODE = _dtrDataReader["CODE"] != DBNull.Value ? (string)_dtrDataReader["CODE"] : "";
-                TYPE = Convert.ToInt32(_dtrDataReader["TYPE"]);
-                CRG_COM_ID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]);
-                if (_dtrDataReader["CAM_APP_ID"] != DBNull.Value)
+                if (_dtrDataReader.HasRows)
                 {
-                    CAM_APP_ID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]);
+                    _dtrDataReader.Read();
+
+                    ID = Convert.ToInt32(_dtrDataReader["ID"]);
+                    // The direct string cast needs the NAME and CODE columns to be character types;
+                    // DBNull becomes an empty string.
+                    NAME = _dtrDataReader["NAME"] != DBNull.Value ? (string)_dtrDataReader["NAME"] : "";
+                    CODE = _dtrDataReader["CODE"] != DBNull.Value ? (string)_dtrDataReader["CODE"] : "";
+                    TYPE = Convert.ToInt32(_dtrDataReader["TYPE"]);
+                    CRG_COM_ID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]);
+                    if (_dtrDataReader["CAM_APP_ID"] != DBNull.Value)
+                    {
+                        CAM_APP_ID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]);
+                    }
+                    else
+                    {
+                        CAM_APP_ID = null;
+                    }
                 }
-                else
-                {
-                    CAM_APP_ID = null;
-                }
+
+                _dtrDataReader.Close();
             }
-
-            _dtrDataReader.Close();
-            _conConnection.Close();
+            finally
+            {
+                _conConnection.Close();
+            }
         }
 
         /// <summary>
