@@ -921,10 +921,16 @@ namespace CoreComponents.OBRITIX.Framework.JalvoTro.DAL_SQL
             _cmdCommand.CommandType = System.Data.CommandType.Text;
             _cmdCommand.CommandText = "select " + valueField + "," + textField + " from " + table + " where upper(" + textField + ") like upper(@keyword) order by 2 limit 50";
             _cmdCommand.Parameters.AddWithValue("@keyword", keyword.Trim() + "%");
-            global::JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
-            _dataAdapter.SelectCommand = _cmdCommand;
-            _dataAdapter.Fill(dds, table);
-            _conConnection.Close();
+            try
+            {
+                global::JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
+                _dataAdapter.SelectCommand = _cmdCommand;
+                _dataAdapter.Fill(dds, table);
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
             return dds;
         }
 
@@ -948,10 +954,16 @@ namespace CoreComponents.OBRITIX.Framework.JalvoTro.DAL_SQL
             _cmdCommand.CommandType = System.Data.CommandType.Text;
             _cmdCommand.CommandText = "select " + valueField + "," + textField + " from " + table + " where upper(" + textField + ") like upper(@keyword) and " + filter + " order by 2 limit 50";
             _cmdCommand.Parameters.AddWithValue("@keyword", keyword.Trim() + "%");
-            global::JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
-            _dataAdapter.SelectCommand = _cmdCommand;
-            _dataAdapter.Fill(dds, table);
-            _conConnection.Close();
+            try
+            {
+                global::JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
+                _dataAdapter.SelectCommand = _cmdCommand;
+                _dataAdapter.Fill(dds, table);
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
             return dds;
         }
 
@@ -971,10 +983,16 @@ namespace CoreComponents.OBRITIX.Framework.JalvoTro.DAL_SQL
             _cmdCommand.Connection = _conConnection;
             _cmdCommand.CommandType = System.Data.CommandType.Text;
             _cmdCommand.CommandText = sqlQuery;
-            global::JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
-            _dataAdapter.SelectCommand = _cmdCommand;
-            _dataAdapter.Fill(dds);
-            _conConnection.Close();
+            try
+            {
+                global::JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
+                _dataAdapter.SelectCommand = _cmdCommand;
+                _dataAdapter.Fill(dds);
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
             return dds;
         }
 

@@ -389,9 +389,15 @@ namespace CoreComponents.Securities.DAL_MySQL
                 _ID.Direction = System.Data.ParameterDirection.Input;
                 _ID.Value = ID;
 
-                _conConnection.Open();
-                _cmdCommand.ExecuteNonQuery();                
-                _conConnection.Close();
+                try
+                {
+                    _conConnection.Open();
+                    _cmdCommand.ExecuteNonQuery();                
+                }
+                finally
+                {
+                    _conConnection.Close();
+                }
             }
             // Only the command from the last loop pass is still held, so the message returned
             // belongs to the last ID in the list. Messages for earlier IDs are overwritten and

@@ -356,10 +356,16 @@ namespace CoreComponents.Securities.DAL_SQL
                 _ID.Direction = ParameterDirection.Input;
                 _ID.Value = ID;
 
-                _conConnection.Open();
+                try
+                {
+                    _conConnection.Open();
                
-                _cmdCommand.ExecuteNonQuery();
-                _conConnection.Close();
+                    _cmdCommand.ExecuteNonQuery();
+                }
+                finally
+                {
+                    _conConnection.Close();
+                }
             }
             // Only the last call's message is returned, because _cmdCommand holds the command from
             // the final pass of the loop.
