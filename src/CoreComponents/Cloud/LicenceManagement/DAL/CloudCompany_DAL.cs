@@ -122,23 +122,26 @@ namespace CoreComponents.Cloud.LicenceManagement.DAL
             _MODIFIED_BY.Direction = ParameterDirection.Input;
             _MODIFIED_BY.Value = MODIFIED_BY != null ? (object)MODIFIED_BY : System.DBNull.Value;
 
-            UtilitiesDAL.ProcessConnection(_conConnection);
-            // BindByName makes the procedure match parameters by name rather than by the order
-            // they were added, so the Add order above does not matter.
-            _cmdCommand.BindByName = true;
+            try
+            {
+                UtilitiesDAL.ProcessConnection(_conConnection);
+                // BindByName makes the procedure match parameters by name rather than by the order
+                // they were added, so the Add order above does not matter.
+                _cmdCommand.BindByName = true;
 
-            _cmdCommand.ExecuteNonQuery();
+                _cmdCommand.ExecuteNonQuery();
 
-            int IDValue;
-            // The output value is read through its string form; a NULL output would not convert to
-            // a number and would throw here.
-            IDValue = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
+                int IDValue;
+                // The output value is read through its string form; a NULL output would not convert to
+                // a number and would throw here.
+                IDValue = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
 
-            // The connection is closed only on success; if ExecuteNonQuery throws, it is left open
-            // because there is no try/finally.
-            _conConnection.Close();
-
-            return IDValue;
+                return IDValue;
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
         public void Load(
                         ref int ID,
@@ -175,44 +178,50 @@ namespace CoreComponents.Cloud.LicenceManagement.DAL
             _RefCursor.Direction = ParameterDirection.Output;
             _RefCursor.Value = null;
 
-            UtilitiesDAL.ProcessConnection(_conConnection);
-            _cmdCommand.BindByName = true;
-
-            // CloseConnection ties the connection's lifetime to the reader, so closing the reader
-            // below also closes the connection.
-            _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
-
-            // When no row matches, every ref argument is left exactly as the caller passed it, so
-            // callers cannot tell "not found" from a record equal to their inputs unless they
-            // pre-set a sentinel.
-            if (_dtrDataReader.HasRows)
+            try
             {
-                // Only the first row is read; any further rows from the cursor are ignored.
-                _dtrDataReader.Read();
-                // ID is converted without a DBNull check, so a NULL ID column throws; the other
-                // columns fall back to 0 or "".
-                ID = Convert.ToInt32(_dtrDataReader["ID"]);
-                CRG_COM_ID = _dtrDataReader["CRG_COM_ID"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]) : 0;
-                CAM_APP_ID = _dtrDataReader["CAM_APP_ID"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]) : 0;
-                CAM_SYSTEM_CODE = _dtrDataReader["CAM_SYSTEM_CODE"] != System.DBNull.Value ? (string)_dtrDataReader["CAM_SYSTEM_CODE"] : "";
-                CAM_MODULE_CODE = _dtrDataReader["CAM_MODULE_CODE"] != System.DBNull.Value ? (string)_dtrDataReader["CAM_MODULE_CODE"] : "";
-                PARAMETER_VALUE = _dtrDataReader["PARAMETER_VALUE"] != System.DBNull.Value ? (string)_dtrDataReader["PARAMETER_VALUE"] : "";
-                CAM_FORM_CODE = _dtrDataReader["CAM_FORM_CODE"] != System.DBNull.Value ? (string)_dtrDataReader["CAM_FORM_CODE"] : "";
-                PARAMETER_TYPE = _dtrDataReader["PARAMETER_TYPE"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["PARAMETER_TYPE"]) : 0;
-                PARAMETER_VALUE_TYPE = _dtrDataReader["PARAMETER_VALUE_TYPE"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["PARAMETER_VALUE_TYPE"]) : 0;
-                DESCRIPTION = _dtrDataReader["DESCRIPTION"] != System.DBNull.Value ? (string)_dtrDataReader["DESCRIPTION"] : "";
-                // A NULL date comes back as new DateTime() (year 1), not null, even though the
-                // parameter is nullable; Insert and Update only treat year 1900 as "no date", so
-                // passing this value back would send year 1 to the database.
-                CREATION_DATE = _dtrDataReader["CREATION_DATE"] != System.DBNull.Value ? Convert.ToDateTime(_dtrDataReader["CREATION_DATE"]) : new DateTime();
-                CREATED_BY = _dtrDataReader["CREATED_BY"] != System.DBNull.Value ? (string)_dtrDataReader["CREATED_BY"] : "";
-                MODIFICATION_DATE = _dtrDataReader["MODIFICATION_DATE"] != System.DBNull.Value ? Convert.ToDateTime(_dtrDataReader["MODIFICATION_DATE"]) : new DateTime();
-                MODIFIED_BY = _dtrDataReader["MODIFIED_BY"] != System.DBNull.Value ? (string)_dtrDataReader["MODIFIED_BY"] : "";
-            }
+                UtilitiesDAL.ProcessConnection(_conConnection);
+                _cmdCommand.BindByName = true;
 
-            _dtrDataReader.Close();
-            _dtrDataReader.Dispose();
-            _conConnection.Close();
+                // CloseConnection ties the connection's lifetime to the reader, so closing the reader
+                // below also closes the connection.
+                _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
+
+                // When no row matches, every ref argument is left exactly as the caller passed it, so
+                // callers cannot tell "not found" from a record equal to their inputs unless they
+                // pre-set a sentinel.
+                if (_dtrDataReader.HasRows)
+                {
+                    // Only the first row is read; any further rows from the cursor are ignored.
+                    _dtrDataReader.Read();
+                    // ID is converted without a DBNull check, so a NULL ID column throws; the other
+                    // columns fall back to 0 or "".
+                    ID = Convert.ToInt32(_dtrDataReader["ID"]);
+                    CRG_COM_ID = _dtrDataReader["CRG_COM_ID"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]) : 0;
+                    CAM_APP_ID = _dtrDataReader["CAM_APP_ID"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]) : 0;
+                    CAM_SYSTEM_CODE = _dtrDataReader["CAM_SYSTEM_CODE"] != System.DBNull.Value ? (string)_dtrDataReader["CAM_SYSTEM_CODE"] : "";
+                    CAM_MODULE_CODE = _dtrDataReader["CAM_MODULE_CODE"] != System.DBNull.Value ? (string)_dtrDataReader["CAM_MODULE_CODE"] : "";
+                    PARAMETER_VALUE = _dtrDataReader["PARAMETER_VALUE"] != System.DBNull.Value ? (string)_dtrDataReader["PARAMETER_VALUE"] : "";
+                    CAM_FORM_CODE = _dtrDataReader["CAM_FORM_CODE"] != System.DBNull.Value ? (string)_dtrDataReader["CAM_FORM_CODE"] : "";
+                    PARAMETER_TYPE = _dtrDataReader["PARAMETER_TYPE"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["PARAMETER_TYPE"]) : 0;
+                    PARAMETER_VALUE_TYPE = _dtrDataReader["PARAMETER_VALUE_TYPE"] != System.DBNull.Value ? Convert.ToInt32(_dtrDataReader["PARAMETER_VALUE_TYPE"]) : 0;
+                    DESCRIPTION = _dtrDataReader["DESCRIPTION"] != System.DBNull.Value ? (string)_dtrDataReader["DESCRIPTION"] : "";
+                    // A NULL date comes back as new DateTime() (year 1), not null, even though the
+                    // parameter is nullable; Insert and Update only treat year 1900 as "no date", so
+                    // passing this value back would send year 1 to the database.
+                    CREATION_DATE = _dtrDataReader["CREATION_DATE"] != System.DBNull.Value ? Convert.ToDateTime(_dtrDataReader["CREATION_DATE"]) : new DateTime();
+                    CREATED_BY = _dtrDataReader["CREATED_BY"] != System.DBNull.Value ? (string)_dtrDataReader["CREATED_BY"] : "";
+                    MODIFICATION_DATE = _dtrDataReader["MODIFICATION_DATE"] != System.DBNull.Value ? Convert.ToDateTime(_dtrDataReader["MODIFICATION_DATE"]) : new DateTime();
+                    MODIFIED_BY = _dtrDataReader["MODIFIED_BY"] != System.DBNull.Value ? (string)_dtrDataReader["MODIFIED_BY"] : "";
+                }
+
+                _dtrDataReader.Close();
+                _dtrDataReader.Dispose();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
             _conConnection.Dispose();
         }
 
@@ -351,13 +360,19 @@ namespace CoreComponents.Cloud.LicenceManagement.DAL
             _ERR_MSG.Size = 200;
             _ERR_MSG.Value = null;
 
-            UtilitiesDAL.ProcessConnection(_conConnection);
-            _cmdCommand.BindByName = true;
+            try
+            {
+                UtilitiesDAL.ProcessConnection(_conConnection);
+                _cmdCommand.BindByName = true;
 
-            _cmdCommand.ExecuteNonQuery();
-            // Parameter values stay readable on the command after the connection closes, which the
-            // message read below relies on.
-            _conConnection.Close();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                // Parameter values stay readable on the command after the connection closes, which
+                // the message read below relies on.
+                _conConnection.Close();
+            }
             // P_ERR_MSG is the output parameter bound above.
             strMsg = UtilitiesDAL.GetOutputParameter(_cmdCommand.Parameters["P_ERR_MSG"].Value);
         }
@@ -384,11 +399,17 @@ namespace CoreComponents.Cloud.LicenceManagement.DAL
             _ERR_MSG.Size = 200;
             _ERR_MSG.Value = null;
 
-            UtilitiesDAL.ProcessConnection(_conConnection);
-            _cmdCommand.BindByName = true;
+            try
+            {
+                UtilitiesDAL.ProcessConnection(_conConnection);
+                _cmdCommand.BindByName = true;
 
-            _cmdCommand.ExecuteNonQuery();
-            _conConnection.Close();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
 
             // Returns the procedure's message text; the shown code does not check it, so callers
             // decide whether the delete succeeded.

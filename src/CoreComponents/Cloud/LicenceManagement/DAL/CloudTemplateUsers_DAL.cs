@@ -166,43 +166,48 @@ namespace CoreComponents.Cloud.LicenceManagement.DAL
             _RefCursor.Direction = ParameterDirection.Output;
             _RefCursor.Value = null;
 
-            UtilitiesDAL.ProcessConnection(_conConnection);
-            _cmdCommand.BindByName = true;
-            _dataAdapter.SelectCommand = _cmdCommand;
-            // The reader and the adapter share this command, so the procedure runs once for the
-            // reader and again inside Fill; the DataSet and the ref outputs each come from their
-            // own execution.
-            _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
-            _dataAdapter.Fill(ds, "CLOUD_TEMPLATE_USERS");
-
-            // When no row matches, the ref arguments keep their incoming values and the reader and
-            // connection are not closed here.
-            if (_dtrDataReader.HasRows)
+            try
             {
-                _dtrDataReader.Read();
+                UtilitiesDAL.ProcessConnection(_conConnection);
+                _cmdCommand.BindByName = true;
+                _dataAdapter.SelectCommand = _cmdCommand;
+                // The reader and the adapter share this command, so the procedure runs once for the
+                // reader and again inside Fill; the DataSet and the ref outputs each come from their
+                // own execution.
+                _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                _dataAdapter.Fill(ds, "CLOUD_TEMPLATE_USERS");
 
-                // Assigning ID changes only the local copy because it is not passed by ref.
-                ID = Convert.ToInt32(_dtrDataReader["ID"]);
-                // A NULL numeric column comes back as 0 rather than null, so callers cannot tell a
-                // stored zero from a missing value.
-                TEMPLATE_ID = (_dtrDataReader["TEMPLATE_ID"] != DBNull.Value) ? Convert.ToInt32(_dtrDataReader["TEMPLATE_ID"]) : 0;
-                CAM_APP_ID = (_dtrDataReader["CAM_APP_ID"] != DBNull.Value) ? Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]) : 0;
-                CAM_SYSTEM_CODE = (_dtrDataReader["CAM_SYSTEM_CODE"] != DBNull.Value) ? (String)_dtrDataReader["CAM_SYSTEM_CODE"] : "";
-                CAM_MODULE_CODE = (_dtrDataReader["CAM_MODULE_CODE"] != DBNull.Value) ? (String)_dtrDataReader["CAM_MODULE_CODE"] : "";
-                PARAMETER_VALUE = (_dtrDataReader["PARAMETER_VALUE"] != DBNull.Value) ? (String)_dtrDataReader["PARAMETER_VALUE"] : "";
-                CAM_FORM_CODE = (_dtrDataReader["CAM_FORM_CODE"] != DBNull.Value) ? (String)_dtrDataReader["CAM_FORM_CODE"] : "";
-                PARAMETER_TYPE = (_dtrDataReader["PARAMETER_TYPE"] != DBNull.Value) ? Convert.ToInt32(_dtrDataReader["PARAMETER_TYPE"]) : 0;
-                PARAMETER_VALUE_TYPE = (_dtrDataReader["PARAMETER_VALUE_TYPE"] != DBNull.Value) ? Convert.ToInt32(_dtrDataReader["PARAMETER_VALUE_TYPE"]) : 0;
-                DESCRIPTION = (_dtrDataReader["DESCRIPTION"] != DBNull.Value) ? (String)_dtrDataReader["DESCRIPTION"] : "";
-                // A NULL date comes back as DateTime.MinValue (year 1), not as the year-1900
-                // marker that Insert and Update treat as NULL.
-                CREATION_DATE = (_dtrDataReader["CREATION_DATE"] != DBNull.Value) ? Convert.ToDateTime(_dtrDataReader["CREATION_DATE"]) : new DateTime();
-                CREATED_BY = (_dtrDataReader["CREATED_BY"] != DBNull.Value) ? (String)_dtrDataReader["CREATED_BY"] : "";
-                MODIFICATION_DATE = (_dtrDataReader["MODIFICATION_DATE"] != DBNull.Value) ? Convert.ToDateTime(_dtrDataReader["MODIFICATION_DATE"]) : new DateTime();
-                MODIFIED_BY = (_dtrDataReader["MODIFIED_BY"] != DBNull.Value) ? (String)_dtrDataReader["MODIFIED_BY"] : "";
+                // When no row matches, the ref arguments keep their incoming values.
+                if (_dtrDataReader.HasRows)
+                {
+                    _dtrDataReader.Read();
 
-                _dtrDataReader.Close();
-                _dtrDataReader.Dispose();
+                    // Assigning ID changes only the local copy because it is not passed by ref.
+                    ID = Convert.ToInt32(_dtrDataReader["ID"]);
+                    // A NULL numeric column comes back as 0 rather than null, so callers cannot tell a
+                    // stored zero from a missing value.
+                    TEMPLATE_ID = (_dtrDataReader["TEMPLATE_ID"] != DBNull.Value) ? Convert.ToInt32(_dtrDataReader["TEMPLATE_ID"]) : 0;
+                    CAM_APP_ID = (_dtrDataReader["CAM_APP_ID"] != DBNull.Value) ? Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]) : 0;
+                    CAM_SYSTEM_CODE = (_dtrDataReader["CAM_SYSTEM_CODE"] != DBNull.Value) ? (String)_dtrDataReader["CAM_SYSTEM_CODE"] : "";
+                    CAM_MODULE_CODE = (_dtrDataReader["CAM_MODULE_CODE"] != DBNull.Value) ? (String)_dtrDataReader["CAM_MODULE_CODE"] : "";
+                    PARAMETER_VALUE = (_dtrDataReader["PARAMETER_VALUE"] != DBNull.Value) ? (String)_dtrDataReader["PARAMETER_VALUE"] : "";
+                    CAM_FORM_CODE = (_dtrDataReader["CAM_FORM_CODE"] != DBNull.Value) ? (String)_dtrDataReader["CAM_FORM_CODE"] : "";
+                    PARAMETER_TYPE = (_dtrDataReader["PARAMETER_TYPE"] != DBNull.Value) ? Convert.ToInt32(_dtrDataReader["PARAMETER_TYPE"]) : 0;
+                    PARAMETER_VALUE_TYPE = (_dtrDataReader["PARAMETER_VALUE_TYPE"] != DBNull.Value) ? Convert.ToInt32(_dtrDataReader["PARAMETER_VALUE_TYPE"]) : 0;
+                    DESCRIPTION = (_dtrDataReader["DESCRIPTION"] != DBNull.Value) ? (String)_dtrDataReader["DESCRIPTION"] : "";
+                    // A NULL date comes back as DateTime.MinValue (year 1), not as the year-1900
+                    // marker that Insert and Update treat as NULL.
+                    CREATION_DATE = (_dtrDataReader["CREATION_DATE"] != DBNull.Value) ? Convert.ToDateTime(_dtrDataReader["CREATION_DATE"]) : new DateTime();
+                    CREATED_BY = (_dtrDataReader["CREATED_BY"] != DBNull.Value) ? (String)_dtrDataReader["CREATED_BY"] : "";
+                    MODIFICATION_DATE = (_dtrDataReader["MODIFICATION_DATE"] != DBNull.Value) ? Convert.ToDateTime(_dtrDataReader["MODIFICATION_DATE"]) : new DateTime();
+                    MODIFIED_BY = (_dtrDataReader["MODIFIED_BY"] != DBNull.Value) ? (String)_dtrDataReader["MODIFIED_BY"] : "";
+
+                    _dtrDataReader.Close();
+                    _dtrDataReader.Dispose();
+                }
+            }
+            finally
+            {
                 _conConnection.Close();
                 _conConnection.Dispose();
             }
@@ -383,11 +388,17 @@ namespace CoreComponents.Cloud.LicenceManagement.DAL
             _ERR_MSG.Size = 200;
             _ERR_MSG.Value = null;
 
-            UtilitiesDAL.ProcessConnection(_conConnection);
-            _cmdCommand.BindByName = true;
-            // Unlike Insert and Update, provider errors propagate here with their original type.
-            _cmdCommand.ExecuteNonQuery();
-            _conConnection.Close();
+            try
+            {
+                UtilitiesDAL.ProcessConnection(_conConnection);
+                _cmdCommand.BindByName = true;
+                // Unlike Insert and Update, provider errors propagate here with their original type.
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
             // The output value is still readable after the connection is closed because it was
             // copied into the parameter when the command finished.
             return UtilitiesDAL.GetOutputParameter(_cmdCommand.Parameters["P_ERR_MSG"].Value);
