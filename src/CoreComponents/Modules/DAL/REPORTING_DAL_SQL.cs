@@ -148,6 +148,7 @@ namespace CoreComponents.Modules.DAL
                     // "command" table is added so callers still find a table by that name.
                     if (ConfigurationManager.AppSettings["ShowReportErrors"] == "true")
                     {
+                        con.Close();
                         if (Response != null)
                         {
                             // Response.End ends the request by throwing, so the rethrow after it
@@ -163,7 +164,6 @@ namespace CoreComponents.Modules.DAL
                         ds.Tables.Add(new DataTable("command"));
                     }
                 }
-                // This is skipped when the error is rethrown, leaving the connection open.
                 con.Close();
             }
             return ds;
