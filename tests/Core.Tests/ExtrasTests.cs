@@ -214,13 +214,15 @@ namespace Core.Tests
             SmtpSink.Start();
             int company = ExtrasData.NewCompany();
             string email = "ext" + ExtrasData.Run + "@extras.test", err, again;
+            bool added, addedAgain;
             using (new WebSession("EXT_ADMIN", company, 305))
             {
-                new UserManager().AddEmployeeAccount("Extras Employee", email, "Extras", company, 1, 305, "0500000000", email, 0, "EXT_ADMIN", DateTime.Now, new DateTime(1990, 1, 1), 0, out err);
-                new UserManager().AddEmployeeAccount("Extras Employee", email, "Extras", company, 1, 305, "0500000000", email, 0, "EXT_ADMIN", DateTime.Now, new DateTime(1990, 1, 1), 0, out again);
+                added = new UserManager().AddEmployeeAccount("Extras Employee", email, "Extras", company, 1, 305, "0500000000", email, 0, "EXT_ADMIN", DateTime.Now, new DateTime(1990, 1, 1), 0, out err);
+                addedAgain = new UserManager().AddEmployeeAccount("Extras Employee", email, "Extras", company, 1, 305, "0500000000", email, 0, "EXT_ADMIN", DateTime.Now, new DateTime(1990, 1, 1), 0, out again);
             }
 
             Assert.Equal(("", "Email Already Exisist"), (err, again));
+            Assert.Equal((true, false), (added, addedAgain));
             USERS account = UsersInfo.GetUserInfo(email);
             Assert.Equal(("Extras Employee", company), (account.NAME, account.CRG_COM_ID));
             Assert.Contains(CRYPTO.Decrypt(account.PASSWORD), SmtpSink.WaitFor(email));
