@@ -223,9 +223,10 @@ namespace Core.Tests
         public void PageGetsStoredResourcesThroughTheProviderAndMissingOnesAreAdded()
         {
             // Mono's ASP.NET hands the factory a global class key as "Resources." + key (Microsoft's
-            // hands it the key alone), and a local one as the page's path.
+            // hands it the key alone), and a local one as the page's path; the factory keys the
+            // local one by that path relative to the application.
             Store("Resources.FwStrings", "Greeting", "Hello from the database");
-            Store("/Resources.aspx", "Title", "Local title");
+            Store("Resources.aspx", "Title", "Local title");
             Store("Resources.FwStrings", "Farewell", "Goodbye");
 
             string html = FrameworkSiteHost.Site.Get("Resources.aspx", "user=fw_res|8103");
