@@ -186,7 +186,9 @@ namespace Core.Tests
             int groupId = GroupsData.NewGroup("GRP_Restricted", 4407);
             new USERS_GROUPS(0, "GRP_USER_X", groupId, 4407).InsertUserGroup();
             GRP_EXCLUDED_CONTROLS exclusions = new GRP_EXCLUDED_CONTROLS();
-            Assert.True(exclusions.Insert(groupId, 601, 60, 0, 4407, 77, "GRP_ADMIN") > 0);
+            int exclusionId = exclusions.Insert(groupId, 601, 60, 0, 4407, 77, "GRP_ADMIN");
+            Assert.True(exclusionId > 0);
+            Assert.Equal(groupId, new GRP_EXCLUDED_CONTROLS(exclusionId).CSR_GRP_ID);
 
             DataRow excluded = Assert.Single(ApplicationBuilder.ListUserExcludedControlsForForm("GRP_USER_X", 601, 60, 4407).Tables[0].Rows.Cast<DataRow>());
             Assert.Equal(77, Convert.ToInt32(excluded["CONTROL_ID"]));
