@@ -338,8 +338,17 @@ namespace Securities.DAL.DataBase
             _PRINT_EXCEL_RECORD.Size = 200;
             _PRINT_EXCEL_RECORD.Value = 0;
 
-            UtilitiesDAL.ProcessConnection(_conConnection);
-            _cmdCommand.ExecuteNonQuery();
+            try
+            {
+                UtilitiesDAL.ProcessConnection(_conConnection);
+                _cmdCommand.ExecuteNonQuery();
+            }
+            catch
+            {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
+                throw;
+            }
 
             // Output values stay on the parameters after Close, so they are read here after the
             // connection is closed.
@@ -566,15 +575,24 @@ namespace Securities.DAL.DataBase
             _PRINT_REPORT.Direction = ParameterDirection.Input;
             _PRINT_REPORT.Value = PRINT_REPORT;
 
-            UtilitiesDAL.ProcessConnection(_conConnection);
-            _cmdCommand.ExecuteNonQuery();
+            try
+            {
+                UtilitiesDAL.ProcessConnection(_conConnection);
+                _cmdCommand.ExecuteNonQuery();
 
-            // Goes through ToString, so a NULL P_ID becomes "" and Convert.ToInt32 throws a
-            // FormatException. A decimal ID such as 42 gives "42" and then 42.
-            int Insert_ID = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
+                // Goes through ToString, so a NULL P_ID becomes "" and Convert.ToInt32 throws a
+                // FormatException. A decimal ID such as 42 gives "42" and then 42.
+                int Insert_ID = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
 
-            _conConnection.Close();
-            return Insert_ID;
+                _conConnection.Close();
+                return Insert_ID;
+            }
+            catch
+            {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
+                throw;
+            }
         }
         /*------------------------------ LOAD ----------------------------------*/
         public void Load(ref int ID, ref string NAME, ref string NAME2, ref string SHORT_NAME, ref int STATUS, ref DateTime STATUS_DATE, ref int GROUP_TYPE, ref int CRG_COM_ID, ref int PRINT_PDF,
