@@ -235,6 +235,13 @@ namespace Securities.DAL.DataBase
 					throw exc;
 				}
 			}
+			finally
+			{
+				if (_conConnection != null)
+				{
+					_conConnection.Close();
+				}
+			}
 			return result;
 		}
         
@@ -272,6 +279,13 @@ namespace Securities.DAL.DataBase
 				else
 				{
 					throw exc;
+				}
+			}
+			finally
+			{
+				if (_conConnection != null)
+				{
+					_conConnection.Close();
 				}
 			}
 			return result;
