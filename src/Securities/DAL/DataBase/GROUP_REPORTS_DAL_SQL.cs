@@ -185,8 +185,7 @@ using System.Data.SqlClient;
         _CAM_RPT_CODE = _cmdCommand.Parameters.Add("@CAM_RPT_CODE", SqlDbType.NVarChar);
 		_CAM_RPT_CODE.Direction = ParameterDirection.Input;
 		_CAM_RPT_CODE.Value = CAM_RPT_CODE;
-		// This parameter name differs in form from the others, which start with "@".
-		_CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", SqlDbType.Int);
+		_CRG_COM_ID = _cmdCommand.Parameters.Add("@CRG_COM_ID", SqlDbType.Int);
 		_CRG_COM_ID.Direction = ParameterDirection.Input;
 		if (CRG_COM_ID != null) {
 			_CRG_COM_ID.Value = CRG_COM_ID;
@@ -285,7 +284,7 @@ using System.Data.SqlClient;
         _CAM_RPT_CODE = _cmdCommand.Parameters.Add("@CAM_RPT_CODE", SqlDbType.NVarChar);
 		_CAM_RPT_CODE.Direction = ParameterDirection.Input;
 		_CAM_RPT_CODE.Value = CAM_RPT_CODE;
-		_CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", SqlDbType.Int);
+		_CRG_COM_ID = _cmdCommand.Parameters.Add("@CRG_COM_ID", SqlDbType.Int);
 		_CRG_COM_ID.Direction = ParameterDirection.Input;
 		if (CRG_COM_ID != null) {
 			_CRG_COM_ID.Value = CRG_COM_ID;
