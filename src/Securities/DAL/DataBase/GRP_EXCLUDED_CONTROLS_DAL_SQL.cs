@@ -48,7 +48,7 @@ namespace Securities.DAL.DataBase
 			_CSR_GRP_ID.Direction = ParameterDirection.Input;
 			_CSR_GRP_ID.Value = GroupID;
 
-            _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", SqlDbType.Int);
+            _CRG_COM_ID = _cmdCommand.Parameters.Add("@CRG_COM_ID", SqlDbType.Int);
             _CRG_COM_ID.Direction = ParameterDirection.Input;
             // A null company ID is sent as DBNull, because a null value would leave the parameter
             // unsent. A boxed int is sent when it has a value.
@@ -87,7 +87,7 @@ namespace Securities.DAL.DataBase
 			_CSR_GRP_ID.Direction = ParameterDirection.Input;
 			_CSR_GRP_ID.Value = GroupID;
 
-            _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", SqlDbType.Int);
+            _CRG_COM_ID = _cmdCommand.Parameters.Add("@CRG_COM_ID", SqlDbType.Int);
             _CRG_COM_ID.Direction = ParameterDirection.Input;
             _CRG_COM_ID.Value = CRG_COM_ID.HasValue ? CRG_COM_ID : (object)DBNull.Value;
 
