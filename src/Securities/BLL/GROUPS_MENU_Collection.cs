@@ -203,13 +203,13 @@ namespace Securities.BLL
             Clear();
             while (_dtrDataReader.Read())
             {
-                // All five columns are read as non-null integers; a DBNull in any of them throws
-                // from Convert.ToInt32.
+                // The first four columns are read as non-null integers; a DBNull in any of them
+                // throws from Convert.ToInt32. A NULL company becomes null.
                 int _ID_Menu = Convert.ToInt32(_dtrDataReader["ID"]);
                 int _CSR_GRP_ID = Convert.ToInt32(_dtrDataReader["CSR_GRP_ID"]);
                 int _CAM_SMU_ID = Convert.ToInt32(_dtrDataReader["CAM_SMU_ID"]);
                 int _CAM_APP_ID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]);
-                int _CRG_COM_ID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]); 
+                int? _CRG_COM_ID = (_dtrDataReader["CRG_COM_ID"] == DBNull.Value ? (int?)null : Convert.ToInt32(_dtrDataReader["CRG_COM_ID"])); 
 
                 Add(new GROUPS_MENU(_ID_Menu, _CSR_GRP_ID, _CAM_SMU_ID, _CAM_APP_ID, _CRG_COM_ID));
 
