@@ -61,10 +61,15 @@ namespace Modules.DAL.DataBase
             _CAM_APP_ID.Direction = ParameterDirection.Input;
             // Without a value this is sent as NULL.
             _CAM_APP_ID.Value = CAM_APP_ID.HasValue ? CAM_APP_ID.Value : (object)DBNull.Value;
-            _conConnection.Open();
-            Int32 result = Convert.ToInt32(_cmdCommand.ExecuteScalar());
-            _conConnection.Close();
-            return result;
+            try
+            {
+                _conConnection.Open();
+                return Convert.ToInt32(_cmdCommand.ExecuteScalar());
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
 
         /// <summary>
@@ -189,11 +194,16 @@ namespace Modules.DAL.DataBase
             _CAM_APP_ID.Direction = ParameterDirection.Input;
             _CAM_APP_ID.Value = CAM_APP_ID.HasValue ? CAM_APP_ID.Value : (object)DBNull.Value;
 
-            _conConnection.Open();
+            try
+            {
+                _conConnection.Open();
 
-            _cmdCommand.ExecuteNonQuery();
-
-            _conConnection.Close();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
 
         /// <summary>
