@@ -159,14 +159,18 @@ namespace Modules.DAL.DataBase
             _CRG_COM_ID.Value = CRG_COM_ID == null ? (object)DBNull.Value : CRG_COM_ID.Value;
 
             //Open connection and execute stored procedure
-            _conConnection.Open();
-            // ExecuteScalar reads only the first column of the first row. Any further result is
-            // ignored.
-            int RValue = Convert.ToInt32(_cmdCommand.ExecuteScalar());
-            //Close Connection
-            _conConnection.Close();
-
-            return RValue;
+            try
+            {
+                _conConnection.Open();
+                // ExecuteScalar reads only the first column of the first row. Any further result is
+                // ignored.
+                return Convert.ToInt32(_cmdCommand.ExecuteScalar());
+            }
+            finally
+            {
+                //Close Connection
+                _conConnection.Close();
+            }
         }
         /// <summary>
         /// Loads one domain by id and application into the ref arguments. If no row is found, every
@@ -328,9 +332,15 @@ namespace Modules.DAL.DataBase
             _CRG_COM_ID.Direction = ParameterDirection.Input;
             _CRG_COM_ID.Value = CRG_COM_ID == null ? (object)DBNull.Value : CRG_COM_ID.Value;
 
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
-            _conConnection.Close();
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
     }
 }
