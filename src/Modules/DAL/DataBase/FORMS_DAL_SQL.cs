@@ -165,11 +165,16 @@ namespace Modules.DAL.DataBase
             _CAM_MOD_CODE.Value = CAM_MOD_CODE;
 
             //Execute Query
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
-            string RetCode = _cmdCommand.Parameters["@CODE"].Value.ToString();
-            _conConnection.Close();
-            return RetCode;
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
+                return _cmdCommand.Parameters["@CODE"].Value.ToString();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
         #endregion
 
@@ -309,9 +314,15 @@ namespace Modules.DAL.DataBase
             _CAM_MOD_CODE.Value = CAM_MOD_CODE;
 
             //Execute Query
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
-            _conConnection.Close();
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
         #endregion
     }
