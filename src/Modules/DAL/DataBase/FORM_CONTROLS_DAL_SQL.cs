@@ -191,10 +191,15 @@ namespace Modules.DAL.DataBase
             _LIST_ITEM_VALUE.Direction = ParameterDirection.Input;
             _LIST_ITEM_VALUE.Value = LIST_ITEM_VALUE == null ? (object)DBNull.Value : LIST_ITEM_VALUE;
 
-            _conConnection.Open();
-            Int32 Result = Convert.ToInt32(_cmdCommand.ExecuteScalar());
-            _conConnection.Close();
-            return Result;
+            try
+            {
+                _conConnection.Open();
+                return Convert.ToInt32(_cmdCommand.ExecuteScalar());
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
 
         /// <summary>
@@ -214,31 +219,41 @@ namespace Modules.DAL.DataBase
             _ID.Direction = ParameterDirection.Input;
             _ID.Value = ID;
 
-            _conConnection.Open();
-            _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
-            if (_dtrDataReader.HasRows)
+            _dtrDataReader = null;
+            try
             {
-                _dtrDataReader.Read();
-                ID = Convert.ToInt32(_dtrDataReader["ID"]);
+                _conConnection.Open();
+                _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                if (_dtrDataReader.HasRows)
+                {
+                    _dtrDataReader.Read();
+                    ID = Convert.ToInt32(_dtrDataReader["ID"]);
 
-                CONTROL_ID = Convert.ToString(_dtrDataReader["CONTROL_ID"]);
+                    CONTROL_ID = Convert.ToString(_dtrDataReader["CONTROL_ID"]);
 
-                NAME = Convert.ToString(_dtrDataReader["NAME"]);
+                    NAME = Convert.ToString(_dtrDataReader["NAME"]);
 
-                // NULL second name and NULL list value come back as "", so a round trip turns NULL
-                // into an empty string.
-                NAME2 = _dtrDataReader["NAME2"] != DBNull.Value ? (string)_dtrDataReader["NAME2"] : "";
+                    // NULL second name and NULL list value come back as "", so a round trip turns NULL
+                    // into an empty string.
+                    NAME2 = _dtrDataReader["NAME2"] != DBNull.Value ? (string)_dtrDataReader["NAME2"] : "";
 
-                // The direct cast requires the form code column to be non-NULL; a NULL here throws
-                // InvalidCastException.
-                CAM_FRM_CODE = (string) _dtrDataReader["CAM_FRM_CODE"];
+                    // The direct cast requires the form code column to be non-NULL; a NULL here throws
+                    // InvalidCastException.
+                    CAM_FRM_CODE = (string) _dtrDataReader["CAM_FRM_CODE"];
 
-                IS_PRINT_CONTROL = Convert.ToInt32(_dtrDataReader["IS_PRINT_CONTROL"]);
+                    IS_PRINT_CONTROL = Convert.ToInt32(_dtrDataReader["IS_PRINT_CONTROL"]);
 
-                LIST_ITEM_VALUE = _dtrDataReader["LIST_ITEM_VALUE"] != DBNull.Value ? (string)_dtrDataReader["LIST_ITEM_VALUE"] : "";
+                    LIST_ITEM_VALUE = _dtrDataReader["LIST_ITEM_VALUE"] != DBNull.Value ? (string)_dtrDataReader["LIST_ITEM_VALUE"] : "";
+                }
             }
-            _dtrDataReader.Close();
-            _conConnection.Close();
+            finally
+            {
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                }
+                _conConnection.Close();
+            }
         }
 
         /// <summary>
@@ -316,9 +331,15 @@ namespace Modules.DAL.DataBase
             _LIST_ITEM_VALUE.Direction = ParameterDirection.Input;
             _LIST_ITEM_VALUE.Value = LIST_ITEM_VALUE == null ? (object)DBNull.Value : LIST_ITEM_VALUE;
 
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
-            _conConnection.Close();
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
         public FORM_CONTROLS_DAL_SQL()
         {
