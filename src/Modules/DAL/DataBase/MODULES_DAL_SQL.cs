@@ -157,12 +157,17 @@ namespace Modules.DAL.DataBase
             _CAM_SYS_CODE.Direction = ParameterDirection.Input;
             _CAM_SYS_CODE.Value = CAM_SYS_CODE;
 
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
 
-            string sFINS_CODE = _cmdCommand.Parameters["@CODE"].Value.ToString();
-            _conConnection.Close();
-            return sFINS_CODE;
+                return _cmdCommand.Parameters["@CODE"].Value.ToString();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
 
         /// <summary>
@@ -262,9 +267,15 @@ namespace Modules.DAL.DataBase
             _CAM_SYS_CODE.Direction = ParameterDirection.Input;
             _CAM_SYS_CODE.Value = CAM_SYS_CODE;
 
-            _conConnection.Open();
-            _cmdCommand.ExecuteNonQuery();
-            _conConnection.Close();
+            try
+            {
+                _conConnection.Open();
+                _cmdCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                _conConnection.Close();
+            }
         }
         public MODULES_DAL_SQL()
         {
