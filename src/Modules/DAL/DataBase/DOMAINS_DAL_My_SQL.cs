@@ -147,12 +147,11 @@ namespace Modules.DAL.DataBase
 						UtilitiesDAL.ProcessConnection(_conConnection);
 						_cmdCommand.ExecuteNonQuery();
 
-						// ToString() on a DBNull output yields an empty string, so an unset
-						// message reaches the check below as "" and not as null.
-						string msg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+						// A database null is read as a null reference, any other value as text.
+						string msg = Convert.IsDBNull(_cmdCommand.Parameters["P_ERROR_MSG"].Value) ? null : _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
 						// The stored procedure reports failure through P_ERROR_MSG rather than a
-						// database error; a literal "null" text means success, and any other text
-						// (including an empty string) is raised as an exception.
+						// database error; null or the literal "null" text means success, and any
+						// other text is raised as an exception.
 						if (msg != null && msg != "null")
 						{
 							throw new Exception(msg.ToString());
@@ -160,7 +159,7 @@ namespace Modules.DAL.DataBase
 
 						_conConnection.Close();
 
-						// On success this returns the message text, which is "null" or empty here;
+						// On success this returns the message text, which is "null" or null here;
 						// callers should not treat it as data.
 						return msg;
 
@@ -440,8 +439,8 @@ namespace Modules.DAL.DataBase
 						UtilitiesDAL.ProcessConnection(_conConnection);
 						_cmdCommand.ExecuteNonQuery();
 
-						msg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
-						// Same convention as Delete: only the text "null" counts as success, and
+						msg = Convert.IsDBNull(_cmdCommand.Parameters["P_ERROR_MSG"].Value) ? null : _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+						// Same convention as Delete: only null or the text "null" counts as success, and
 						// the check runs after ExecuteNonQuery so the output parameter is
 						// populated.
 						if (msg != null && msg != "null")
