@@ -261,11 +261,11 @@ namespace Modules.DAL.DataBase
 				// The returned code is read back from the P_CODE parameter after execution, not
 				// taken from a result set.
 				String rest = _cmdCommand.Parameters["P_CODE"].Value.ToString();
-				AM = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+				AM = Convert.IsDBNull(_cmdCommand.Parameters["P_ERROR_MSG"].Value) ? null : _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
 				_conConnection.Close();
 				// The procedure reports failure through P_ERROR_MSG rather than by raising a MySQL
-				// error. Only the literal text "null" counts as success; any other text is raised
-				// as an exception carrying that text.
+				// error. Only null or the literal text "null" counts as success; any other text is
+				// raised as an exception carrying that text.
 				if (AM != null && AM != "null")
 				{
 					throw new Exception(AM.ToString());
@@ -504,9 +504,9 @@ namespace Modules.DAL.DataBase
 				UtilitiesDAL.ProcessConnection(_conConnection);
 				_cmdCommand.ExecuteNonQuery();
 				
-				AM = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+				AM = Convert.IsDBNull(_cmdCommand.Parameters["P_ERROR_MSG"].Value) ? null : _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
 				_conConnection.Close();
-				// Same rule as Insert: any P_ERROR_MSG other than the text "null" is treated as a
+				// Same rule as Insert: any P_ERROR_MSG other than null or the text "null" is treated as a
 				// failure and thrown. The catch block below then logs it.
 				if (AM != null && AM != "null")
 				{
