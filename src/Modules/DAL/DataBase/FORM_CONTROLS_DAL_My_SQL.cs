@@ -354,10 +354,10 @@ namespace Modules.DAL.DataBase
                         // The procedure reports business errors through P_ERROR_MSG instead of
                         // raising them. This text must be checked before the returned ID is
                         // trusted.
-                        err_msg = this._cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+                        err_msg = Convert.IsDBNull(this._cmdCommand.Parameters["P_ERROR_MSG"].Value) ? null : this._cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
 
-                        // Only the literal text "null" counts as success. Any other text is
-                        // thrown, and the catch block below logs it and rethrows it.
+                        // Only null or the literal text "null" counts as success. Any other text
+                        // is thrown, and the catch block below logs it and rethrows it.
                         if (err_msg != null && err_msg != "null")
                         {
                             throw new System.Exception(err_msg.ToString());
@@ -572,7 +572,7 @@ namespace Modules.DAL.DataBase
 
                         // The same error rule as Insert applies: any text other than "null" is
                         // thrown, and the catch block below logs it.
-                        err_msg = this._cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+                        err_msg = Convert.IsDBNull(this._cmdCommand.Parameters["P_ERROR_MSG"].Value) ? null : this._cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
 
                         if (err_msg != null && err_msg != "null")
                         {
