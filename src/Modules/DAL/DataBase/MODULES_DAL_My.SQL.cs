@@ -325,9 +325,8 @@ namespace Modules.DAL.DataBase
                         // P_CODE is declared as input, so the value read back here is the code
                         // that was passed in.
                         pCODE = _cmdCommand.Parameters["P_CODE"].Value.ToString();
-                        // The DBNull value of an unset output becomes an empty string through
-                        // ToString, never a null reference.
-                        var error_MSG = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+                        // The DBNull value of an unset output is read as a null reference.
+                        var error_MSG = Convert.IsDBNull(_cmdCommand.Parameters["P_ERROR_MSG"].Value) ? null : _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
                        
                         _conConnection.Close();
 
@@ -536,9 +535,8 @@ namespace Modules.DAL.DataBase
                         UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.ExecuteNonQuery();
 
-                        // The DBNull value of an unset output becomes an empty string through
-                        // ToString, never a null reference.
-                        error_MSG = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+                        // The DBNull value of an unset output is read as a null reference.
+                        error_MSG = Convert.IsDBNull(_cmdCommand.Parameters["P_ERROR_MSG"].Value) ? null : _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
                        
                         _conConnection.Close();
 
