@@ -207,7 +207,7 @@ namespace Organizations.DAL.DataBase
         }
         /// <summary>
         /// Loads one row by ID, filling the same ref arguments as Load. The value bound to P_ID
-        /// comes from the CODE argument, not from the ID argument. The connection is not in a using
+        /// comes from the ID argument. The connection is not in a using
         /// block, so release relies on the explicit Close and Dispose calls.
         /// </summary>
         public void LoadByID(ref int CODE, ref string CRG_CNT_CODE, ref int CRG_CTY_CODE, ref string NAME, ref string NAME2, ref int? ID)
@@ -225,7 +225,7 @@ namespace Organizations.DAL.DataBase
 
                 _ID = _cmdCommand.Parameters.Add("P_ID", OracleDbType.Varchar2);
                 _ID.Direction = ParameterDirection.Input;
-                _ID.Value = CODE;
+                _ID.Value = ID;
 
                 _RefCursor = _cmdCommand.Parameters.Add("P_REF_CURSOR", OracleDbType.RefCursor);
                 _RefCursor.Direction = ParameterDirection.Output;
