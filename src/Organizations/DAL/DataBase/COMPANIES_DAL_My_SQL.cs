@@ -558,9 +558,9 @@ namespace Organizations.DAL.DataBase
                             ADDRESS = _dtrDataReader["ADDRESS"] != DBNull.Value ? (string)_dtrDataReader["ADDRESS"] : "";
                             ADDRESS2 = _dtrDataReader["ADDRESS2"] != DBNull.Value ? (string)_dtrDataReader["ADDRESS2"] : "";
                             CONTACT_PERSON = _dtrDataReader["CONTACT_PERSON"] != DBNull.Value ? (string)_dtrDataReader["CONTACT_PERSON"] : "";
-                            // Convert.ToDateTime throws on DBNull, so DATE_FORMAT must never be
-                            // NULL in the result.
-                            DATE_FORMAT = Convert.ToDateTime(_dtrDataReader["DATE_FORMAT"]);
+                            // A NULL DATE_FORMAT comes back as the year-1900 "no value" marker
+                            // that Insert and Update store as NULL.
+                            DATE_FORMAT = _dtrDataReader["DATE_FORMAT"] == DBNull.Value ? new DateTime(1900, 1, 1) : Convert.ToDateTime(_dtrDataReader["DATE_FORMAT"]);
 
                             ACCOUNT_NO = _dtrDataReader["ACCOUNT_NO"] != DBNull.Value ? (string)_dtrDataReader["ACCOUNT_NO"] : "";
                             TAX_NO = _dtrDataReader["TAX_NO"] != DBNull.Value ? (string)_dtrDataReader["TAX_NO"] : "";
@@ -609,8 +609,7 @@ namespace Organizations.DAL.DataBase
                             // The column is IS_DETAILED_MENU even though the output argument is
                             // named DETAILED_MENU. A NULL column maps to 0.
                             DETAILED_MENU = Convert.ToInt32(_dtrDataReader["IS_DETAILED_MENU"] == DBNull.Value ? 0 : _dtrDataReader["IS_DETAILED_MENU"]);
-                            // A NULL EXPIRY_DATE becomes null instead of throwing, unlike
-                            // DATE_FORMAT above.
+                            // A NULL EXPIRY_DATE becomes null instead of throwing.
                             EXPIRY_DATE = _dtrDataReader["EXPIRY_DATE"] == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(_dtrDataReader["EXPIRY_DATE"]);
                         }
                         _dtrDataReader.Close();
