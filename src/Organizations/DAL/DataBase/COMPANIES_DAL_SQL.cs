@@ -640,10 +640,10 @@ namespace Organizations.DAL.DataBase {
                 ADDRESS = _dtrDataReader["ADDRESS"] != DBNull.Value ? ((string)(_dtrDataReader["ADDRESS"])) : "";
                 ADDRESS2 = _dtrDataReader["ADDRESS2"] != DBNull.Value ? ((string)(_dtrDataReader["ADDRESS2"])) : "";
                 CONTACT_PERSON = _dtrDataReader["CONTACT_PERSON"] != DBNull.Value ? ((string)(_dtrDataReader["CONTACT_PERSON"])) : "";
-                // Convert.ToDateTime throws on a NULL column. This read, and the Int32 reads of
-                // CRG_CTY_CODE, CRG_ARA_CODE and PASSWORD_EXPIRY_PERIOD, therefore expect non-NULL
-                // values.
-                DATE_FORMAT = Convert.ToDateTime(_dtrDataReader["DATE_FORMAT"]);
+                // A NULL DATE_FORMAT comes back as the year-1900 "no value" marker that Insert and
+                // Update store as NULL. The Int32 reads of CRG_CTY_CODE, CRG_ARA_CODE and
+                // PASSWORD_EXPIRY_PERIOD expect non-NULL values.
+                DATE_FORMAT = _dtrDataReader["DATE_FORMAT"] != DBNull.Value ? Convert.ToDateTime(_dtrDataReader["DATE_FORMAT"]) : new DateTime(1900, 1, 1);
                 ACCOUNT_NO = _dtrDataReader["ACCOUNT_NO"] != DBNull.Value ? ((string)(_dtrDataReader["ACCOUNT_NO"])) : "";
                 TAX_NO = _dtrDataReader["TAX_NO"] != DBNull.Value ? ((string)(_dtrDataReader["TAX_NO"])) : "";
                 SOCIAL_SECURITY = _dtrDataReader["SOCIAL_SECURITY"] != DBNull.Value ? ((string)(_dtrDataReader["SOCIAL_SECURITY"])) : "";
