@@ -699,6 +699,7 @@ namespace Organizations.DAL.DataBase
                             DNS_ACTIVATION = Convert.ToInt32((_dtrDataReader["DNS_ACTIVATION"] == DBNull.Value) ? (int?)null : Convert.ToInt32(_dtrDataReader["DNS_ACTIVATION"]));
                             IS_DEFAULT_LANDING = Convert.ToInt32((_dtrDataReader["IS_DEFAULT_LANDING"] == DBNull.Value) ? (int?)null : Convert.ToInt32(_dtrDataReader["IS_DEFAULT_LANDING"]));
                             MAX_NUM_USERS = (_dtrDataReader["MAX_NUM_USERS"] == DBNull.Value) ? (int?)null : Convert.ToInt32(_dtrDataReader["MAX_NUM_USERS"]);
+                            IMS_CUSTOMER_ID = (_dtrDataReader["IMS_CUSTOMER_ID"] == DBNull.Value) ? (int?)null : Convert.ToInt32(_dtrDataReader["IMS_CUSTOMER_ID"]);
                             // SAVE_USER_LOG and PASSWORD_EXPIRY_PERIOD default to 0 when NULL,
                             // while the password minimums below stay null so "not set" can be told
                             // apart from 0.
