@@ -144,9 +144,9 @@ namespace Organizations.DAL.DataBase
             _FRACTION_SIGN = _cmdCommand.Parameters.Add("@FRACTION_SIGN", SqlDbType.NVarChar);
             _FRACTION_SIGN.Direction = ParameterDirection.Input;
             _FRACTION_SIGN.Value = ((FRACTION_SIGN == null) ? (object)DBNull.Value : FRACTION_SIGN);
-            // FRACTION_RATE is declared as SqlDbType.Int while the argument is decimal, so the
-            // value is converted to an int when the command runs.
-            _FRACTION_RATE = _cmdCommand.Parameters.Add("@FRACTION_RATE", SqlDbType.Int);
+            // FRACTION_RATE is declared as SqlDbType.Decimal, matching the decimal argument, so
+            // its fractional part is kept.
+            _FRACTION_RATE = _cmdCommand.Parameters.Add("@FRACTION_RATE", SqlDbType.Decimal);
             _FRACTION_RATE.Direction = ParameterDirection.Input;
             _FRACTION_RATE.Value = ((FRACTION_RATE != null) ? (object)FRACTION_RATE.Value : DBNull.Value);
             _DECIMAL_PLACES = _cmdCommand.Parameters.Add("@DECIMAL_PLACES", SqlDbType.Int);
@@ -364,9 +364,9 @@ namespace Organizations.DAL.DataBase
             _FRACTION_SIGN = _cmdCommand.Parameters.Add("@FRACTION_SIGN", SqlDbType.NVarChar);
             _FRACTION_SIGN.Direction = ParameterDirection.Input;
             _FRACTION_SIGN.Value = ((FRACTION_SIGN == null) ? (object)DBNull.Value : FRACTION_SIGN);
-            // FRACTION_RATE is declared as SqlDbType.Int while the argument is decimal, so the
-            // value is converted to an int when the command runs.
-            _FRACTION_RATE = _cmdCommand.Parameters.Add("@FRACTION_RATE", SqlDbType.Int);
+            // FRACTION_RATE is declared as SqlDbType.Decimal, matching the decimal argument, so
+            // its fractional part is kept.
+            _FRACTION_RATE = _cmdCommand.Parameters.Add("@FRACTION_RATE", SqlDbType.Decimal);
             _FRACTION_RATE.Direction = ParameterDirection.Input;
             _FRACTION_RATE.Value = ((FRACTION_RATE != null) ? (object)FRACTION_RATE.Value : DBNull.Value);
             _DECIMAL_PLACES = _cmdCommand.Parameters.Add("@DECIMAL_PLACES", SqlDbType.Int);
@@ -420,9 +420,9 @@ namespace Organizations.DAL.DataBase
             _FRACTION_SIGN = _cmdCommand.Parameters.Add("@FRACTION_SIGN", SqlDbType.NVarChar);
             _FRACTION_SIGN.Direction = ParameterDirection.Input;
             _FRACTION_SIGN.Value = ((FRACTION_SIGN == null) ? (object)DBNull.Value : FRACTION_SIGN);
-            // FRACTION_RATE is declared as SqlDbType.Int while the argument is decimal, so the
-            // value is converted to an int when the command runs.
-            _FRACTION_RATE = _cmdCommand.Parameters.Add("@FRACTION_RATE", SqlDbType.Int);
+            // FRACTION_RATE is declared as SqlDbType.Decimal, matching the decimal argument, so
+            // its fractional part is kept.
+            _FRACTION_RATE = _cmdCommand.Parameters.Add("@FRACTION_RATE", SqlDbType.Decimal);
             _FRACTION_RATE.Direction = ParameterDirection.Input;
             _FRACTION_RATE.Value = ((FRACTION_RATE != null) ? (object)FRACTION_RATE.Value : DBNull.Value);
             _DECIMAL_PLACES = _cmdCommand.Parameters.Add("@DECIMAL_PLACES", SqlDbType.Int);
