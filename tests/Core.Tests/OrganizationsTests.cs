@@ -49,9 +49,12 @@ namespace Core.Tests
 
             COMPANIES loaded = Companies.GetCompany(company.ID, null);
             loaded.NAME = "ORG Holding (new)";
+            loaded.IMS_CUSTOMER_ID = 7;
+            loaded.DATE_FORMAT = new DateTime(1900, 1, 1);
             string message = "";
             loaded.Update(ref message);
             Assert.Equal("ORG Holding (new)", Companies.GetCompany(company.ID, null).NAME);
+            Assert.Equal(7, Companies.GetCompany(company.ID, null).IMS_CUSTOMER_ID);
 
             loaded.Delete();
             Assert.Null(Companies.GetCompany(company.ID, null).NAME);
