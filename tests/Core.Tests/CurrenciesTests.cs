@@ -19,8 +19,10 @@ namespace Core.Tests
             Assert.Contains(Companies.getCurrencies(), c => c.CODE == "TST" && c.ID == currency.ID);
 
             loaded.NAME = "Test dollar (new)";
+            loaded.FRACTION_RATE = 0.01m;
             loaded.Update();
             Assert.Equal("Test dollar (new)", Companies.getCurrenciessByCode("TST").NAME);
+            Assert.Equal(0.01m, Companies.getCurrenciessByCode("TST").FRACTION_RATE);
         }
     }
 }
