@@ -160,6 +160,8 @@ namespace Securities.DAL.DataBase
             }
             catch (Exception ex)
             {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
                 // The rethrown exception carries the logged text with no inner exception, so the
                 // original stack trace is not kept.
                 throw new Exception(LogLibrary.WriteErrorLog(ex));
@@ -350,6 +352,8 @@ namespace Securities.DAL.DataBase
             }
             catch (Exception ex)
             {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
                 throw new Exception(LogLibrary.WriteErrorLog(ex));
             }
         }
