@@ -405,6 +405,8 @@ namespace Securities.DAL.DataBase
             }             
             catch (Exception Ex)
             {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
                 // The exception is logged, and the log text becomes the message of the new
                 // exception.
                 throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(Ex), Ex.InnerException);
@@ -921,6 +923,8 @@ namespace Securities.DAL.DataBase
             }
             catch (Exception Exp)
             {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
                 throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(Exp));
             }
         }
@@ -974,6 +978,8 @@ namespace Securities.DAL.DataBase
             }
             catch (Exception Exp)
             {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
                 throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(Exp));
             }
         }
@@ -1165,6 +1171,8 @@ namespace Securities.DAL.DataBase
             }
             catch (Exception Exp)
             {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
                // Unlike Insert, a failure here is logged and the log text is returned, not thrown.
                // Callers must inspect the returned string to detect errors.
                return OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(Exp);
