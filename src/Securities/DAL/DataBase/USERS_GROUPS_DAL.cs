@@ -845,6 +845,8 @@ namespace Securities.DAL.DataBase
             }
             catch (Exception e)
             {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
                 // The new exception carries only the logged message, with no inner exception.
                 throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(e));
             }
@@ -904,6 +906,8 @@ namespace Securities.DAL.DataBase
             }
             catch (Exception e)
             {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
                 throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(e), e.InnerException);
             }
         }
