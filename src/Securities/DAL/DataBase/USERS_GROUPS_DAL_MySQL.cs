@@ -846,6 +846,8 @@ namespace Securities.DAL.DataBase
 			}
 			catch(Exception Ex)
 			{
+				_conConnection.Close();
+				_cmdCommand.Dispose();
                 // Only the logged message is kept here. The original exception is not attached as
                 // the inner exception.
                 throw new Exception(LogLibrary.WriteErrorLog(Ex));
@@ -901,6 +903,8 @@ namespace Securities.DAL.DataBase
 			}
 			catch(Exception Ex)
 			{
+				_conConnection.Close();
+				_cmdCommand.Dispose();
 				throw  new Exception( LogLibrary.WriteErrorLog(Ex),Ex.InnerException);
 			}
 			
