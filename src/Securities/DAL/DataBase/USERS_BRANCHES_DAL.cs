@@ -529,18 +529,22 @@ namespace Securities.DAL.DataBase
 
                 _IDs = _cmdCommand.Parameters.Add("P_ID", OracleDbType.Int32);
                 _IDs.Direction = ParameterDirection.Input;
-                _IDs.Value = BranchesIDs;
                 #endregion
                 #region //Process Section
                 UtilitiesDAL.ProcessConnection(_conConnection);
                 _cmdCommand.BindByName = true;
-                _cmdCommand.ExecuteNonQuery();
-                string s_ErrorMessage = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
-                if (s_ErrorMessage != null && s_ErrorMessage != "null")
+                // A list such as "1,2" is split, and each ID is deleted with its own call.
+                foreach (string strBranchID in BranchesIDs.Split(','))
                 {
-                    _conConnection.Close();
+                    _IDs.Value = Convert.ToInt32(strBranchID.Trim());
+                    _cmdCommand.ExecuteNonQuery();
+                    string s_ErrorMessage = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+                    if (s_ErrorMessage != null && s_ErrorMessage != "null")
+                    {
+                        _conConnection.Close();
 
-                    throw new Exception(s_ErrorMessage.ToString());
+                        throw new Exception(s_ErrorMessage.ToString());
+                    }
                 }
                 _conConnection.Close();
                 # endregion
