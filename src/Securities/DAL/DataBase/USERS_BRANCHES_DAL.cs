@@ -551,6 +551,8 @@ namespace Securities.DAL.DataBase
             }
             catch (Exception ex)
             {
+                _conConnection.Close();
+                _cmdCommand.Dispose();
                 Exception exMsg = new Exception(LogLibrary.WriteErrorLog(ex), ex.InnerException);
                 throw exMsg;
             }
