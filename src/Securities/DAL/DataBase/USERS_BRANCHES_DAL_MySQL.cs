@@ -456,6 +456,8 @@ namespace Securities.DAL.DataBase {
             }
 			catch (Exception ex)
 			{
+				_conConnection.Close();
+				_cmdCommand.Dispose();
 				throw new Exception(OBRITIX.Framework.Common.LogLibrary.WriteErrorLog(ex), ex.InnerException);
 			}
 			
