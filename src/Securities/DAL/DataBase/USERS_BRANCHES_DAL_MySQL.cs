@@ -137,11 +137,12 @@ namespace Securities.DAL.DataBase {
 					JalvoTro.DAL.ActiveDirectory.ADUser objADUser = JalvoTro.DAL.ActiveDirectory.ADManager.LoadUser(strUsername);
 					if (objADUser.Department != null)
 					{
-						// Removes only the first occurrence of the abbreviation; IndexOf returns
+						// Removes only the first entry equal to the abbreviation; IndexOf returns
 						// -1 when it is absent, and Remove then throws, which the catch turns into
 						// "ErrRemoveUserFromADBranch". Example: "AB,CD,EF" minus "CD" gives
 						// "AB,,EF", tidied below to "AB,EF".
-						objADUser.Department = objADUser.Department.Remove(objADUser.Department.IndexOf(BranchABB), BranchABB.Length);
+						int intDeptIndex = ("," + objADUser.Department + ",").IndexOf("," + BranchABB + ",");
+						objADUser.Department = objADUser.Department.Remove(intDeptIndex, BranchABB.Length);
 
 						// A trailing comma is left when the removed abbreviation was last, e.g.
 						// "AB,CD" minus "CD" gives "AB,".
