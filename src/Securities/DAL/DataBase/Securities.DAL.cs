@@ -672,10 +672,12 @@ namespace Securities.DAL.DataBase
 						_ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
 						_ERR_CODE.Direction = ParameterDirection.Output;
 						_ERR_CODE.Value = null;
+						_ERR_CODE.Size = 4000;
 
 						_ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
 						_ERR_MSG.Direction = ParameterDirection.Output;
 						_ERR_MSG.Value = null;
+						_ERR_MSG.Size = 4000;
 
 						_CREATED_BY = _cmdCommand.Parameters.Add("P_CREATED_BY", OracleDbType.Varchar2);
 						_CREATED_BY.Direction = ParameterDirection.Input;
