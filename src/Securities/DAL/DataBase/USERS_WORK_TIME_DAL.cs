@@ -33,8 +33,7 @@ namespace Securities.DAL.DataBase
         private string _ConnectionString = UtilitiesDAL.OracleConnectionString;
 
         /// <summary>
-        /// Adds a slot and returns the new ID that the procedure reports through P_ID. If DAY is
-        /// null, the return value is always 0, whatever the procedure wrote.
+        /// Adds a slot and returns the new ID that the procedure reports through P_ID.
         /// </summary>
         public int Insert(int ID,String USERNAME,DateTime START_TIME,DateTime END_TIME,int? DAY,int? CRG_COM_ID)
         {
@@ -97,8 +96,8 @@ namespace Securities.DAL.DataBase
                             // exception whose message is the one LogLibrary.WriteErrorLog returns.
                             throw new Exception(P_ERROR_MSG);
                         }
-                        // The generated ID is only read back when a day was given.
-                        if (DAY != null)
+                        // The generated ID is read back whenever the procedure assigned one.
+                        if (_cmdCommand.Parameters["P_ID"].Value.ToString() != "null")
                         {
                             ID_DAY = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
                         }
