@@ -538,9 +538,9 @@ namespace Securities.DAL.DataBase
                         // the result.
                         _cmdCommand.ExecuteNonQuery();
 
-                        // Any value other than "0" counts as allowed, including 2, -1, or an empty
-                        // string when the procedure leaves the output NULL.
-                        IS_VALIDATE = _cmdCommand.Parameters["P_IS_VALIDATE"].Value.ToString() != "0";
+                        // "0", or an empty string when the procedure leaves the output NULL, means
+                        // "not allowed"; any other value, such as 1, counts as allowed.
+                        IS_VALIDATE = _cmdCommand.Parameters["P_IS_VALIDATE"].Value.ToString() != "0" && _cmdCommand.Parameters["P_IS_VALIDATE"].Value.ToString() != "";
 
                         _conConnection.Close();
                         _conConnection.Dispose();
