@@ -907,6 +907,13 @@ namespace Securities.DAL.DataBase
                             DETAILED_MENU = Convert.ToInt32(_dtrDataReader["IS_DETAILED_MENU"]);
                         }
 
+                        // Closing the reader also closes the connection because of
+                        // CloseConnection. The extra Close and Dispose calls, and the using block,
+                        // are repeats of that release. The error message is read after the reader
+                        // is closed, since MySQL fills output parameters only then.
+                        _dtrDataReader.Close();
+                        _dtrDataReader.Dispose();
+
                         oDBError = _cmdCommand.Parameters["P_ERROR_MSG"].Value;
                         if (oDBError != null)
                             if (oDBError != DBNull.Value && oDBError.ToString() != "null")
@@ -915,11 +922,6 @@ namespace Securities.DAL.DataBase
                                 throw new Exception(oDBError.ToString());
                             }
 
-                        // Closing the reader also closes the connection because of
-                        // CloseConnection. The extra Close and Dispose calls, and the using block,
-                        // are repeats of that release.
-                        _dtrDataReader.Close();
-                        _dtrDataReader.Dispose();
                         _conConnection.Close();
                         _conConnection.Dispose();
                     }
