@@ -380,6 +380,11 @@ namespace Core.Tests
             Assert.Equal("null", window.Delete());
             Assert.Empty(new USERS_WORK_TIME_COLLECTION(user.USERNAME, company));
             Assert.True(UsersInfo.IsUserAuthorized(user.USERNAME, "Right#123", company, 1, ref error));
+
+            // A window without a day gets its id back too.
+            USERS_WORK_TIME everyDay = new USERS_WORK_TIME(0, user.USERNAME, DateTime.Today, DateTime.Today.AddDays(1).AddSeconds(-1), null, company);
+            everyDay.Insert();
+            Assert.Equal(Assert.Single(new USERS_WORK_TIME_COLLECTION(user.USERNAME, company)).ID, everyDay.ID);
         }
     }
 
