@@ -179,6 +179,15 @@ namespace Core.Tests
             finally { ActiveDirectoryFixture.SetAppSettings("TrustedRoot", "AD"); }
             Assert.Single(new global::Securities.BLL.USERS_BRANCHES_Collection(user, _ad.CompanyID, second.ID));
             Assert.Equal(_ad.BranchID + ",ADS", ADManager.LoadUser(user).Department);
+            // Withdrawing a branch whose abbreviation is part of another entry leaves that entry whole.
+            BRANCHES third = new BRANCHES(0, "AD third " + _ad.Token, null, null, null, null, null, null, _ad.CompanyID, 0, 0, null, "AD", null, null);
+            third.Insert();
+            ActiveDirectoryFixture.SetAppSettings("TrustedRoot", "Mibera");
+            try { new global::Securities.BLL.USERS_BRANCHES(0, user, _ad.CompanyID, third.ID).InsertUserBranches(); }
+            finally { ActiveDirectoryFixture.SetAppSettings("TrustedRoot", "AD"); }
+            Assert.Equal(_ad.BranchID + ",ADS,AD", ADManager.LoadUser(user).Department);
+            Assert.Equal("", new global::Securities.BLL.USERS_BRANCHES().Delete(user, _ad.CompanyID, third.ID, "AD"));
+            Assert.Equal(_ad.BranchID + ",ADS", ADManager.LoadUser(user).Department);
             Assert.Equal("", new global::Securities.BLL.USERS_BRANCHES().Delete(user, _ad.CompanyID, second.ID, "AD"));
             Assert.Empty(new global::Securities.BLL.USERS_BRANCHES_Collection(user, _ad.CompanyID, second.ID));
             Assert.Equal(_ad.BranchID.ToString(), ADManager.LoadUser(user).Department);
