@@ -724,14 +724,16 @@ namespace Modules.DAL.DataBase
                 _CAM_APP_ID.Direction = ParameterDirection.Input;
                 _CAM_APP_ID.Value = applicationId;
 
-                // These outputs have no Size set. Only the ref cursor is read by this method.
+                // Only the ref cursor is read by this method.
                 _ERROR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", OracleDbType.Varchar2);
                 _ERROR_CODE.Direction = ParameterDirection.Output;
                 _ERROR_CODE.Value = null;
+                _ERROR_CODE.Size = 4000;
 
                 _ERROR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", OracleDbType.Varchar2);
                 _ERROR_MSG.Direction = ParameterDirection.Output;
                 _ERROR_MSG.Value = null;
+                _ERROR_MSG.Size = 4000;
 
                 _RefCursor = _cmdCommand.Parameters.Add("P_REF_CURSOR", OracleDbType.RefCursor);
                 _RefCursor.Direction = ParameterDirection.Output;
