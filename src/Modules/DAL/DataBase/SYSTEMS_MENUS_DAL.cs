@@ -1080,9 +1080,12 @@ _cmdCommand.Parameters.Add("P_CAM_MOD_CODE", OracleDbType.Varchar2);
             }
             finally
             {
-                _dtrDataReader.Close();
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                    _dtrDataReader.Dispose();
+                }
                 _conConnection.Close();
-                _dtrDataReader.Dispose();
                 _conConnection.Dispose();
                 _cmdCommand.Dispose();
             }
@@ -1242,8 +1245,11 @@ _cmdCommand.Parameters.Add("P_CAM_MOD_CODE", OracleDbType.Varchar2);
             {
                 _conConnection.Close();
                 _conConnection.Dispose();
-                _dtrDataReader.Close();
-                _dtrDataReader.Dispose();
+                if (_dtrDataReader != null)
+                {
+                    _dtrDataReader.Close();
+                    _dtrDataReader.Dispose();
+                }
                 _cmdCommand.Dispose();
                 throw new Exception(LogLibrary.WriteErrorLog(e), e.InnerException);
             }
