@@ -745,9 +745,10 @@ namespace Modules.DAL.DataBase
             // lower-cased copy, e.g. "User Id=u;Password=XYZ;Data Source=d" gives a start just
             // after "Password=".
             int intStrat = sCon.ToLower().IndexOf("password=") + 9;
-            // The password must be followed by ';'. Without one, IndexOf returns -1 and the
-            // Substring call throws.
+            // The password runs up to the next ';', or to the end of the string if none follows.
             int intEnd = sCon.IndexOf(";", intStrat);            
+            if (intEnd < 0)
+                intEnd = sCon.Length;
             string decText = sCon.Substring(intStrat, intEnd - intStrat);
             decText=CRYPTO.Decrypt(decText);
             // Every occurrence of the encrypted text in the string is replaced with its decrypted
