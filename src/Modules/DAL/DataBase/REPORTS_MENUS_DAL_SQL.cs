@@ -74,8 +74,10 @@ namespace Modules.DAL.DataBase
                     throw err;
                 }
             }
-            // The connection is closed only on the success path; after a 547 it stays open until
-            // it is collected.
+            finally
+            {
+                _conConnection.Close();
+            }
             return m_sMessage;
         }
 
