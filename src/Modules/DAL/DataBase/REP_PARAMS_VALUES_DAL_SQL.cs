@@ -137,6 +137,10 @@ namespace Modules.DAL.DataBase
                     throw ex;
                 }
             }
+            finally
+            {
+                _conConnection.Close();
+            }
             // An empty string means the delete ran without a constraint conflict. Callers test for
             // empty rather than for an exception.
             return Result;
@@ -192,6 +196,10 @@ namespace Modules.DAL.DataBase
                 {
                     throw ex;
                 }
+            }
+            finally
+            {
+                _conConnection.Close();
             }
             return Result;
         }
