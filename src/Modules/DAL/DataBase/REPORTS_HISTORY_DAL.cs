@@ -313,7 +313,7 @@ namespace Modules.DAL.DataBase
 
 
                         // Output parameters can only be read after ExecuteNonQuery returns.
-                        string errMessage = _cmdCommand.Parameters["P_ERR_MSG"].Value.ToString();
+                        string errMessage = UtilitiesDAL.GetOutputParameter(_cmdCommand.Parameters["P_ERR_MSG"].Value);
                         _conConnection.Close();
                         return errMessage;
 
