@@ -296,7 +296,7 @@ namespace Modules.DAL.DataBase
 
                         _cmdCommand.BindByName = true;
                         _cmdCommand.ExecuteNonQuery();
-                        string ERR_MSG = _cmdCommand.Parameters["P_ERR_MSG"].Value.ToString();
+                        string ERR_MSG = JalvoTro.DAL.UtilitiesDAL.GetOutputParameter(_cmdCommand.Parameters["P_ERR_MSG"].Value);
 
                         _conConnection.Close();
 
