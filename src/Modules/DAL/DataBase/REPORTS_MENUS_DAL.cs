@@ -79,9 +79,8 @@ namespace Modules.DAL.DataBase
 
                         _conConnection.Close();
                         // Reads the output value after execution and before leaving the using
-                        // blocks. An empty message comes back as the provider's text form of a
-                        // null value, not as a C# null.
-                        string sReturned = _cmdCommand.Parameters["P_ERR_MSG"].Value.ToString();
+                        // blocks. An empty message comes back as "".
+                        string sReturned = UtilitiesDAL.GetOutputParameter(_cmdCommand.Parameters["P_ERR_MSG"].Value);
                         _conConnection.Close();
                         return sReturned;
 
