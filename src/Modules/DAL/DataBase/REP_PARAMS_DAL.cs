@@ -321,8 +321,8 @@ namespace Modules.DAL.DataBase
                         _CRG_COM_ID.Direction = ParameterDirection.Input;
                         _CRG_COM_ID.Value = COM_ID;
 
-                        // A fixed-length Char output sized at 200 characters, so the returned text
-                        // may carry trailing padding and long messages are limited to that size.
+                        // A fixed-length Char output sized at 200 characters, so long messages are
+                        // limited to that size.
                         _ERR_MSG = _cmdCommand.Parameters.Add("P_ERR_MSG", OracleDbType.Char);
                         _ERR_MSG.Direction = ParameterDirection.Output;
                         _ERR_MSG.Value = null;
@@ -331,9 +331,8 @@ namespace Modules.DAL.DataBase
                         JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.BindByName = true;
                         _cmdCommand.ExecuteNonQuery();
-                        // The message is returned as text; a null output comes back as its string
-                        // form rather than as a C# null.
-                        string strReturnValue = _cmdCommand.Parameters["P_ERR_MSG"].Value.ToString();
+                        // The message is returned as text; a null output comes back as "".
+                        string strReturnValue = JalvoTro.DAL.UtilitiesDAL.GetOutputParameter(_cmdCommand.Parameters["P_ERR_MSG"].Value);
 
                         _conConnection.Close();
                         return strReturnValue;
