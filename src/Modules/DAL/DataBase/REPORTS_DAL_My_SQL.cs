@@ -877,9 +877,9 @@ namespace Modules.DAL.DataBase
                         String code = _cmdCommand.Parameters["P_CODE"].Value.ToString();
                         string ErrMsg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
 
-                        // The procedure signals success with the literal text "null". Any other
-                        // message text is treated as a failure and raised.
-                        if (ErrMsg != null && ErrMsg != "null")
+                        // The procedure signals success with an empty message or the literal text
+                        // "null". Any other message text is treated as a failure and raised.
+                        if (ErrMsg != null && ErrMsg != "null" && ErrMsg != "")
                         {
                             _conConnection.Close();
                             throw new Exception(ErrMsg.ToString());
@@ -1014,7 +1014,7 @@ namespace Modules.DAL.DataBase
 
         /// <summary>
         /// Changes an existing report entry identified by code and company. It throws with the
-        /// logged text when the procedure returns a message other than "null".
+        /// logged text when the procedure returns a message other than "" or "null".
         /// </summary>
         public void Update(string CODE, string REPORT_NAME, string REPORT_NAME2, int REPORT_ORDER, int CAM_RMU_ID, string DESCRIPTION, int? IS_ATTACHMENT, string ATTACHMENT_NAME, string DEFAULT_PRINTER, int IS_WRITABLE_REPORT, int? CAM_APP_ID, int REP_ID, string CAM_SYS_CODE, string Countries, int COM_ID)
         {
@@ -1107,11 +1107,11 @@ namespace Modules.DAL.DataBase
                         UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.ExecuteNonQuery();
 
-                        // Read after execution. A non-"null" message leaves the method through the
-                        // exception below.
+                        // Read after execution. A message other than "" or "null" leaves the
+                        // method through the exception below.
                         ErrMsg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
 
-                        if (ErrMsg != null && ErrMsg != "null")
+                        if (ErrMsg != null && ErrMsg != "null" && ErrMsg != "")
                         {
                             _conConnection.Close();
                             throw (new Exception(ErrMsg.ToString()));
@@ -1132,7 +1132,7 @@ namespace Modules.DAL.DataBase
 
         /// <summary>
         /// Adds a report through the reports-manager procedure, with creator and creation date. On
-        /// success it returns the message text, which is then the literal "null".
+        /// success it returns the message text, which is then "" or the literal "null".
         /// </summary>
         public string InsertBillReport(string CODE, string REPORT_NAME, string REPORT_NAME2, int REPORT_ORDER, string Created_by, DateTime Creation_Date, int COM_ID, string SYS_ID, int APP_ID, int REP_ID, string Countries)
         {
@@ -1208,7 +1208,7 @@ namespace Modules.DAL.DataBase
 
                 ErrMsg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
 
-                if (ErrMsg != null && ErrMsg != "null")
+                if (ErrMsg != null && ErrMsg != "null" && ErrMsg != "")
                 {
                     _conConnection.Close();
                     throw (new Exception(ErrMsg.ToString()));
@@ -1312,7 +1312,7 @@ namespace Modules.DAL.DataBase
 
                 ErrMsg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
 
-                if (ErrMsg != null && ErrMsg != "null")
+                if (ErrMsg != null && ErrMsg != "null" && ErrMsg != "")
                 {
                     _conConnection.Close();
                     throw (new Exception(ErrMsg));
@@ -1333,7 +1333,7 @@ namespace Modules.DAL.DataBase
 
         /// <summary>
         /// Deletes a report through the business-module procedure and throws when a message other
-        /// than "null" comes back. Delete instead returns the message.
+        /// than "" or "null" comes back. Delete instead returns the message.
         /// </summary>
         public void DeleteReport(string CODE, int COM_ID)
         {
@@ -1365,7 +1365,7 @@ namespace Modules.DAL.DataBase
                 _cmdCommand.ExecuteNonQuery();
 
                 ErrMsg = _cmdCommand.Parameters["P_ERR_MSG"].Value.ToString();
-                if (ErrMsg != null && ErrMsg != "null")
+                if (ErrMsg != null && ErrMsg != "null" && ErrMsg != "")
                 {
                     // The connection is closed in the catch block below on this path, before the
                     // exception is logged and rethrown.
