@@ -339,10 +339,10 @@ namespace Modules.DAL.DataBase
                     sError = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
                     _conConnection.Close();
 
-                    // The procedure's message is compared against the literal text "null". Any
-                    // other text, including an empty string, is raised as an exception and then
-                    // goes through the logging catch below.
-                    if (sError != null && sError != "null")
+                    // The procedure's message is compared against "" and the literal text
+                    // "null". Any other text is raised as an exception and then goes through the
+                    // logging catch below.
+                    if (sError != null && sError != "null" && sError != "")
                     {
                         throw new Exception(sError.ToString());
                     }
@@ -522,9 +522,9 @@ namespace Modules.DAL.DataBase
                     sError = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
                     _conConnection.Close();
 
-                    // The check against the text "null" works as in Insert. Any other message text
-                    // ends as an exception through the catch below.
-                    if (sError != null && sError != "null")
+                    // The check against "" and the text "null" works as in Insert. Any other
+                    // message text ends as an exception through the catch below.
+                    if (sError != null && sError != "null" && sError != "")
                     {
                         throw new Exception(sError.ToString());
                     }
