@@ -20,7 +20,7 @@ namespace Core.Tests
     {
         internal static readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 8);
 
-        /// <summary>A company with a mail sender (organisations' job O1).</summary>
+        /// <summary>A company with a mail sender.</summary>
         internal static int NewCompany()
         {
             return new COMPANIES { NAME = "Extras " + Run, FORGOT_EMAIL_SENDER = "noreply@extras.test", DATE_FORMAT = DateTime.Now }.Insert();
@@ -66,11 +66,11 @@ namespace Core.Tests
         [Fact]
         public void StartPageIsSetAndCleared()
         {
-            // The user is made through the users part's job S5; the start page is kept on its row.
+            // The user is made through USERS.InsertUsers; the start page is kept on its row.
             string user = "EXT_START_" + ExtrasData.Run, msg = "";
             int company = ExtrasData.NewCompany();
             new USERS { USERNAME = user, NAME = "Start page user", EFFECTIVE_DATE = DateTime.Today, EXPIRY_DATE = DateTime.Today.AddDays(30), STATUS = 1, STATUS_DATE = DateTime.Now, CRG_COM_ID = company, CREATED_BY = "EXT_ADMIN", CREATION_DATE = DateTime.Now }.InsertUsers(ref msg);
-            // The page is a menu entry of the modules part's jobs M2/M3; its URL is its form's.
+            // The page is a menu entry of the modules part (FORMS, SYSTEMS_MENUS); its URL is its form's.
             new FORMS("EXT_FRM_" + ExtrasData.Run, "Start", "Start", "Start", "EXTSYS", "EXTMOD") { URL = "~/Extras/Start.aspx", CreationDate = DateTime.Now }.Insert();
             int menu = new SYSTEMS_MENUS { NAME = "Start", NAME2 = "Start", MENU_TYPE = 3, CAM_APP_ID = 32, CAM_FRM_CODE = "EXT_FRM_" + ExtrasData.Run, CRG_COM_ID = company, CREATED_BY = "EXT_ADMIN" }.Insert();
 

@@ -15,7 +15,7 @@ namespace Core.Tests
         }
     }
 
-    // G1: manage groups.
+    // Manage groups.
     public class GroupsManageTests
     {
         [Fact]
@@ -40,7 +40,7 @@ namespace Core.Tests
         }
     }
 
-    // G2: users in groups.
+    // Users in groups.
     public class GroupsUsersTests
     {
         [Fact]
@@ -77,7 +77,7 @@ namespace Core.Tests
         }
     }
 
-    // G3: users in branches.
+    // Users in branches.
     public class GroupsBranchesTests
     {
         [Fact]
@@ -97,7 +97,7 @@ namespace Core.Tests
         }
     }
 
-    // G4: group menu rights and the menu-authorisation check.
+    // Group menu rights and the menu-authorisation check.
     public class GroupsMenuTests
     {
         [Fact]
@@ -118,7 +118,7 @@ namespace Core.Tests
         }
     }
 
-    // G5: group report rights and print options.
+    // Group report rights and print options.
     public class GroupsReportRightsTests
     {
         [Fact]
@@ -142,7 +142,7 @@ namespace Core.Tests
         }
     }
 
-    // G5: browsing a group's reports by application (reads the modules and reports parts' tables).
+    // Browsing a group's reports by application (reads the modules and reports parts' tables).
     public class GroupsReportBrowseTests
     {
         [Fact]
@@ -153,7 +153,7 @@ namespace Core.Tests
         }
     }
 
-    // G6: per-user report rights.
+    // Per-user report rights.
     public class GroupsUserReportsTests
     {
         [Fact]
@@ -177,7 +177,7 @@ namespace Core.Tests
         }
     }
 
-    // G7: controls excluded for a group.
+    // Controls excluded for a group.
     public class GroupsExcludedControlsTests
     {
         [Fact]
@@ -199,7 +199,7 @@ namespace Core.Tests
         }
     }
 
-    // G8: favourite pages.
+    // Favourite pages.
     public class GroupsFavoritePagesTests
     {
         [Fact]

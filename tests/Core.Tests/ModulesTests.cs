@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Core.Tests
 {
-    /// <summary>Shared set-up of the modules tests: an application and menus made through the jobs' own calls.</summary>
+    /// <summary>Shared set-up of the modules tests: an application and menus made through the library's own calls.</summary>
     internal static class ModulesData
     {
         public static int NewApplication(string name)

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Core.Tests
 {
-    /// <summary>Shared set-up of the organisations tests: companies and branches made through the jobs' own calls.</summary>
+    /// <summary>Shared set-up of the organisations tests: companies and branches made through the library's own calls.</summary>
     internal static class OrganizationsData
     {
         public static COMPANIES NewCompany(string name)

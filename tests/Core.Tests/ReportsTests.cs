@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Core.Tests
 {
-    // R1: reports and report menus; the reports a user or group may run.
+    // Reports and report menus; the reports a user or group may run.
     public class ReportsCatalogueTests
     {
         [Fact]
@@ -78,7 +78,7 @@ namespace Core.Tests
         }
     }
 
-    // R2: report parameters, parameter values and images.
+    // Report parameters, parameter values and images.
     public class ReportsParametersTests
     {
         [Fact]
@@ -112,7 +112,7 @@ namespace Core.Tests
         }
     }
 
-    // R3: report print history.
+    // Report print history.
     public class ReportsHistoryTests
     {
         [Fact]
@@ -136,7 +136,7 @@ namespace Core.Tests
         }
     }
 
-    // R4: reports attached to screen controls. Uses the modules part's system menus and form controls.
+    // Reports attached to screen controls. Uses the modules part's system menus and form controls.
     public class ReportsControlsTests
     {
         [Fact]
@@ -161,7 +161,7 @@ namespace Core.Tests
         }
     }
 
-    // R5: run a report with Crystal Reports (its stand-in): the shipped report RPT_PRINT_HISTORY
+    // Run a report with Crystal Reports (its stand-in): the shipped report RPT_PRINT_HISTORY
     // (reports/Reports/Common/English/iCore3/RPT_PRINT_HISTORY.rpt, data procedure DBPK_REPORTS_RPT_PRINT_HISTORY).
     public class ReportsViewerTests
     {

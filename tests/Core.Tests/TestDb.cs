@@ -2,7 +2,7 @@ using MySql.Data.MySqlClient;
 
 namespace Core.Tests
 {
-    /// <summary>Plain SQL against the tests' database, for the rows no job of the library writes or reads.</summary>
+    /// <summary>Plain SQL against the tests' database, for the rows no call of the library writes or reads.</summary>
     internal static class TestDb
     {
         /// <summary>Runs the text with its values bound as @p0, @p1, ...; returns the first column of the first row.</summary>

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Core.Tests
 {
-    /// <summary>What the users part's tests make through the jobs' own calls.</summary>
+    /// <summary>What the users part's tests make through the library's own calls.</summary>
     internal static class UsersTestData
     {
         /// <summary>The e-mail folder as a site builds it: MapPath("~") + "\Emails\".</summary>
@@ -23,8 +23,8 @@ namespace Core.Tests
             return "usr" + Guid.NewGuid().ToString("N").Substring(0, 10);
         }
 
-        /// <summary>A company (organisations' job O1); its allowed failed sign-ins and password rules
-        /// have no job that writes them, so they are set in its row.</summary>
+        /// <summary>A company made through COMPANIES.Insert; its allowed failed sign-ins and password rules
+        /// have no library call that writes them, so they are set in its row.</summary>
         public static int NewCompany(int? loginAttempts = null)
         {
             COMPANIES company = new COMPANIES { NAME = NewName(), FORGOT_EMAIL_SENDER = "noreply@users.test", DATE_FORMAT = DateTime.Now };
@@ -34,7 +34,7 @@ namespace Core.Tests
             return id;
         }
 
-        /// <summary>A user made through S5, active from yesterday, its password valid for 30 days.</summary>
+        /// <summary>A user made through USERS.InsertUsers, active from yesterday, its password valid for 30 days.</summary>
         public static USERS NewUser(int company, string password, int? userType = null)
         {
             string name = NewName();
@@ -50,7 +50,7 @@ namespace Core.Tests
             return user;
         }
 
-        /// <summary>A group of the company with the user in it and branch 1 granted (groups' jobs G1-G3).</summary>
+        /// <summary>A group of the company with the user in it and branch 1 granted.</summary>
         public static int JoinGroupAndBranch(string username, int company, int changeLabel = 0)
         {
             GROUPS group = new GROUPS { NAME = NewName(), CRG_COM_ID = company, STATUS = 1, STATUS_DATE = DateTime.Now, CHANGE_LABEL = changeLabel, CREATED_BY = "usr-tests", CREATION_DATE = DateTime.Now };
@@ -145,7 +145,7 @@ namespace Core.Tests
         {
             SmtpSink.Start();
             int company = UsersTestData.NewCompany();
-            // Multi-factor sign-in is a company preference that no job writes.
+            // Multi-factor sign-in is a company preference that no library call writes.
             TestDb.Sql("INSERT INTO CSR_COMPANY_PREFERENCES (CRG_COM_ID, IS_MULTI_AUTHENTICATION, IS_SSO_UNIFIED_MULTI_AUTH) VALUES (@p0, 1, 1)", company);
             USERS user = UsersTestData.NewUser(company, "Right#123");
 
