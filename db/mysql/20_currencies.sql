@@ -1,4 +1,4 @@
--- Currencies (job O7): the table and the procedures CURRENCIES_DAL_My_SQL calls.
+-- Currencies: the table and the procedures CURRENCIES_DAL_My_SQL calls.
 CREATE TABLE CRG_CURRENCIES (
   ID INT AUTO_INCREMENT PRIMARY KEY,
   CODE VARCHAR(50) NOT NULL UNIQUE,

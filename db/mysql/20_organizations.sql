@@ -1,6 +1,6 @@
--- Organisations (jobs O1-O6, O8-O10): the tables this part owns and the procedures its MySQL DALs
+-- Organisations: the tables this part owns and the procedures its MySQL DALs
 -- call (src/Organizations/DAL/DataBase/*My*SQL*.cs, src/CoreComponents/Organizations/DAL_MySQL,
--- src/Securities/DAL/DataBase/ControlsAction_DAL_MySQL.cs). Currencies (O7) are in 20_currencies.sql.
+-- src/Securities/DAL/DataBase/ControlsAction_DAL_MySQL.cs). Currencies are in 20_currencies.sql.
 -- Read from other parts' tables (resolved when a procedure runs): CSR_USERS (users), CSR_GROUPS,
 -- CSR_USERS_GROUPS, CSR_USERS_BRANCHES, CSR_GROUPS_MENU (groups), CAM_APPLICATIONS, CAM_SYSTEMS,
 -- CAM_MODULES, CAM_FORMS, CAM_FORM_CONTROLS, CAM_SYSTEMS_MENUS, CAM_DOMAINS, CAM_DOM_VALUES
@@ -153,7 +153,7 @@ CREATE TABLE CRG_AREAS (
   UNIQUE (CRG_CNT_CODE, CRG_CTY_CODE, CODE)
 );
 
--- O10: an action type of a group on a screen control (CONTROL_ID = CAM_FORM_CONTROLS.ID) in a company.
+-- An action type of a group on a screen control (CONTROL_ID = CAM_FORM_CONTROLS.ID) in a company.
 CREATE TABLE CSR_CONTROLS_ACTIONS (
   ID INT AUTO_INCREMENT PRIMARY KEY,
   CSR_GRP_ID INT NOT NULL,
@@ -170,7 +170,7 @@ CREATE TABLE CSR_CONTROLS_ACTIONS (
   MODIFICATION_DATE DATETIME
 );
 
--- O10: a domain value (CAM_DOM_VALUES.VALUE) a group may not pick on a control.
+-- A domain value (CAM_DOM_VALUES.VALUE) a group may not pick on a control.
 CREATE TABLE CSR_DOMAINS_SECURITY (
   ID INT AUTO_INCREMENT PRIMARY KEY,
   CSR_GRP_ID INT NOT NULL,
@@ -184,7 +184,7 @@ CREATE TABLE CSR_DOMAINS_SECURITY (
 
 DELIMITER //
 
--- ---------------------------------------------------------------- O1 companies
+-- ---------------------------------------------------------------- companies
 
 CREATE PROCEDURE DBPKG_CORE_ORGANIZATIONS_CRG_COMPANIES_INSERT(
   OUT P_ID INT, IN P_NAME VARCHAR(200), IN P_NAME2 VARCHAR(200), IN P_PHONE VARCHAR(50), IN P_MOBILE VARCHAR(50),
@@ -273,7 +273,7 @@ BEGIN
   ORDER BY c.ID;
 END //
 
--- ---------------------------------------------------------------- O2 login settings
+-- ---------------------------------------------------------------- login settings
 
 -- The user's default page (CSR_USERS.DEFAULT_PAGE_SMU_ID) and its form; the menu and application
 -- ids come back as the text 'null' when the user has none.
@@ -301,7 +301,7 @@ BEGIN
   SET P_ERROR_MSG = 'null';
 END //
 
--- ---------------------------------------------------------------- O3 company images
+-- ---------------------------------------------------------------- company images
 
 CREATE PROCEDURE DBPKG_CORE_ORGANIZATIONS_CRG_COMPANIES_IMAGES_INSERT(INOUT P_ID INT, IN P_TYPE INT, IN P_URL VARCHAR(1000),
   IN P_CRG_COM_ID INT, IN P_CAM_APP_ID INT, IN P_NAME VARCHAR(200), IN P_CODE VARCHAR(50), IN P_WIDTH VARCHAR(50),
@@ -369,7 +369,7 @@ BEGIN
   SELECT * FROM CRG_COMPANIES_IMAGES WHERE CRG_COM_ID = P_CRG_COM_ID AND CAM_APP_ID = P_CAM_APP_ID ORDER BY ID;
 END //
 
--- ---------------------------------------------------------------- O4 branches
+-- ---------------------------------------------------------------- branches
 
 CREATE PROCEDURE DBPKG_CORE_ORGANIZATIONS_CRG_BRANCHES_INSERT(OUT P_ID INT, IN P_NAME VARCHAR(200), IN P_NAME2 VARCHAR(200),
   IN P_PHONE VARCHAR(50), IN P_FAX VARCHAR(50), IN P_EMAIL VARCHAR(200), IN P_ADDRESS VARCHAR(500), IN P_ADDRESS2 VARCHAR(500),
@@ -480,7 +480,7 @@ BEGIN
   WHERE d.CRG_COM_ID = P_CRG_COM_ID AND d.CRG_BRN_ID = P_NEW_BRANCH;
 END //
 
--- ---------------------------------------------------------------- O5 departments
+-- ---------------------------------------------------------------- departments
 
 CREATE PROCEDURE DBPKG_CORE_ORGANIZATIONS_CRG_DEPARTMENTS_INSERT(OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000),
   OUT P_ID INT, IN P_CODE VARCHAR(50), IN P_NAME VARCHAR(200), IN P_NAME2 VARCHAR(200), IN P_ADDRESS VARCHAR(500),
@@ -567,7 +567,7 @@ BEGIN
   SELECT * FROM CRG_DEPARTMENTS WHERE CRG_DPT_ID <=> P_CRG_DPT_ID ORDER BY ID;
 END //
 
--- ---------------------------------------------------------------- O6 countries
+-- ---------------------------------------------------------------- countries
 
 CREATE PROCEDURE DBPKG_CORE_ORGANIZATIONS_CRG_COUNTRIES_INSERT(IN P_COUNTRY_NO INT, OUT P_ID INT, IN P_CODE VARCHAR(50),
   IN P_NAME VARCHAR(200), IN P_NAME2 VARCHAR(200), IN P_NATIONALITY VARCHAR(200), IN P_NATIONALITY2 VARCHAR(200),
@@ -626,7 +626,7 @@ BEGIN
   ORDER BY CODE;
 END //
 
--- ---------------------------------------------------------------- O6 cities
+-- ---------------------------------------------------------------- cities
 
 CREATE PROCEDURE DBPKG_CORE_ORGANIZATIONS_CRG_CITIES_INSERT(IN P_CODE INT, IN P_CRG_CNT_CODE VARCHAR(50), IN P_NAME VARCHAR(200),
   IN P_NAME2 VARCHAR(200), IN P_PHONE_CODE INT, IN P_CITY_TYPE INT, IN P_CRG_CTY_CODE INT, OUT P_ERR_MSG VARCHAR(4000))
@@ -677,7 +677,7 @@ BEGIN
   DELETE FROM CRG_CITIES WHERE CODE = P_CODE AND CRG_CNT_CODE = P_CRG_CNT_CODE;
 END //
 
--- ---------------------------------------------------------------- O6 areas
+-- ---------------------------------------------------------------- areas
 
 -- The new area gets the next code within its country and city.
 CREATE PROCEDURE DBPKG_CORE_ORGANIZATIONS_CRG_AREAS_INSERT(OUT P_CODE INT, OUT P_ID INT, IN P_CRG_CNT_CODE VARCHAR(50),
@@ -735,7 +735,7 @@ BEGIN
   DELETE FROM CRG_AREAS WHERE CODE = P_CODE AND CRG_CNT_CODE = P_CRG_CNT_CODE AND CRG_CTY_CODE = P_CRG_CTY_CODE;
 END //
 
--- ---------------------------------------------------------------- O8 company menu builder
+-- ---------------------------------------------------------------- company menu builder
 -- A company's menu is its rows of CAM_SYSTEMS_MENUS (CRG_COM_ID): one row per assigned
 -- application, system, module, form or control, each under the row of the level above (CAM_SMU_ID).
 -- A row's level is the deepest of CAM_SYS_CODE, CAM_MOD_CODE, CAM_FRM_CODE, CAM_FRM_CL_ID it has set.
@@ -935,7 +935,7 @@ BEGIN
   SET P_ERROR_MSG = 'null';
 END //
 
--- ---------------------------------------------------------------- O9 a group's access to the menu tree
+-- ---------------------------------------------------------------- a group's access to the menu tree
 -- A group is given a node (a CAM_SYSTEMS_MENUS row of the company) by a CSR_GROUPS_MENU row.
 
 CREATE PROCEDURE IDPKG_MENU_BUILDERS_INS_GROUPS_MENU(OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000),
@@ -1027,7 +1027,7 @@ BEGIN
   CALL IDPKG_MENU_BUILDERS_GET_UNAUTHORIZED_SYSTEMS(P_CRG_COM_ID, P_CSR_GRP_ID, P_NODE, P_CAM_APP_ID, P_ERROR_CODE, P_ERROR_MSG);
 END //
 
--- ---------------------------------------------------------------- O10 control actions, denied domain values
+-- ---------------------------------------------------------------- control actions, denied domain values
 -- GET_NOT_ALLOWED_DOMAIN_VALUES, GET_ALLOWED_DOMAIN_VALUES and INS_CSR_CONTROLS_ACTIONS are also
 -- called, with the same parameters, by Modules.DAL.DataBase.SecurityManager_DAL_My_SQL (framework).
 

@@ -1,4 +1,4 @@
--- Sign-in and user accounts (jobs S1, S3-S9): the users table, the verification codes of
+-- Sign-in and user accounts: the users table, the verification codes of
 -- multi-factor sign-in, working-hours windows, the users log and previous passwords, with the
 -- procedures USERS_DAL_MySQL, MultiFactorAuthintication_DAL_MySQL, USERS_WORK_TIME_DAL_MySQL,
 -- USERS_LOG_DAL_MySQL and USERS_PREV_PASSWORD_HISTORY_DAL_MySQL call.
@@ -95,7 +95,7 @@ CREATE TABLE CSR_USERS_PREV_PASS_HIS (
 
 DELIMITER //
 
--- ---------------------------------------------------------------- users: load and list (S1, S5, S6)
+-- ---------------------------------------------------------------- users: load and list
 
 CREATE PROCEDURE DBPKG_CORE_SECURITY_CSR_USERS_Load(IN P_USERNAME VARCHAR(100))
 BEGIN
@@ -187,7 +187,7 @@ BEGIN
   SET P_ERROR_MSG = 'null';
 END //
 
--- ---------------------------------------------------------------- users: create, update, delete (S5)
+-- ---------------------------------------------------------------- users: create, update, delete
 
 CREATE PROCEDURE DBPKG_SECURITY_BUSINESS_CSR_USERS_INSERT_OVER(OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000),
   IN P_USERNAME VARCHAR(100), IN P_NAME VARCHAR(200), IN P_NAME2 VARCHAR(200), IN P_SHORT_NAME VARCHAR(100),
@@ -274,7 +274,7 @@ BEGIN
   SET P_COUNT = (SELECT COUNT(*) FROM CSR_USERS WHERE USERNAME = P_USERNAME);
 END //
 
--- ---------------------------------------------------------------- sign-in counters and status (S1, S5)
+-- ---------------------------------------------------------------- sign-in counters and status
 
 CREATE PROCEDURE DBPKG_SECURITY_BUSINESS_CSR_USERS_UPDATE_ATTEMPTS(IN P_USERNAME VARCHAR(100), IN P_FAILED_LOGIN_ATTEMPTS INT,
   IN P_CREATED_BY VARCHAR(100))
@@ -306,7 +306,7 @@ BEGIN
   SET P_LAST_FAILED = (SELECT MAX(LOGIN_DATE) FROM CSR_USERS_LOG WHERE USERNAME = P_USERNAME AND LOGIN_STATUS = 0);
 END //
 
--- ---------------------------------------------------------------- passwords (S4)
+-- ---------------------------------------------------------------- passwords
 
 -- The password in use goes to the previous-password history, then the new one and its expiry
 -- date are stored. An error is returned as 'code-message'.
@@ -363,7 +363,7 @@ BEGIN
   SET P_ERROR_MSG = 'null';
 END //
 
--- ---------------------------------------------------------------- per-user rights (S7)
+-- ---------------------------------------------------------------- per-user rights
 
 -- USER_TYPE 1 marks a company administrator.
 CREATE PROCEDURE DBPKG_CORE_SECURITY_CSR_IS_USER_COMPANY_ADMIN(IN P_USERNAME VARCHAR(100))
@@ -386,7 +386,7 @@ BEGIN
     WHERE ug.USERNAME = P_USERNAME AND gr.CAM_RPT_CODE = P_REPORT_CODE AND gr.CRG_COM_ID = P_CRG_COM_ID);
 END //
 
--- ---------------------------------------------------------------- multi-factor verification codes (S3)
+-- ---------------------------------------------------------------- multi-factor verification codes
 
 -- The switches of CSR_COMPANY_PREFERENCES; a company without a row has them all off.
 CREATE PROCEDURE DBPKG_MULTI_FACTOR_AUTH_GET_CSR_COMPANY_PREFERENCES(OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000),
@@ -429,7 +429,7 @@ BEGIN
   END IF;
 END //
 
--- ---------------------------------------------------------------- working-hours windows (S8)
+-- ---------------------------------------------------------------- working-hours windows
 
 CREATE PROCEDURE dbpkg_core_security_CSR_USERS_WORK_TIME_INSERT(OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000),
   OUT P_ID INT, IN P_USERNAME VARCHAR(100), IN P_START_TIME DATETIME, IN P_END_TIME DATETIME, IN P_DAY INT, IN P_CRG_COM_ID INT)
@@ -484,7 +484,7 @@ BEGIN
   SET P_ERROR_MSG = 'null';
 END //
 
--- ---------------------------------------------------------------- users log and login transactions (S9)
+-- ---------------------------------------------------------------- users log and login transactions
 -- LOGIN_STATUS: 1 a successful sign-in, 0 a failed one.
 
 CREATE PROCEDURE DBPKG_CORE_SECURITY_CSR_USERS_LOG_INSERT(IN P_USERNAME VARCHAR(100), IN P_LOGIN_DATE DATETIME, IN P_LOGIN_STATUS INT,
@@ -546,7 +546,7 @@ BEGIN
   SET P_ERROR_MSG = 'null';
 END //
 
--- ---------------------------------------------------------------- previous passwords (S4)
+-- ---------------------------------------------------------------- previous passwords
 
 -- P_ID 0 takes the next number.
 CREATE PROCEDURE DBPK_ATN_CSR_USERS_PREV_PASS_HIS_INSERT(IN P_ID INT, IN P_USERNAME VARCHAR(100), IN P_PASSWORD VARCHAR(500),

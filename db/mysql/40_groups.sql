@@ -1,4 +1,4 @@
--- Groups and permissions (jobs G1-G9): the tables of this part and the procedures its MySQL DALs call
+-- Groups and permissions: the tables of this part and the procedures its MySQL DALs call
 -- (Securities: GROUPS, USERS_GROUPS, USERS_BRANCHES, GROUP_REPORTS, GROUPS_REPORT, USERS_REPORTS,
 -- GRP_EXCLUDED_CONTROLS, USER_FAVORITE_PAGES, USER_PORTS; Organizations: GROUPS_MENU).
 -- An error-message output is set to the text 'null' on success: the DALs read it with ToString()
@@ -113,7 +113,7 @@ CREATE TABLE CSR_USER_PORTS (
 
 DELIMITER //
 
--- ---------------------------------------------------------------- G1 groups (GROUPS_DAL_MySQL)
+-- ---------------------------------------------------------------- groups (GROUPS_DAL_MySQL)
 
 CREATE PROCEDURE DBPKG_CORE_SECURITY_CSR_GROUPS_INSERT(
   OUT P_ID INT, IN P_NAME VARCHAR(200), IN P_NAME2 VARCHAR(200), IN P_SHORT_NAME VARCHAR(100),
@@ -198,7 +198,7 @@ BEGIN
   FROM CSR_GROUPS WHERE (P_CRG_COM_ID IS NULL OR CRG_COM_ID = P_CRG_COM_ID) AND NAME = P_NAME;
 END //
 
--- ---------------------------------------------------------------- G2 users in groups (USERS_GROUPS_DAL_MySQL)
+-- ---------------------------------------------------------------- users in groups (USERS_GROUPS_DAL_MySQL)
 
 CREATE PROCEDURE DBPKG_CORE_SECURITY_CSR_USERS_GROUPS_INSERT(
   OUT P_ID INT, IN P_USERNAME VARCHAR(100), IN P_CSR_GRP_ID INT, IN P_CRG_COM_ID INT)
@@ -323,7 +323,7 @@ BEGIN
   ORDER BY ug.USERNAME LIMIT V_SKIP, P_PAGE_SIZE;
 END //
 
--- ---------------------------------------------------------------- G3 users in branches (USERS_BRANCHES_DAL_MySQL)
+-- ---------------------------------------------------------------- users in branches (USERS_BRANCHES_DAL_MySQL)
 
 CREATE PROCEDURE DBPKG_CORE_SECURITY_CSR_USERS_BRANCHES_INSERT(
   OUT P_ID INT, IN P_USERNAME VARCHAR(100), IN P_CRG_COM_ID INT, IN P_CRG_BRN_ID INT, IN P_CREATED_BY VARCHAR(100))
@@ -397,7 +397,7 @@ BEGIN
   DELETE FROM CSR_USERS_BRANCHES WHERE USERNAME = P_USERNAME;
 END //
 
--- ---------------------------------------------------------------- G4 group menus (Organizations GROUPS_MENU_DAL_MySQL)
+-- ---------------------------------------------------------------- group menus (Organizations GROUPS_MENU_DAL_MySQL)
 
 CREATE PROCEDURE DBPKG_CORE_SECURITY_CSR_GROUPS_MENU_INSERT(
   OUT P_ID INT, IN P_CSR_GRP_ID INT, IN P_CAM_SMU_ID INT, IN P_CAM_APP_ID INT, IN P_CRG_COM_ID INT,
@@ -497,7 +497,7 @@ BEGIN
   ORDER BY m.MENU_ORDER;
 END //
 
--- ---------------------------------------------------------------- G5 group reports and print options
+-- ---------------------------------------------------------------- group reports and print options
 
 CREATE PROCEDURE DBPKG_CORE_SECURITY_CSR_GROUP_REPORTS_INSERT(
   INOUT P_ID INT, IN P_CSR_GRP_ID INT, IN P_CAM_RPT_CODE VARCHAR(50), IN P_CRG_COM_ID INT, IN P_CREATED_BY VARCHAR(100))
@@ -657,7 +657,7 @@ BEGIN
   SET P_ERROR_MSG = 'null';
 END //
 
--- ---------------------------------------------------------------- G6 per-user report rights (USERS_REPORTS_DAL_MySQL)
+-- ---------------------------------------------------------------- per-user report rights (USERS_REPORTS_DAL_MySQL)
 
 CREATE PROCEDURE DBPKG_CORE_SECURITY_CSR_USERS_REPORTS_INSERT(
   OUT P_ID INT, IN P_USERNAME VARCHAR(100), IN P_CAM_RPT_CODE VARCHAR(50), IN P_PRINT_PDF INT, IN P_PRINT_WORD INT,
@@ -715,7 +715,7 @@ BEGIN
   END IF;
 END //
 
--- ---------------------------------------------------------------- G7 excluded controls (GRP_EXCLUDED_CONTROLS_DAL_MySQL)
+-- ---------------------------------------------------------------- excluded controls (GRP_EXCLUDED_CONTROLS_DAL_MySQL)
 
 CREATE PROCEDURE DBPKG_CORE_SECURITY_CSR_GRP_EXCLUDED_CTRLS_INSERT(
   OUT P_ID INT, IN P_CSR_GRP_ID INT, IN P_CAM_SMU_ID INT, IN P_CAM_APP_ID INT, IN P_CRG_COM_ID INT)
@@ -802,7 +802,7 @@ BEGIN
     AND (P_CRG_COM_ID IS NULL OR x.CRG_COM_ID = P_CRG_COM_ID);
 END //
 
--- ---------------------------------------------------------------- G8 favourite pages (USER_FAVORITE_PAGES_DAL_MYSQL)
+-- ---------------------------------------------------------------- favourite pages (USER_FAVORITE_PAGES_DAL_MYSQL)
 
 CREATE PROCEDURE DBPKG_SECURITY_BUSINESS_CSR_USER_FAVORITE_PAGES_INSERT(
   OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000), IN P_USERNAME VARCHAR(100), IN P_CAM_SMU_ID INT,
@@ -847,7 +847,7 @@ BEGIN
   SET P_ERROR_MSG = 'null';
 END //
 
--- ---------------------------------------------------------------- G9 user ports (USER_PORTS_DAL_MySQL; the BLL uses SQL Server only)
+-- ---------------------------------------------------------------- user ports (USER_PORTS_DAL_MySQL; the BLL uses SQL Server only)
 
 CREATE PROCEDURE DBPKG_CORE_SECURITY_CSR_USER_PORTS_INSERT(OUT P_ID INT, IN P_USERNAME VARCHAR(100), IN P_PORTID INT, IN P_CRG_COM_ID INT)
 BEGIN

@@ -1,4 +1,4 @@
--- Applications, menus and look-up lists (jobs M1-M7): the tables of this part and the procedures
+-- Applications, menus and look-up lists: the tables of this part and the procedures
 -- their MySQL DALs call. Procedures that report through P_ERROR_MSG / P_ERR_MSG set it to the text
 -- 'null', which the DALs read as success. The authorised-menu procedures read the groups part's
 -- CSR_USERS_GROUPS (USERNAME, CSR_GRP_ID, CRG_COM_ID) and CSR_GROUPS_MENU (CSR_GRP_ID, CAM_SMU_ID,
@@ -156,7 +156,7 @@ CREATE TABLE CAM_TEMPLATE_REPORTS (
 
 DELIMITER //
 
--- ===== M1: applications =====
+-- ===== applications =====
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_APPLICATIONS_INSERT(
   OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000), OUT P_ID INT, IN P_NAME VARCHAR(200),
@@ -232,7 +232,7 @@ BEGIN
   ORDER BY a.APP_ORDER, a.ID;
 END //
 
--- ===== M1: systems =====
+-- ===== systems =====
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_SYSTEMS_INSERT(
   OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000), IN P_CODE VARCHAR(50), IN P_NAME VARCHAR(200),
@@ -315,7 +315,7 @@ BEGIN
   ORDER BY m.MENU_ORDER, m.ID;
 END //
 
--- ===== M1: modules =====
+-- ===== modules =====
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_MODULES_INSERT(
   OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000), IN P_CODE VARCHAR(50), IN P_NAME VARCHAR(200),
@@ -367,7 +367,7 @@ BEGIN
   SET P_ERROR_MSG = 'null';
 END //
 
--- ===== M2: forms =====
+-- ===== forms =====
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_FORMS_INSERT(
   OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000), IN P_CODE VARCHAR(50), IN P_PAGE_NAME VARCHAR(200),
@@ -426,7 +426,7 @@ BEGIN
   SET P_ERROR_MSG = 'null';
 END //
 
--- ===== M2: form controls =====
+-- ===== form controls =====
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_FORM_CONTROLS_INSERT(
   OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000), OUT P_ID INT, IN P_CONTROL_ID VARCHAR(200),
@@ -486,7 +486,7 @@ BEGIN
   SELECT * FROM CAM_FORM_CONTROLS WHERE NAME LIKE CONCAT('%', P_NAME, '%') OR NAME2 LIKE CONCAT('%', P_NAME, '%') ORDER BY ID;
 END //
 
--- ===== M3: the menu tree =====
+-- ===== the menu tree =====
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_SYSTEMS_MENUS_INSERT(
   OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000), OUT P_ID INT, IN P_NAME VARCHAR(200), IN P_NAME2 VARCHAR(200),
@@ -701,7 +701,7 @@ BEGIN
   ORDER BY c.MENU_ORDER, c.ID;
 END //
 
--- ===== M4: a user's authorised menu =====
+-- ===== a user's authorised menu =====
 
 -- Menus the user holds through a group in the company, of one parent (NULL: any) and application
 -- (NULL: any); P_SHOW_IN_MENU NULL: shown and hidden menus.
@@ -804,7 +804,7 @@ BEGIN
   ORDER BY m.MENU_ORDER, m.ID;
 END //
 
--- ===== M5: templates, template menus and reports, cloud menu set-up =====
+-- ===== templates, template menus and reports, cloud menu set-up =====
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_TEMPLATE_INSERT(
   OUT P_ID INT, IN P_NAME VARCHAR(200), IN P_NAME2 VARCHAR(200), IN P_DESCRIPTION VARCHAR(1000), IN P_BUSINESS_UNIT INT,
@@ -954,7 +954,7 @@ BEGIN
   SET P_ERR_MSG = 'null';
 END //
 
--- ===== M6: domains and domain values =====
+-- ===== domains and domain values =====
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_DOMAINS_INSERT(
   OUT P_ID INT, IN P_NAME VARCHAR(200), IN P_NAME2 VARCHAR(200), IN P_DESCRIPTION VARCHAR(1000), IN P_DEFAULT_VALUE INT,
@@ -1036,7 +1036,7 @@ BEGIN
   SELECT * FROM CAM_DOM_VALUES WHERE CAM_DOM_ID = P_CAM_DOM_ID AND CAM_APP_ID = P_CAM_APP_ID ORDER BY DOMAIN_ORDER, VALUE;
 END //
 
--- ===== M7: localised text records =====
+-- ===== localised text records =====
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_RESOURCES_INSERT(
   IN P_RESOURCE_OBJECT VARCHAR(200), IN P_RESOURCE_NAME VARCHAR(200), IN P_RESOURCE_VALUE TEXT, IN P_CULTURE_NAME VARCHAR(20),

@@ -1,4 +1,4 @@
--- Reports (jobs R1-R5): the tables and the procedures the report DALs (Modules.DAL.DataBase
+-- Reports: the tables and the procedures the report DALs (Modules.DAL.DataBase
 -- REPORTS*, REPORTS_MENUS*, REP_PARAMS*, REP_PARAMS_VALUES*, REP_IMAGES*, REPORTS_HISTORY*,
 -- CONTROL_REPORTS* _My_SQL) call, and the data procedure of the one report shipped under reports/.
 -- Read here but owned by other parts: CSR_USERS_GROUPS and CSR_GROUP_REPORTS (groups),
@@ -108,7 +108,7 @@ CREATE TABLE CAM_RHS_PARAMS (
 
 DELIMITER //
 
--- R1: report menus (REPORTS_MENUS_DAL_My_SQL)
+-- Report menus (REPORTS_MENUS_DAL_My_SQL)
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_REPORTS_MENUS_INSERT(
   OUT P_ID INT, IN P_NAME VARCHAR(200), IN P_NAME2 VARCHAR(200), IN P_CAM_APP_ID INT,
@@ -204,7 +204,7 @@ BEGIN
   ORDER BY r.REPORT_ORDER, r.CODE;
 END //
 
--- R1: reports (REPORTS_DAL_My_SQL)
+-- Reports (REPORTS_DAL_My_SQL)
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_REPORTS_INSERT(
   OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000), IN P_CODE VARCHAR(100),
@@ -379,7 +379,7 @@ BEGIN
   ORDER BY r.REPORT_ORDER, r.CODE;
 END //
 
--- R2: report parameters (REP_PARAMS_DAL_My_SQL)
+-- Report parameters (REP_PARAMS_DAL_My_SQL)
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_REP_PARAMS_INSERT(
   OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000), OUT P_ID INT, IN P_COLUMN_NAME VARCHAR(200),
@@ -437,7 +437,7 @@ BEGIN
   ORDER BY PARAM_ORDER, ID;
 END //
 
--- R2: parameter values (REP_PARAMS_VALUES_DAL_My_SQL)
+-- Parameter values (REP_PARAMS_VALUES_DAL_My_SQL)
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_REP_PARAMS_VALUES_INSERT(
   IN P_VALUE VARCHAR(200), IN P_NAME VARCHAR(200), IN P_NAME2 VARCHAR(200), IN P_VALUE_ORDER INT,
@@ -492,7 +492,7 @@ BEGIN
   SELECT * FROM CAM_REP_PARAMS_VALUES WHERE CAM_RPT_CODE = P_CAM_RPT_CODE AND CAM_RPM_ID = P_CAM_RPM_ID ORDER BY VALUE_ORDER;
 END //
 
--- R2: report images (REP_IMAGES_DAL_My_SQL)
+-- Report images (REP_IMAGES_DAL_My_SQL)
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_REP_IMAGES_INSERT(
   OUT P_ID INT, IN P_REPORT_IMAGE VARCHAR(1000), IN P_WIDTH INT, IN P_HIGHT INT, IN P_SUB_REPORT VARCHAR(200),
@@ -532,7 +532,7 @@ BEGIN
   SELECT * FROM CAM_REP_IMAGES WHERE CAM_RPT_CODE = P_CAM_RPT_CODE ORDER BY ID;
 END //
 
--- R3: print history (REPORTS_HISTORY_DAL_My_SQL, REPORTS_HISTORY_PARAMS_DAL_My_SQL)
+-- Print history (REPORTS_HISTORY_DAL_My_SQL, REPORTS_HISTORY_PARAMS_DAL_My_SQL)
 
 CREATE PROCEDURE DBPKG_CORE_MODULES_CAM_REP_HISTORY_INSERT(
   OUT P_ID INT, IN P_PRINTING_DATE DATETIME, IN P_REP_PRINT_LANG INT, IN P_REP_FORMAT INT,
@@ -626,7 +626,7 @@ BEGIN
   ORDER BY hp.ID;
 END //
 
--- R4: reports attached to screen controls (CONTROL_REPORTS_DAL_My_SQL). CAM_SMU_ID is the system
+-- Reports attached to screen controls (CONTROL_REPORTS_DAL_My_SQL). CAM_SMU_ID is the system
 -- menu entry of the control; its parent (CAM_SYSTEMS_MENUS.CAM_SMU_ID) is the page, its form
 -- control (CAM_FRM_CL_ID) names the server control (CAM_FORM_CONTROLS.CONTROL_ID).
 
@@ -679,7 +679,7 @@ BEGIN
   ORDER BY cr.CAM_RPT_CODE, cr.CAM_SMU_ID;
 END //
 
--- R5: the data procedure of the report RPT_PRINT_HISTORY (reports/Reports/Common/<language>/iCore3/
+-- The data procedure of the report RPT_PRINT_HISTORY (reports/Reports/Common/<language>/iCore3/
 -- RPT_PRINT_HISTORY.rpt). REPORTING_DAL_My_SQL first calls DBPK_<company symbol>_REPORTS_<code>, then
 -- this shared one, with the report's parameters (PARAM_FROM / PARAM_TO names) and P_LANG.
 -- It lists the prints of one report between two dates (NULL: no bound).
@@ -693,7 +693,7 @@ BEGIN
   ORDER BY h.PRINTING_DATE, h.ID;
 END //
 
--- R2: a company's own report procedure, DBPK_<company symbol>_REPORTS_<code> (here the report
+-- A company's own report procedure, DBPK_<company symbol>_REPORTS_<code> (here the report
 -- RPT_BRANCH_PRINTS of the company R2CO), whose inputs REPORTS.GetReportParameter lists.
 -- It lists the prints made by the users of one branch between two dates.
 CREATE PROCEDURE DBPK_R2CO_REPORTS_RPT_BRANCH_PRINTS(

@@ -1,4 +1,4 @@
--- Framework (jobs F1, F2): page and control security, on-spot security, site preferences.
+-- Framework: page and control security, on-spot security, site preferences.
 -- The procedures SecurityManager_DAL_My_SQL calls, and the tables only they use. They read and
 -- write tables of other parts: CAM_FORM_CONTROLS, CAM_SYSTEMS_MENUS, CAM_FORMS, CAM_DOM_VALUES
 -- (modules), CSR_GROUPS, CSR_USERS_GROUPS, CSR_GROUPS_MENU (groups), CSR_CONTROLS_ACTIONS and
@@ -26,7 +26,7 @@ CREATE TABLE CSR_CONTROLS_ORDERS (
 
 DELIMITER //
 
--- Page look-ups and access (F1)
+-- Page look-ups and access
 
 CREATE PROCEDURE IDPKG_SCAN_CONTROLS_GET_CSR_PREFERENCES(OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000))
 BEGIN
@@ -60,7 +60,7 @@ BEGIN
     AND gm.CRG_COM_ID = P_CRG_COM_ID AND ug.USERNAME = P_USERNAME;
 END //
 
--- Registered controls of a form (F1 SaveControlsToDatabase, F2)
+-- Registered controls of a form (SaveControlsToDatabase, on-spot security)
 
 CREATE PROCEDURE IDPKG_SCAN_CONTROLS_GET_FORM_CONTROLS_BY_FORM_CODE(IN P_CAM_FRM_CODE VARCHAR(100),
   OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000))
@@ -92,7 +92,7 @@ BEGIN
   SELECT * FROM CAM_FORM_CONTROLS WHERE ID = P_ID;
 END //
 
--- The rules applied to a page for a user (F1 SecurePageAndControls)
+-- The rules applied to a page for a user (SecurePageAndControls)
 
 -- The controls of the form that carry a rule for one of the user's groups in the company.
 CREATE PROCEDURE IDPKG_SCAN_CONTROLS_GET_FORM_ACTIONS_CONTROLS(IN P_FRM_CODE VARCHAR(100), IN P_USERNAME VARCHAR(100),
@@ -131,7 +131,7 @@ BEGIN
   ORDER BY v.DOMAIN_ORDER, v.VALUE;
 END //
 
--- On-spot security administration (F2)
+-- On-spot security administration
 
 CREATE PROCEDURE DBPKG_ON_SPOT_SECURITY_GET_ALL_GROUPS(IN P_CRG_COM_ID INT,
   OUT P_ERROR_CODE VARCHAR(4000), OUT P_ERROR_MSG VARCHAR(4000))

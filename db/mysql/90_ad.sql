@@ -1,4 +1,4 @@
--- Active Directory sync (job F6): the procedure that only the directory sync's data-access method
+-- Active Directory sync: the procedure that only the directory sync's data-access method
 -- PROFILE_DAL_MySQL.LoadProfileDetailsByID calls. Its table, CSR_PROFILES, belongs to the extras
 -- schema file. (The sync's other procedures, UPDATE_USERS_ACTIVE_DIR, CSR_GROUPS_LOAD_ByName and
 -- CSR_USERS_BRANCHES_DELETE_ALL, are in the users and groups schema files.)
