@@ -302,16 +302,16 @@ namespace JalvoTro.BLL.ActiveDirectory
 							var groupsDAL = new GROUPS_DAL_MySQL();
 							tbGroup = groupsDAL.LoadByName(strGroupName, intComID).Tables[0];
 						}
-						var bnr = false;
+						var bIsGroupInactive = false;
 						for (var i = 0; i < tbGroup.Rows.Count; i++)
 						{
 							if (tbGroup.Rows[i]["STATUS"].ToString() == "Inactive")
 							{
-								bnr = true;
+								bIsGroupInactive = true;
 							}
 						}
 
-						if (bnr)
+						if (bIsGroupInactive)
 						{
 							ADDBWrapper.UpdateGroupStatusToActive(strGroupName, intComID);
 						}
@@ -339,16 +339,16 @@ namespace JalvoTro.BLL.ActiveDirectory
 							var groupsDAL = new GROUPS_DAL_MySQL();
 							tbGroup = groupsDAL.LoadByName(strGroupName, intComID).Tables[0];
 						}
-						var bnr = false;
+						var bIsGroupActive = false;
 						for (var i = 0; i < tbGroup.Rows.Count; i++)
 						{
 							if (tbGroup.Rows[i]["STATUS"].ToString() == "Active")
 							{
-								bnr = true;
+								bIsGroupActive = true;
 							}
 						}
 
-						if (bnr)
+						if (bIsGroupActive)
 						{
 							ADDBWrapper.RemoveBusinessGroup(strGroupName, intComID);
 						}
