@@ -84,9 +84,9 @@ namespace Example
             Console.WriteLine(File.ReadAllText(reportFile));
 
             string toDoMessage = string.Empty;
-            int toDoId = UsersInfo.InsertToDoList(user.USERNAME, 32, "Close the month", "ledger and payroll", 1, null, 1, null, DateTime.Today, DateTime.Today.AddDays(3), null, ref toDoMessage);
+            int toDoId = UsersInfo.InsertToDoList(user.USERNAME, (int)ApplicationsEnum.iCore3, "Close the month", "ledger and payroll", 1, null, 1, null, DateTime.Today, DateTime.Today.AddDays(3), null, ref toDoMessage);
             Console.WriteLine("Added to-do item " + toDoId);
-            foreach (CoreComponents.Securities.BLL.TO_DO_LIST item in UsersInfo.GetToDoList(user.USERNAME, 32))
+            foreach (CoreComponents.Securities.BLL.TO_DO_LIST item in UsersInfo.GetToDoList(user.USERNAME, (int)ApplicationsEnum.iCore3))
             {
                 Console.WriteLine("To-do " + item.ID + ": " + item.DESCRIPTION + " (priority " + item.PRIORITY + ", due " + item.END_DATE + ")");
             }
