@@ -28,14 +28,14 @@ namespace Securities.BLL
 		public USER_PORTS_Collection() { }
 
 		public USER_PORTS_Collection(USERS oUser) {
-			USER_PORTS_DAL_SQL objUSER_BRIEFCASE_DAL = new USER_PORTS_DAL_SQL();
-			_dtrDataReader = objUSER_BRIEFCASE_DAL.Get_By_USERNAME(oUser.USERNAME); 
+			USER_PORTS_DAL_SQL objUSER_PORTS_DAL = new USER_PORTS_DAL_SQL();
+			_dtrDataReader = objUSER_PORTS_DAL.Get_By_USERNAME(oUser.USERNAME); 
 			FillList();
 		}
 
 		public void LoadAll() {
-			USER_PORTS_DAL_SQL objUSER_BRIEFCASE_DAL = new USER_PORTS_DAL_SQL();
-			_dtrDataReader = objUSER_BRIEFCASE_DAL.LoadAll(); 
+			USER_PORTS_DAL_SQL objUSER_PORTS_DAL = new USER_PORTS_DAL_SQL();
+			_dtrDataReader = objUSER_PORTS_DAL.LoadAll(); 
 			FillList();
 		}
 
@@ -61,8 +61,8 @@ namespace Securities.BLL
 
 		public void Get_By_USERNAME(string USERNAME)
 		{
-			USER_PORTS_DAL_SQL objUSER_BRIEFCASE_DAL = new USER_PORTS_DAL_SQL();
-			_dtrDataReader = objUSER_BRIEFCASE_DAL.Get_By_USERNAME(USERNAME);
+			USER_PORTS_DAL_SQL objUSER_PORTS_DAL = new USER_PORTS_DAL_SQL();
+			_dtrDataReader = objUSER_PORTS_DAL.Get_By_USERNAME(USERNAME);
 			// FillList runs even with no rows, so the list is cleared and the reader is closed.
 			FillList();
 		}
