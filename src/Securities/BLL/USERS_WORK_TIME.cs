@@ -192,13 +192,13 @@ namespace Securities.BLL
         {
             if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
             {
-                DAL.DataBase.USERS_WORK_TIME_DAL oUSER_PORTS_DAL = new DAL.DataBase.USERS_WORK_TIME_DAL();
-                oUSER_PORTS_DAL.CHECK_TIME_VALIDITY(USERNAME, CRG_COM_ID, ref _IS_VALIDATE);
+                DAL.DataBase.USERS_WORK_TIME_DAL oUSERS_WORK_TIME_DAL = new DAL.DataBase.USERS_WORK_TIME_DAL();
+                oUSERS_WORK_TIME_DAL.CHECK_TIME_VALIDITY(USERNAME, CRG_COM_ID, ref _IS_VALIDATE);
             }
             else
             {
-                DAL.DataBase.USERS_WORK_TIME_DAL_MySQL OUSER_PORTS_DAL = new DAL.DataBase.USERS_WORK_TIME_DAL_MySQL();
-                OUSER_PORTS_DAL.CHECK_TIME_VALIDITY(USERNAME, CRG_COM_ID, ref _IS_VALIDATE);
+                DAL.DataBase.USERS_WORK_TIME_DAL_MySQL OUSERS_WORK_TIME_DAL_MySQL = new DAL.DataBase.USERS_WORK_TIME_DAL_MySQL();
+                OUSERS_WORK_TIME_DAL_MySQL.CHECK_TIME_VALIDITY(USERNAME, CRG_COM_ID, ref _IS_VALIDATE);
             }
         }
     }
