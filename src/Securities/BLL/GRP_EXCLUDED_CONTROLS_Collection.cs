@@ -111,20 +111,20 @@ namespace Securities.BLL
             {
                 if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
                 {
-                    GRP_EXCLUDED_CONTROLS_DAL GroupSectorReportsDAL = new GRP_EXCLUDED_CONTROLS_DAL();
-                    FillList(GroupSectorReportsDAL.LoadAll(COM_ID));
+                    GRP_EXCLUDED_CONTROLS_DAL GroupControlsDAL = new GRP_EXCLUDED_CONTROLS_DAL();
+                    FillList(GroupControlsDAL.LoadAll(COM_ID));
                 }
                 else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
                 {
-                    GRP_EXCLUDED_CONTROLS_DAL_MySQL GroupSectorReportsDAL = new GRP_EXCLUDED_CONTROLS_DAL_MySQL();
-                    FillList(GroupSectorReportsDAL.LoadAll(COM_ID));
+                    GRP_EXCLUDED_CONTROLS_DAL_MySQL GroupControlsDAL = new GRP_EXCLUDED_CONTROLS_DAL_MySQL();
+                    FillList(GroupControlsDAL.LoadAll(COM_ID));
                 }
                 else
                 {
-                    GRP_EXCLUDED_CONTROLS_DAL_SQL GroupSectorReportsDAL = new GRP_EXCLUDED_CONTROLS_DAL_SQL();
+                    GRP_EXCLUDED_CONTROLS_DAL_SQL GroupControlsDAL = new GRP_EXCLUDED_CONTROLS_DAL_SQL();
                     // COM_ID is ignored by the SQL Server LoadAll, so every company's exclusions
                     // are loaded.
-                    FillList(GroupSectorReportsDAL.LoadAll());
+                    FillList(GroupControlsDAL.LoadAll());
                 }
             }
         }
