@@ -144,14 +144,14 @@ namespace Securities.BLL
                 // CSR_GRP_ID is read before ID, but the constructor receives ID first; keep the
                 // argument order below in step with GRP_EXCLUDED_CONTROLS.
                 int _GRP_ID = Convert.ToInt32(_dtrDataReader["CSR_GRP_ID"]);
-                int _CECOM_ID = Convert.ToInt32(_dtrDataReader["ID"]);
-                int _CSFM_ID = Convert.ToInt32(_dtrDataReader["CAM_SMU_ID"]);
+                int _ID = Convert.ToInt32(_dtrDataReader["ID"]);
+                int _CAM_SMU_ID = Convert.ToInt32(_dtrDataReader["CAM_SMU_ID"]);
                 int _CAM_APP_ID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]);
                 // Only CRG_COM_ID allows null, which becomes a null int?; the other columns throw
                 // on DBNull.
                 int? _CRG_COM_ID = (_dtrDataReader["CRG_COM_ID"] == DBNull.Value ? (int?)null : Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]));
               
-                Add(new GRP_EXCLUDED_CONTROLS(_CECOM_ID, _GRP_ID, _CSFM_ID, _CAM_APP_ID, _CRG_COM_ID));
+                Add(new GRP_EXCLUDED_CONTROLS(_ID, _GRP_ID, _CAM_SMU_ID, _CAM_APP_ID, _CRG_COM_ID));
             }
             // A conversion error skips these lines, so the reader is released only after a clean
             // read.
