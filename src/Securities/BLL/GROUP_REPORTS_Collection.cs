@@ -104,19 +104,19 @@ namespace Securities.BLL
             // Returns the reports a user can open, limited by company on Oracle and MySQL.
             if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
             {
-                GROUP_REPORTS_DAL FormDAL = new GROUP_REPORTS_DAL();
-                return FormDAL.LoadUserReports(strUserName, COM_ID);
+                GROUP_REPORTS_DAL GroupReportsDAL = new GROUP_REPORTS_DAL();
+                return GroupReportsDAL.LoadUserReports(strUserName, COM_ID);
             }
             else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
             {
-                GROUP_REPORTS_DAL_MySQL FormDAL = new GROUP_REPORTS_DAL_MySQL();
-                return FormDAL.LoadUserReports(strUserName, COM_ID);
+                GROUP_REPORTS_DAL_MySQL GroupReportsDAL = new GROUP_REPORTS_DAL_MySQL();
+                return GroupReportsDAL.LoadUserReports(strUserName, COM_ID);
             }
             else
             {
-                GROUP_REPORTS_DAL_SQL FormDAL = new GROUP_REPORTS_DAL_SQL();
+                GROUP_REPORTS_DAL_SQL GroupReportsDAL = new GROUP_REPORTS_DAL_SQL();
                 // COM_ID is not passed on SQL Server, so the result there covers all companies.
-                return FormDAL.LoadUserReports(strUserName);
+                return GroupReportsDAL.LoadUserReports(strUserName);
             }
         }
 
