@@ -93,21 +93,21 @@ namespace Securities.BLL
         {
             if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
             {
-                USERS_DAL BLL = new USERS_DAL();
+                USERS_DAL DAL = new USERS_DAL();
 
-                return BLL.UserExist(username);
+                return DAL.UserExist(username);
             }
             else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
             {
-                USERS_DAL_MySQL BLL = new USERS_DAL_MySQL();
+                USERS_DAL_MySQL DAL = new USERS_DAL_MySQL();
 
-                return BLL.UserExist(username);
+                return DAL.UserExist(username);
             }
             else
             {
-                USERS_DAL_SQL BLL = new USERS_DAL_SQL();
+                USERS_DAL_SQL DAL = new USERS_DAL_SQL();
 
-                return BLL.UserExist(username);
+                return DAL.UserExist(username);
             }
         }
 
