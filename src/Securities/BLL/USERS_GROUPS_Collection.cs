@@ -367,9 +367,8 @@ namespace Securities.BLL
               Int32 _ID = Convert.ToInt32(_dtrDataReader["ID"]);
               String _USERNAME = _dtrDataReader["USERNAME"].ToString();
               Int32 _CSR_GRP_ID = Convert.ToInt32(_dtrDataReader["CSR_GRP_ID"]);
-              // The column is CRG_COM_ID; only the local variable is spelled _CRD_COM_ID.
-              Int32 _CRD_COM_ID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]);
-              this.Add(new USERS_GROUPS(_ID, _USERNAME, _CSR_GRP_ID, _CRD_COM_ID));
+              Int32 _CRG_COM_ID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]);
+              this.Add(new USERS_GROUPS(_ID, _USERNAME, _CSR_GRP_ID, _CRG_COM_ID));
           }
 
           // The reader is closed and disposed only when the loop finishes. An exception from Read
