@@ -101,9 +101,9 @@ namespace Securities.DAL.DataBase {
 						
 						// P_ID is declared as input here, so this returns the value that was
 						// passed in unless the procedure changes it.
-						int oraValue = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
+						int iResult = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
 						_conConnection.Close();
-						return oraValue;
+						return iResult;
 					}
 				}
 			} catch (Exception ex) {
@@ -628,9 +628,9 @@ namespace Securities.DAL.DataBase {
 						_cmdCommand.ExecuteNonQuery();
 						// Throws if the procedure leaves P_ID null, since Value.ToString() is
 						// called directly.
-						int oraValue = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
+						int iResult = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
 						_conConnection.Close();
-						return oraValue;
+						return iResult;
 					}
 				}
 			} catch (Exception ex) {
