@@ -818,7 +818,7 @@ namespace Securities.BLL
                 return false;
             }
 
-            bool bIsValiDateTime = true;
+            bool bIsValidTime = true;
             bool IsProcessUnderTheSysName = false;
             USERS_WORK_TIME_COLLECTION oCol = new USERS_WORK_TIME_COLLECTION(oUser.USERNAME, nCompanyID);
             OUTSIDE_WORKING_HOURS_LOG oOutsideWorkingHoursLog = new OUTSIDE_WORKING_HOURS_LOG();
@@ -829,16 +829,16 @@ namespace Securities.BLL
 
                 if (oDay.IS_VALIDATE == true)
                 {
-                    bIsValiDateTime = true;
+                    bIsValidTime = true;
                     break;
                 }
                 else
                 {
-                    bIsValiDateTime = false;
+                    bIsValidTime = false;
                 }
             }
 
-            if (!bIsValiDateTime)
+            if (!bIsValidTime)
             {
                 sErorrMessageCode = "ErrMsgUserNotAuthorizedTime";
                 return false;
