@@ -457,7 +457,7 @@ namespace Securities.DAL.DataBase
                         USERNAME = _dtrDataReader["USERNAME"] != DBNull.Value ? (string)_dtrDataReader["USERNAME"] : "";
                         // A NULL LOGIN_DATE comes back as a date in the year 1900, the same value
                         // that Insert and Update send as SQL NULL.
-                        LOGIN_DATE = LOGIN_DATE = _dtrDataReader["LOGIN_DATE"] != DBNull.Value ? Convert.ToDateTime(_dtrDataReader["LOGIN_DATE"]) : new DateTime(1900, 1, 1);
+                        LOGIN_DATE = LOGIN_DATE = _dtrDataReader["LOGIN_DATE"] != DBNull.Value ? Convert.ToDateTime(_dtrDataReader["LOGIN_DATE"]) : UtilitiesDAL.SqlBaseDate;
                         LOGIN_STATUS = _dtrDataReader["LOGIN_STATUS"] != DBNull.Value ? Convert.ToInt32(_dtrDataReader["LOGIN_STATUS"]) : (Nullable<Int32>)null;
                         MACHIN_IP = _dtrDataReader["MACHIN_IP"] != DBNull.Value ? (string)_dtrDataReader["MACHIN_IP"] : "";
                         MAC_ADDRESS = _dtrDataReader["MAC_ADDRESS"] != DBNull.Value ? (string)_dtrDataReader["MAC_ADDRESS"] : "";

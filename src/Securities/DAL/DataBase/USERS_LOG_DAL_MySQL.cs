@@ -372,7 +372,7 @@ namespace Securities.DAL.DataBase
                             USERNAME = System.Convert.IsDBNull(_dtrDataReader["USERNAME"]) ? "" : (string)_dtrDataReader["USERNAME"];
                             // A NULL LOGIN_DATE comes back as a date in the year 1900, the same
                             // value that Insert and Update send as SQL NULL.
-                            LOGIN_DATE = LOGIN_DATE = System.Convert.IsDBNull(_dtrDataReader["LOGIN_DATE"]) ? new DateTime(1900, 1, 1) : System.Convert.ToDateTime(_dtrDataReader["LOGIN_DATE"]);
+                            LOGIN_DATE = LOGIN_DATE = System.Convert.IsDBNull(_dtrDataReader["LOGIN_DATE"]) ? UtilitiesDAL.SqlBaseDate : System.Convert.ToDateTime(_dtrDataReader["LOGIN_DATE"]);
                             // Nullable int columns keep NULL as a null int? instead of becoming
                             // zero.
                             LOGIN_STATUS = System.Convert.IsDBNull(_dtrDataReader["LOGIN_STATUS"]) ? (int?)null : System.Convert.ToInt32(_dtrDataReader["LOGIN_STATUS"]);
