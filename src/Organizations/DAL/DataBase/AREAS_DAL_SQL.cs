@@ -378,7 +378,7 @@ namespace Organizations.DAL.DataBase
                 // reference this area. It is reported to the caller as a message instead of an
                 // exception. The connection opened above is closed first on this path.
                 _conConnection.Close();
-                if (ex.Number == 547)
+                if (ex.Number == UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     // The key is the fixed prefix followed by the CRG_AREAS table name from
                     // UtilitiesDAL, for the caller to resolve.

@@ -341,7 +341,7 @@ namespace Organizations.DAL.DataBase
                 // SQL Server error 547 is a constraint conflict, raised when other rows still
                 // reference this branch. It is turned into the message key instead of an
                 // exception. Every other SqlException propagates.
-                if (ex.Number == 547)
+                if (ex.Number == UtilitiesDAL.ForeignKeyErrorNumber)
                     {
                     ReturnValue = "ErrMsgCannotDeleteFromTable" + UtilitiesDAL.TableName.CRG_BRANCHES.ToString();
                 }

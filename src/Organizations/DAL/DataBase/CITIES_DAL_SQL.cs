@@ -122,7 +122,7 @@ namespace Organizations.DAL.DataBase
                 // SQL Server error 547 is a constraint violation, here the city still being
                 // referenced by other rows. It is turned into a message key instead of an
                 // exception; any other SqlException is rethrown.
-                if (ex.Number == 547)
+                if (ex.Number == UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     // The key is the fixed prefix followed by the enum member name, giving
                     // "ErrMsgCannotDeleteFromTableCRG_CITIES".

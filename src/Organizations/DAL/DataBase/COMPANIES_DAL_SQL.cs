@@ -298,7 +298,7 @@ namespace Organizations.DAL.DataBase {
                 // Only SQL error number 547 becomes a message for the caller. On success the
                 // method returns an empty string, so callers should treat a non-empty result as
                 // "not deleted".
-                if (objSQLException.Number == 547)
+                if (objSQLException.Number == JalvoTro.DAL.UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     // The message is a resource key made from a fixed prefix and the table name,
                     // not text meant for display as it stands.

@@ -119,7 +119,7 @@ namespace Organizations.DAL.DataBase
 				// SQL Server error 547 is a constraint conflict, such as a foreign key from
 				// another table still pointing at this country. Only that case is turned into a
 				// message key for the caller; any other SqlException is rethrown.
-				if ((err.Number == 547))
+				if ((err.Number == UtilitiesDAL.ForeignKeyErrorNumber))
                     ResultMessage = "ErrMsgCannotDeleteFromTable" + UtilitiesDAL.TableName.CRG_COUNTRIES.ToString();
 				else
 					throw err;

@@ -92,7 +92,7 @@ namespace Organizations.DAL.DataBase
             {
                 // SQL Server error 547 is a constraint conflict, typically a foreign key reference
                 // from another table. That is reported as a message id rather than an exception.
-                if (Ex.Number == 547)
+                if (Ex.Number == UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     // The id is the fixed prefix plus the enum member name, giving
                     // "ErrMsgCannotDeleteFromTableCRG_CURRENCIES".

@@ -180,7 +180,7 @@ namespace Organizations.DAL.DataBase
                 // SQL Server error 547 (0x223) is a constraint conflict, here a foreign key from
                 // other records using this department. Only that number is turned into a message;
                 // every other SqlException propagates unchanged.
-                if (exception.Number != 0x223)
+                if (exception.Number != UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     throw exception;
                 }
