@@ -174,7 +174,7 @@ namespace Organizations.BLL
             this.Clear();
             while (_dtrDataReader.Read())
             {
-                int ID = (int)Convert.ToInt32(_dtrDataReader["ID"]);               
+                int ID = Convert.ToInt32(_dtrDataReader["ID"]);               
                 string NAME = _dtrDataReader["NAME"].ToString();
                 string NAME2 = _dtrDataReader["NAME2"] != DBNull.Value ? _dtrDataReader["NAME2"].ToString() : string.Empty;
                 string ADDRESS = _dtrDataReader["ADDRESS"] != DBNull.Value ? _dtrDataReader["ADDRESS"].ToString() : string.Empty;

@@ -55,7 +55,7 @@ namespace Organizations.DAL.DataBase
                     // BindByName matches parameters to the procedure by name, so the order of the
                     // Add calls above does not have to follow the procedure signature.
                     _cmdCommand.BindByName = true;
-                    _dtrDataReader = (Oracle.DataAccess.Client.OracleDataReader)_cmdCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+                    _dtrDataReader = _cmdCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
                     return _dtrDataReader;
             }
             catch (System.Exception ex)
@@ -329,7 +329,7 @@ namespace Organizations.DAL.DataBase
 
                         JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.BindByName = true;
-                        _dtrDataReader = (Oracle.DataAccess.Client.OracleDataReader)_cmdCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+                        _dtrDataReader = _cmdCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
                         // Only the first row is read. Any further rows from the cursor are
                         // ignored.
                         if (_dtrDataReader.HasRows)
@@ -399,7 +399,7 @@ namespace Organizations.DAL.DataBase
 
                         JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.BindByName = true;
-                        _dtrDataReader = (Oracle.DataAccess.Client.OracleDataReader)_cmdCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+                        _dtrDataReader = _cmdCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
                         if (_dtrDataReader.HasRows)
                         {
                             _dtrDataReader.Read();
@@ -451,7 +451,7 @@ namespace Organizations.DAL.DataBase
 
                     JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                     _cmdCommand.BindByName = true;
-                    _dtrDataReader = (Oracle.DataAccess.Client.OracleDataReader)_cmdCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+                    _dtrDataReader = _cmdCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
                     // The connection stays open after return and is tied to the reader's lifetime.
                     return _dtrDataReader;
             }

@@ -133,7 +133,7 @@ namespace Organizations.DAL.DataBase
                         // ODP.NET binds by position and these parameters would have to follow the
                         // procedure's declared order.
                         _cmdCommand.BindByName = true;
-                        _dataAdapter.SelectCommand = (OracleCommand)_cmdCommand;
+                        _dataAdapter.SelectCommand = _cmdCommand;
                         // The table name passed here is the key callers use; renaming it breaks
                         // any lookup by "CRG_COMPANIES".
                         _dataAdapter.Fill(dsDataSet, "CRG_COMPANIES");
@@ -401,7 +401,7 @@ namespace Organizations.DAL.DataBase
                         _RefCursor.Value = null;
                         UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.BindByName = true;
-                        _dataAdapter.SelectCommand = (OracleCommand)_cmdCommand;
+                        _dataAdapter.SelectCommand = _cmdCommand;
                         _dataAdapter.Fill(dsDataSet);
                         _conConnection.Close();
                         return dsDataSet;
@@ -952,7 +952,7 @@ namespace Organizations.DAL.DataBase
                         _RefCursor.Value = null;
                         UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.BindByName = true;
-                        _dataAdapter.SelectCommand = (OracleCommand)_cmdCommand;
+                        _dataAdapter.SelectCommand = _cmdCommand;
                         _dataAdapter.Fill(dsDataSet, "PASSWORD");
                         strErrorMsg = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
                         // A NULL message reads as "null" and means success; any other text is
