@@ -139,11 +139,11 @@ namespace Organizations.DAL.DataBase
                         // The new key is read from the output parameter after execution. It goes
                         // through ToString and Convert.ToInt32, so a value the procedure leaves
                         // NULL fails here and reaches the catch.
-                        int X = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
+                        int Id = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
 
                         _conConnection.Close();
 
-                        return X;
+                        return Id;
                     }
                 }
             }
