@@ -602,14 +602,14 @@ namespace Organizations.DAL.DataBase
                 _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 // The message output is read right after execution, while the reader is still
                 // open.
-                string Errorcode = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
+                string ErrorMSG = _cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString();
                 // Any message other than the literal text "null" is treated as an error. The
                 // connection is closed and the message is thrown. The catch below then rethrows it
                 // with the same text.
-                if (Errorcode != null && Errorcode != "null")
+                if (ErrorMSG != null && ErrorMSG != "null")
                 {
                     _conConnection.Close();
-                    throw new Exception(Errorcode.ToString());
+                    throw new Exception(ErrorMSG.ToString());
                 }
 
                 return _dtrDataReader;
