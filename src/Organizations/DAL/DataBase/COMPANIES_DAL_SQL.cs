@@ -588,13 +588,13 @@ namespace Organizations.DAL.DataBase {
 
             // The new key is read from the first column of the first row the procedure returns. If
             // no row comes back, ExecuteScalar gives null and Convert.ToInt32 turns it into 0.
-            int k = Convert.ToInt32(_cmdCommand.ExecuteScalar());
+            int NewID = Convert.ToInt32(_cmdCommand.ExecuteScalar());
 
             _conConnection.Close();
 
             // The key is returned only after the connection is closed. If ExecuteScalar throws,
             // the connection is never closed here.
-            return k;
+            return NewID;
         }
 
         /// <summary>
