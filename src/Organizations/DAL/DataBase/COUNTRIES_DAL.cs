@@ -138,13 +138,13 @@ private OracleParameter _ID;
                     JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                     _cmdCommand.BindByName = true;
                     _cmdCommand.ExecuteNonQuery();
-                    string strIssue;
+                    string strErrMsg;
                     // P_ERR_MSG holds at most 200 characters because of its Size; the text
                     // returned is whatever the procedure put there, and is passed to the caller
                     // instead of being thrown.
-                    strIssue = _cmdCommand.Parameters["P_ERR_MSG"].Value.ToString();
+                    strErrMsg = _cmdCommand.Parameters["P_ERR_MSG"].Value.ToString();
                     _conConnection.Close();
-                    return strIssue;
+                    return strErrMsg;
                 }
             }
         }
@@ -236,15 +236,15 @@ private OracleParameter _ID;
                     JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                     _cmdCommand.BindByName = true;
                     _cmdCommand.ExecuteNonQuery();
-                    string strIssue;
+                    string strCode;
                     // The returned string is the value of P_CODE, the input code, not a message
                     // from the procedure.
-                    strIssue = _cmdCommand.Parameters["P_CODE"].Value.ToString();
+                    strCode = _cmdCommand.Parameters["P_CODE"].Value.ToString();
                     // Convert.ToInt32 throws if the returned key is above Int32.MaxValue
                     // (2147483647) or is not a whole number.
                     ID =  Convert.ToInt32(_ID.Value.ToString());
                     _conConnection.Close();
-                    return strIssue;
+                    return strCode;
                 }
             }
         }
