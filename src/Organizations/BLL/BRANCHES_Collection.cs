@@ -187,11 +187,11 @@ namespace Organizations.BLL
                 int CRG_CTY_CODE = Convert.ToInt32(_dtrDataReader["CRG_CTY_CODE"]);
                 string CRG_CNT_CODE = _dtrDataReader["CRG_CNT_CODE"].ToString();
                 string ABBREVIATION = _dtrDataReader["ABBREVIATION"] != DBNull.Value ? _dtrDataReader["ABBREVIATION"].ToString() : string.Empty;
-                // The value comes from the CRG_BRN_ID column and is passed on as the CRG_COM_CODE
+                // The value comes from the CRG_BRN_ID column and is passed on as the CRG_BRN_ID
                 // constructor argument. It is null when that column is DBNull.
-                int? CRG_COM_CODE = (_dtrDataReader["CRG_BRN_ID"] == DBNull.Value) ? (int?)null : Convert.ToInt32(_dtrDataReader["CRG_BRN_ID"]);
+                int? CRG_BRN_ID = (_dtrDataReader["CRG_BRN_ID"] == DBNull.Value) ? (int?)null : Convert.ToInt32(_dtrDataReader["CRG_BRN_ID"]);
                 string CRG_CUR_CODE = _dtrDataReader["CRG_CUR_CODE"].ToString();
-                this.Add(new BRANCHES(ID, NAME, NAME2, PHONE, FAX, EMAIL, ADDRESS, ADDRESS2, CRG_COM_ID, CRG_ARA_CODE, CRG_CTY_CODE, CRG_CNT_CODE, ABBREVIATION, CRG_COM_CODE,CRG_CUR_CODE));
+                this.Add(new BRANCHES(ID, NAME, NAME2, PHONE, FAX, EMAIL, ADDRESS, ADDRESS2, CRG_COM_ID, CRG_ARA_CODE, CRG_CTY_CODE, CRG_CNT_CODE, ABBREVIATION, CRG_BRN_ID,CRG_CUR_CODE));
             }
             // The reader is closed only if every row converts. An exception while reading rows
             // leaves it open.
