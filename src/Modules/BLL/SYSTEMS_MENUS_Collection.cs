@@ -108,19 +108,19 @@ namespace Modules.BLL
         /// </summary>   
         public void GetSystemMenus(int CAM_APP_ID, string strUserName, int Lang_Id, int CompanyID)
         {
-            // This flag holds the parsed value of MenuCacheDisabled despite its name. It stays
+            // This flag holds the parsed value of MenuCacheDisabled. It stays
             // false when the setting is missing or does not parse as a boolean, so the cache is
             // used unless the setting reads "true".
-            bool cacheEnabeld = false;
+            bool cacheDisabled = false;
 
             if (ConfigurationManager.AppSettings["MenuCacheDisabled"] != null)
             {
-                bool.TryParse(ConfigurationManager.AppSettings["MenuCacheDisabled"], out cacheEnabeld);
+                bool.TryParse(ConfigurationManager.AppSettings["MenuCacheDisabled"], out cacheDisabled);
             }
 
             // Cached path. The key covers application, user, company and language, so each
             // combination gets its own entry.
-            if (!cacheEnabeld)
+            if (!cacheDisabled)
             {
                 // For example, application 5, user "u1", company 3 and language 1 give
                 // "LoadAutorizedMenuApplication(5)Username(u1)3-1". Company and language are
