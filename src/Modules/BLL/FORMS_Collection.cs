@@ -109,9 +109,9 @@ public FORMS_Collection()
                 String name = _dtrDataReader["PAGE_NAME"].ToString();
                 String name2 = _dtrDataReader["PAGE_NAME2"] != DBNull.Value ? _dtrDataReader["PAGE_NAME2"].ToString() : string.Empty;
                 String header = _dtrDataReader["PAGE_HEADER"] != DBNull.Value ? _dtrDataReader["PAGE_HEADER"].ToString() : string.Empty;
-                String ViewCode = _dtrDataReader["CAM_SYS_CODE"].ToString();
-                String EditCode = _dtrDataReader["CAM_MOD_CODE"].ToString();
-                this.Add(new FORMS(code, name, name2, header, ViewCode, EditCode));
+                String camSysCode = _dtrDataReader["CAM_SYS_CODE"].ToString();
+                String camModCode = _dtrDataReader["CAM_MOD_CODE"].ToString();
+                this.Add(new FORMS(code, name, name2, header, camSysCode, camModCode));
             }
             // Closing DataReader And Release Resources
             _dtrDataReader.Close();
