@@ -81,10 +81,10 @@ namespace Modules.BLL
                     defaultValue = null;
                 else
                     defaultValue = Convert.ToInt32(_dtrDataReader["DEFAULT_VALUE"]);
-                String shortName = _dtrDataReader["CAM_SYS_CODE"].ToString();
+                String camSysCode = _dtrDataReader["CAM_SYS_CODE"].ToString();
                 int CamApplicationID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]);
-                int? OrgApplicationID = (_dtrDataReader["CRG_COM_ID"] == DBNull.Value) ? null : (int?)Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]);
-                this.Add(new DOMAINS(id, name, name2, description, defaultValue, shortName, CamApplicationID,OrgApplicationID));
+                int? companyId = (_dtrDataReader["CRG_COM_ID"] == DBNull.Value) ? null : (int?)Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]);
+                this.Add(new DOMAINS(id, name, name2, description, defaultValue, camSysCode, CamApplicationID,companyId));
 
             }
             _dtrDataReader.Close();
