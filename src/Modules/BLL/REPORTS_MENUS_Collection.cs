@@ -163,8 +163,8 @@ namespace Modules.BLL
                     String strName2 = _dtrDataReader["REPORT_NAME2"] != DBNull.Value ? _dtrDataReader["REPORT_NAME2"].ToString() : string.Empty;
                     Int32 intReportOrd = Convert.ToInt32(_dtrDataReader["REPORT_ORDER"]);
                     // A NULL CRG_COM_ID is read as 0.
-                    Int32 intReportID = _dtrDataReader["CRG_COM_ID"] != DBNull.Value ? Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]) : 0;
-                    this.Add(new REPORTS_MENUS(strCode, strName, strName2, intReportOrd, intReportID));
+                    Int32 intComID = _dtrDataReader["CRG_COM_ID"] != DBNull.Value ? Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]) : 0;
+                    this.Add(new REPORTS_MENUS(strCode, strName, strName2, intReportOrd, intComID));
                 }
                 _dtrDataReader.Close();
                 _dtrDataReader.Dispose();
@@ -192,8 +192,8 @@ namespace Modules.BLL
                 String strName2 = _dtrDataReader["REPORT_NAME2"] != DBNull.Value ? _dtrDataReader["REPORT_NAME2"].ToString() : string.Empty;
                 Int32 intReportOrd = Convert.ToInt32(_dtrDataReader["REPORT_ORDER"]);
                 // A NULL CRG_COM_ID is read as 0.
-                Int32 intReportID = _dtrDataReader["CRG_COM_ID"] != DBNull.Value ? Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]) : 0;
-                this.Add(new REPORTS_MENUS(strCode, strName, strName2, intReportOrd, intReportID));
+                Int32 intComID = _dtrDataReader["CRG_COM_ID"] != DBNull.Value ? Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]) : 0;
+                this.Add(new REPORTS_MENUS(strCode, strName, strName2, intReportOrd, intComID));
             }
 
             _dtrDataReader.Close();
