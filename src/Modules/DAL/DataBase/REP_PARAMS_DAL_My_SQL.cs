@@ -136,7 +136,7 @@ namespace Modules.DAL.DataBase
 
                         _dtrDataReader = _cmdCommand.ExecuteReader();
 
-                        List<REP_PARAMS> listRegions = new List<REP_PARAMS>();
+                        List<REP_PARAMS> lstREP_PARAMS = new List<REP_PARAMS>();
 
                         //loop through values 
                         while (_dtrDataReader.Read())
@@ -170,14 +170,14 @@ namespace Modules.DAL.DataBase
                             var CRG_COM_ID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]);
 
                             //create report parameter object 
-                            listRegions.Add(new REP_PARAMS(ID, COLUMN_NAME, COLUMN_TYPE, PARAM_ORDER, PARAM_FROM, PARAM_TO, LABEL1, LABEL2, P1_QUERY, P2_QUERY, DEFAULT_FROM, DEFAULT_TO, P1_MANDATORY, P2_MANDATORY, CAM_RPM_ID, CAM_RPT_CODE, CRG_COM_ID));
+                            lstREP_PARAMS.Add(new REP_PARAMS(ID, COLUMN_NAME, COLUMN_TYPE, PARAM_ORDER, PARAM_FROM, PARAM_TO, LABEL1, LABEL2, P1_QUERY, P2_QUERY, DEFAULT_FROM, DEFAULT_TO, P1_MANDATORY, P2_MANDATORY, CAM_RPM_ID, CAM_RPT_CODE, CRG_COM_ID));
                         }
 
                         _dtrDataReader.Close();
                         _dtrDataReader.Dispose();
                         _conConnection.Close();
                         _conConnection.Dispose();
-                        return listRegions;
+                        return lstREP_PARAMS;
                     }
                 }
                  
