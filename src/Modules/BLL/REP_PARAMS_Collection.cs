@@ -306,7 +306,7 @@ namespace Modules.BLL
                     // loader's query must return that column name.
                     Int32 iCOM_ID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"]);
 
-                    REP_PARAMS osyArabicItem = new REP_PARAMS(iID
+                    REP_PARAMS REP_PARAMSItem = new REP_PARAMS(iID
                                                             , strCOLUMN_NAME
                                                             , iCOLUMN_TYPE
                                                             , iPARAM_ORDER
@@ -323,7 +323,7 @@ namespace Modules.BLL
                                                             , iCAM_RPM_ID
                                                             , strCAM_RPT_CODE
                                                             , iCOM_ID);
-                    this.Add(osyArabicItem);
+                    this.Add(REP_PARAMSItem);
                 }
             }
             catch (Exception ex)
