@@ -687,10 +687,10 @@ namespace Modules.DAL.DataBase
             // The password runs up to the next semicolon. In the example that semicolon is at
             // index 21, so the value read is the 3 characters "XYZ". If no semicolon follows, the
             // password runs to the end of the string.
-            int colonIndex = strConnectionString.IndexOf(";", passIndex);
-            if (colonIndex < 0)
-                colonIndex = strConnectionString.Length;
-            string passValue = strConnectionString.Substring(passIndex, colonIndex - passIndex);
+            int semicolonIndex = strConnectionString.IndexOf(";", passIndex);
+            if (semicolonIndex < 0)
+                semicolonIndex = strConnectionString.Length;
+            string passValue = strConnectionString.Substring(passIndex, semicolonIndex - passIndex);
 
             string passDecValue = OBRITIX.Framework.Common.CRYPTO.Decrypt(passValue);
 
