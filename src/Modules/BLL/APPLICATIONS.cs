@@ -337,12 +337,12 @@ namespace Modules.BLL
              if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
             {
                 APPLICATIONS_DAL DataAccess = new APPLICATIONS_DAL();
-                this.FillListGeTAvaiLable(DataAccess.LOAD_AVAILABLE_APPLICATIONS(ID,CAM_APP_ID,COM_ID,ACTION_TYPE,ORG_APP_ID));
+                this.FillListGetAvailable(DataAccess.LOAD_AVAILABLE_APPLICATIONS(ID,CAM_APP_ID,COM_ID,ACTION_TYPE,ORG_APP_ID));
             }
             else if(UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
             {
                 APPLICATIONS_DAL_My_SQL DataAccess = new APPLICATIONS_DAL_My_SQL();
-                this.FillListGeTAvaiLable(DataAccess.LOAD_AVAILABLE_APPLICATIONS(ID,CAM_APP_ID,COM_ID,ACTION_TYPE,ORG_APP_ID));
+                this.FillListGetAvailable(DataAccess.LOAD_AVAILABLE_APPLICATIONS(ID,CAM_APP_ID,COM_ID,ACTION_TYPE,ORG_APP_ID));
             }
             else
             {
@@ -383,7 +383,7 @@ namespace Modules.BLL
         /// Same as FillList but reads no CAM_APP_ID column, so the reader passed in need not
         /// contain one.
         /// </summary>
-        private void FillListGeTAvaiLable(IDataReader _dtrDataReader)
+        private void FillListGetAvailable(IDataReader _dtrDataReader)
         {
             // Clear List
             this.Clear();
