@@ -803,9 +803,9 @@ namespace CoreComponents.MiberaSecurityIntegration
         /// <returns></returns>
         public static global::Securities.BLL.GROUPS_Collection getGroupCollection(int CompanyID, string userName)
         {
-            global::Securities.BLL.GROUPS_Collection ofyr_collection = new global::Securities.BLL.GROUPS_Collection();
-            ofyr_collection.getGroupCollection(CompanyID, userName);
-            return ofyr_collection;
+            global::Securities.BLL.GROUPS_Collection groups_collection = new global::Securities.BLL.GROUPS_Collection();
+            groups_collection.getGroupCollection(CompanyID, userName);
+            return groups_collection;
         }
 
         /// <summary>
@@ -815,9 +815,9 @@ namespace CoreComponents.MiberaSecurityIntegration
         /// <returns></returns>
         public static global::Securities.BLL.GROUPS_Collection getGroupCollection(bool LoadAllData, int COM_ID)
         {
-            global::Securities.BLL.GROUPS_Collection ofyr_collection = new global::Securities.BLL.GROUPS_Collection();
-            ofyr_collection.getGroupCollection(LoadAllData, COM_ID);
-            return ofyr_collection;
+            global::Securities.BLL.GROUPS_Collection groups_collection = new global::Securities.BLL.GROUPS_Collection();
+            groups_collection.getGroupCollection(LoadAllData, COM_ID);
+            return groups_collection;
         }
 
         /// <summary>
