@@ -78,7 +78,7 @@ namespace CoreComponents.Securities.BLL
             {
                 while (_dtrDataReader.Read())
                 {
-                    int num = Convert.ToInt32(_dtrDataReader["ID"]);
+                    int id = Convert.ToInt32(_dtrDataReader["ID"]);
                     string name = _dtrDataReader["Name"] != DBNull.Value ? _dtrDataReader["Name"].ToString() : string.Empty;
                     string name2 = _dtrDataReader["NAME_2"] != DBNull.Value ? _dtrDataReader["NAME_2"].ToString() : string.Empty;
                     string companyName = _dtrDataReader["COMPANY_NAME"] != DBNull.Value ? _dtrDataReader["COMPANY_NAME"].ToString() : string.Empty;
@@ -88,7 +88,7 @@ namespace CoreComponents.Securities.BLL
                     string createdBy = _dtrDataReader["CREATED_BY"] != DBNull.Value ? _dtrDataReader["CREATED_BY"].ToString() : string.Empty;
                     // A null company id becomes 0.
                     int crgComID = Convert.ToInt32(_dtrDataReader["CRG_COM_ID"] != DBNull.Value ? _dtrDataReader["CRG_COM_ID"] : 0);
-                    this.Add(new PROFILES(num, name, name2, companyName, creationDate, createdBy, crgComID));
+                    this.Add(new PROFILES(id, name, name2, companyName, creationDate, createdBy, crgComID));
                 }
                 _dtrDataReader.Close();
                 _dtrDataReader.Dispose();
@@ -111,16 +111,16 @@ namespace CoreComponents.Securities.BLL
             {
                 while (_dtrDataReader.Read())
                 {
-                    int num1 = Convert.ToInt32(_dtrDataReader["ID"]);
+                    int id = Convert.ToInt32(_dtrDataReader["ID"]);
                     // These columns have no null check, so a DBNull value throws from
                     // Convert.ToInt32.
-                    int num2 = Convert.ToInt32(_dtrDataReader["PASSWORD_LOGIN_ATTEMPTS"]);
-                    int num3 = Convert.ToInt32(_dtrDataReader["MAX_NO_OF_SESSION"]);
-                    int num4 = Convert.ToInt32(_dtrDataReader["LOCKOUT_DURATION"]);
-                    int num5 = Convert.ToInt32(_dtrDataReader["RESET_LOCKOUT"]);
+                    int passwordLoginAttempts = Convert.ToInt32(_dtrDataReader["PASSWORD_LOGIN_ATTEMPTS"]);
+                    int maxNoOfSession = Convert.ToInt32(_dtrDataReader["MAX_NO_OF_SESSION"]);
+                    int lockoutDuration = Convert.ToInt32(_dtrDataReader["LOCKOUT_DURATION"]);
+                    int resetLockout = Convert.ToInt32(_dtrDataReader["RESET_LOCKOUT"]);
                     string language = _dtrDataReader["LANGUAGE"] == DBNull.Value ? string.Empty : _dtrDataReader["LANGUAGE"].ToString();
                     int csrProfId = Convert.ToInt32(_dtrDataReader["CSR_PROF_ID"]);
-                    this.Add(new PROFILES(num1, num2, num3, num4, num5, language, csrProfId));
+                    this.Add(new PROFILES(id, passwordLoginAttempts, maxNoOfSession, lockoutDuration, resetLockout, language, csrProfId));
                 }
                 _dtrDataReader.Close();
                 _dtrDataReader.Dispose();
@@ -142,8 +142,8 @@ namespace CoreComponents.Securities.BLL
                 while (_dtrDataReader.Read())
                 {
                     string name = _dtrDataReader["NAME"] != DBNull.Value ? _dtrDataReader["NAME"].ToString() : string.Empty;
-                    int num = Convert.ToInt32(_dtrDataReader["ID"]);
-                    this.Add(new PROFILES(name, num));
+                    int id = Convert.ToInt32(_dtrDataReader["ID"]);
+                    this.Add(new PROFILES(name, id));
                 }
                 _dtrDataReader.Close();
                 _dtrDataReader.Dispose();
