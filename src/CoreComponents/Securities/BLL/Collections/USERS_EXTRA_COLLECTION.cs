@@ -40,17 +40,17 @@ namespace CoreComponents.Securities.BLL.Collections
             {
                 while (_dtrDataReader.Read())
                 {
-                    int num = Convert.ToInt32(_dtrDataReader["ID"]);
+                    int id = Convert.ToInt32(_dtrDataReader["ID"]);
                     // There are no DBNull checks here. ToString on DBNull gives an empty string,
                     // but a null ID or EXTERAL_PARTY makes Convert.ToInt32 throw.
-                    string str1 = _dtrDataReader["USERNAME_EXTERNAL"].ToString();
-                    string str2 = _dtrDataReader["EXTERNAL_PARTY_NAME"].ToString();
-                    string str3 = _dtrDataReader["PARENTNAME"].ToString();
-                    string str4 = _dtrDataReader["GROUP_NAME"].ToString();
-                    string str5 = _dtrDataReader["OPERATOR_ID"].ToString();
-                    int crgComId = Convert.ToInt32(_dtrDataReader["EXTERAL_PARTY"]);
+                    string usernameExternal = _dtrDataReader["USERNAME_EXTERNAL"].ToString();
+                    string externalPartyName = _dtrDataReader["EXTERNAL_PARTY_NAME"].ToString();
+                    string parentName = _dtrDataReader["PARENTNAME"].ToString();
+                    string groupName = _dtrDataReader["GROUP_NAME"].ToString();
+                    string operatorId = _dtrDataReader["OPERATOR_ID"].ToString();
+                    int externalPartyId = Convert.ToInt32(_dtrDataReader["EXTERAL_PARTY"]);
                     // The date is the time the row was read, not a stored value.
-                    EXTRAUSERS extrausers = new EXTRAUSERS(num, str1, str2, str3, DateTime.Now, str4, str5, crgComId);
+                    EXTRAUSERS extrausers = new EXTRAUSERS(id, usernameExternal, externalPartyName, parentName, DateTime.Now, groupName, operatorId, externalPartyId);
                     this.Add(extrausers);
                 }
                 // Unlike the USERS_PROFILE fill methods, this one closes the reader after a
