@@ -340,7 +340,7 @@ namespace CoreComponents.Securities.DAL
                 {
                     using (_cmdCommand)
                     {
-                        DataSet dstBillPayment = new DataSet();
+                        DataSet dstPasswordHistory = new DataSet();
                         _dataAdapter = new OracleDataAdapter();
                         _conConnection.ConnectionString = _ConnectionString;
                         _cmdCommand.Connection = _conConnection;
@@ -361,9 +361,9 @@ namespace CoreComponents.Securities.DAL
                         UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.BindByName = true;
                         _dataAdapter.SelectCommand = _cmdCommand;
-                        _dataAdapter.Fill(dstBillPayment, "CSR_USERS_LOG");
+                        _dataAdapter.Fill(dstPasswordHistory, "CSR_USERS_LOG");
                         _conConnection.Close();
-                        return dstBillPayment;
+                        return dstPasswordHistory;
                     }   
                 }
             }
