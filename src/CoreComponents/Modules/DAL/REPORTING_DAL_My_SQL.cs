@@ -232,31 +232,31 @@ namespace CoreComponents.Modules.DAL
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
                     string DataProviderPackageName;
-                    string stringToChange;
+                    string ReportCode;
                     if (JalvoTro.BLL.UtilitiesBLL.CurrentDBType == JalvoTro.BLL.UtilitiesBLL.DBType.Oracle)
                     {
                         // The Oracle form calls a procedure inside a package, as
                         // "DBPK_<symbol>_REPORTS.<code>"; the other form joins the parts into a
                         // single procedure name with '_'.
                         DataProviderPackageName = "DBPK_" + CompanySymbol + "_REPORTS."; // form he old ReportingDataProvider package until it is replaced
-                        stringToChange = rptData.ReportCode.Trim();
-                        cmd.CommandText = DataProviderPackageName + stringToChange;
+                        ReportCode = rptData.ReportCode.Trim();
+                        cmd.CommandText = DataProviderPackageName + ReportCode;
                     }
                     else
                     {
                         DataProviderPackageName = "DBPK_" + CompanySymbol + "_REPORTS"; // form he old ReportingDataProvider package until it is replaced
-                        stringToChange = rptData.ReportCode.Trim();
-                        cmd.CommandText = DataProviderPackageName + "_" + stringToChange;
+                        ReportCode = rptData.ReportCode.Trim();
+                        cmd.CommandText = DataProviderPackageName + "_" + ReportCode;
                     }
-                    MySqlDataAdapter table = new MySqlDataAdapter();
-                    table.SelectCommand = cmd;
+                    MySqlDataAdapter da = new MySqlDataAdapter();
+                    da.SelectCommand = cmd;
 
                     // Opened once here; the adapter leaves an already open connection open, which
                     // lets the fallback below reuse it.
                     conn.Open();
                     try
                     {
-                        table.Fill(tempResult, "command");
+                        da.Fill(tempResult, "command");
 
                     }
                     catch (Exception ex)
@@ -266,18 +266,18 @@ namespace CoreComponents.Modules.DAL
                         if (JalvoTro.BLL.UtilitiesBLL.CurrentDBType == JalvoTro.BLL.UtilitiesBLL.DBType.Oracle)
                         {
                             DataProviderPackageName = "DBPK_REPORTS.";
-                            cmd.CommandText = DataProviderPackageName + stringToChange; // form he old ReportingDataProvider package until it is replaced
+                            cmd.CommandText = DataProviderPackageName + ReportCode; // form he old ReportingDataProvider package until it is replaced
                         }
                         else
                         {
                             DataProviderPackageName = "DBPK_REPORTS"; // form he old ReportingDataProvider package until it is replaced
-                            cmd.CommandText = DataProviderPackageName + "_" + stringToChange;
+                            cmd.CommandText = DataProviderPackageName + "_" + ReportCode;
                         }
                         if (conn.State != ConnectionState.Open)
                             conn.Open();
                         try
                         {
-                            table.Fill(tempResult, "command");
+                            da.Fill(tempResult, "command");
                         }
                         catch (Exception ex2)
                         {
@@ -361,11 +361,11 @@ namespace CoreComponents.Modules.DAL
 
             // The password is taken from after "password=" up to the next ';'. The key is matched
             // in any case, and the value ends at the next ';' or at the end of the string.
-            int pw = conn.ToLower().IndexOf("password=") + 9;
-            int nextIndex = conn.IndexOf(";", pw);
+            int passwordStart = conn.ToLower().IndexOf("password=") + 9;
+            int nextIndex = conn.IndexOf(";", passwordStart);
             if (nextIndex < 0)
                 nextIndex = conn.Length;
-            string pass = conn.Substring(pw, nextIndex - pw);
+            string pass = conn.Substring(passwordStart, nextIndex - passwordStart);
             string decryptedPass = CRYPTO.Decrypt(pass);
             // Replace swaps every place the encrypted text appears in the string, not only the
             // password value.
