@@ -630,9 +630,9 @@ namespace CoreComponents.Modules.DAL
         /// </summary>
         private static string GetConnectionString(string ConnectionKey, int IS_WRITABLE_REPORT)
         {
-            string FieldName = "_RPT";
+            string READ_ONLY_PHRASE = "_RPT";
 
-            ConnectionStringSettings css = System.Configuration.ConfigurationManager.ConnectionStrings[ConnectionKey + FieldName];
+            ConnectionStringSettings css = System.Configuration.ConfigurationManager.ConnectionStrings[ConnectionKey + READ_ONLY_PHRASE];
 
             // The "_RPT" entry is used only when it exists and the report is not writable
             // (IsWritableReport is 0). Any other value, or a missing "_RPT" entry, falls back to
