@@ -173,11 +173,11 @@ namespace CoreComponents.Securities.DAL_MySQL
                     // as "" here instead of throwing.
                     BLL.LAYOUT_SKINS layout = new Securities.BLL.LAYOUT_SKINS()
                     {
-                        CODE                = (string)(_dtrDataReader["CODE"].ToString()),
-                        NAME                = (string)(_dtrDataReader["NAME"].ToString()),
-                        TOP_MENU_COLOR      = (string)(_dtrDataReader["TOP_MENU_COLOR"].ToString()),
-                        SIDE_MENU_COLOR     = (string)(_dtrDataReader["SIDE_MENU_COLOR"].ToString()),
-                        BACKGROUND_COLOR    = (string)(_dtrDataReader["BACKGROUND_COLOR"].ToString())
+                        CODE                = _dtrDataReader["CODE"].ToString(),
+                        NAME                = _dtrDataReader["NAME"].ToString(),
+                        TOP_MENU_COLOR      = _dtrDataReader["TOP_MENU_COLOR"].ToString(),
+                        SIDE_MENU_COLOR     = _dtrDataReader["SIDE_MENU_COLOR"].ToString(),
+                        BACKGROUND_COLOR    = _dtrDataReader["BACKGROUND_COLOR"].ToString()
                     };
 
                     list.Add(layout);
@@ -237,9 +237,9 @@ namespace CoreComponents.Securities.DAL_MySQL
                 {
                     BLL.LAYOUT_SETTINGS settings = new Securities.BLL.LAYOUT_SETTINGS()
                     {
-                        NAME                = (string)(_dtrDataReader["NAME"].ToString()),
-                        CODE                = (string)(_dtrDataReader["CODE"].ToString()),
-                        VALUE               = (string)(_dtrDataReader["VALUE"].ToString())
+                        NAME                = _dtrDataReader["NAME"].ToString(),
+                        CODE                = _dtrDataReader["CODE"].ToString(),
+                        VALUE               = _dtrDataReader["VALUE"].ToString()
                     };
 
                     list.Add(settings);
