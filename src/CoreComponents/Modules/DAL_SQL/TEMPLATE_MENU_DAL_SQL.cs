@@ -60,9 +60,7 @@ namespace CoreComponents.Modules.DAL_SQL
 
               // Convert.ToInt32 returns 0 when the procedure returns no result set (null); a DBNull
               // value throws InvalidCastException instead.
-              int iRowAffected = Convert.ToInt32(_cmdCommand.ExecuteScalar()); 
-
-              return iRowAffected;
+              return Convert.ToInt32(_cmdCommand.ExecuteScalar()); 
           }
           finally
           {

@@ -54,9 +54,7 @@ namespace CoreComponents.Modules.DAL_SQL
           {
               _conConnection.Open(); 
 
-              int iRowAffected = Convert.ToInt32(_cmdCommand.ExecuteScalar()); 
-
-              return iRowAffected;
+              return Convert.ToInt32(_cmdCommand.ExecuteScalar()); 
           }
           finally
           {

@@ -73,9 +73,7 @@ namespace CoreComponents.Organizations.DAL_SQL
 
                 // The returned key is read after ExecuteNonQuery has run. If the procedure leaves @ID
                 // as NULL, ToString gives an empty string and Convert.ToInt32 throws.
-                int _intOut = Convert.ToInt32(_cmdCommand.Parameters["@ID"].Value.ToString());
-
-                return _intOut;
+                return Convert.ToInt32(_cmdCommand.Parameters["@ID"].Value.ToString());
             }
             finally
             {
