@@ -240,7 +240,7 @@ namespace Modules.DAL.DataBase
             {
                 // SQL Server error 547 is a constraint conflict, such as a foreign key that still
                 // points at this row.
-                if (sqlExc.Number == 547) //Referential Integrity Check
+                if (sqlExc.Number == JalvoTro.DAL.UtilitiesDAL.ForeignKeyErrorNumber) //Referential Integrity Check
                 {
                     // The key is the fixed prefix plus the enum member name.
                     result = "ErrMsgCannotDeleteFromTable" + JalvoTro.DAL.UtilitiesDAL.TableName.CAM_APPLICATIONS.ToString();

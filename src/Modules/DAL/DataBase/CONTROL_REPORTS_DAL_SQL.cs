@@ -168,7 +168,7 @@ namespace Modules.DAL.DataBase
             {
                 // SQL Server error 547 is a constraint conflict, such as a foreign key that still
                 // references the row.
-                if (SQLException.Number == 547)
+                if (SQLException.Number == JalvoTro.DAL.UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     RValue = "ErrMsgCannotDeleteFromTable" + JalvoTro.DAL.UtilitiesDAL.TableName.CAM_FORM_CONTROLS.ToString();
                 }

@@ -101,7 +101,7 @@ namespace Modules.DAL.DataBase
                 _conConnection.Close();
                 // 547 is the SQL Server error number for a constraint conflict, for example rows
                 // that still reference this domain.
-                if (SQLException.Number == 547)
+                if (SQLException.Number == JalvoTro.DAL.UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     RValue = "ErrMsgCannotDeleteFromTable" + JalvoTro.DAL.UtilitiesDAL.TableName.CAM_DOMAINS.ToString();
                 }

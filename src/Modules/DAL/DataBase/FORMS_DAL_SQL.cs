@@ -60,7 +60,7 @@ namespace Modules.DAL.DataBase
             }
             catch (SqlException Ex)
             {
-                if (Ex.Number == 547)
+                if (Ex.Number == JalvoTro.DAL.UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     //Foreign Key Validation
                     Message = (Convert.ToString("ErrMsgCannotDeleteFromTable") + JalvoTro.DAL.UtilitiesDAL.TableName.CAM_FORMS.ToString());

@@ -139,7 +139,7 @@ namespace Modules.DAL.DataBase
             {
                 _conConnection.Close();
                 //Integrity Constraint Violation
-                if (ex.Number == 547)
+                if (ex.Number == UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     ErrorMessageCode = "ErrMsgCannotDeleteFromTable" + UtilitiesDAL.TableName.CAM_FORM_CONTROLS.ToString();
                 }

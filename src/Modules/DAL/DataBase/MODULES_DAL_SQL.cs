@@ -51,7 +51,7 @@ namespace Modules.DAL.DataBase
             catch (SqlException ex)
             {
                 //Integrity Constraint Violation
-                if (ex.Number == 547)
+                if (ex.Number == UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     ErrorMessageCode = "ErrMsgCannotDeleteFromTable" + UtilitiesDAL.TableName.CAM_MODULES.ToString();
                 }

@@ -231,7 +231,7 @@ namespace Modules.DAL.DataBase
                 // SQL Server error 547 is a constraint conflict, such as a foreign key still
                 // pointing at this report; only that case turns into a status message, and every
                 // other SqlException is thrown on.
-                if (ex.Number == 547)
+                if (ex.Number == JalvoTro.DAL.UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     // The message is a key built from a fixed prefix plus the table name, not text
                     // ready to show to a user.

@@ -63,7 +63,7 @@ namespace Modules.DAL.DataBase
             {
                 // 547 is the SQL Server constraint-conflict error; every other SQL error goes back
                 // to the caller unchanged in type.
-                if (err.Number == 547)
+                if (err.Number == UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     // The key is the fixed prefix followed by the enum member name, e.g.
                     // "ErrMsgCannotDeleteFromTable" + "CAM_REPORTS_MENUS".

@@ -98,7 +98,7 @@ namespace Modules.DAL.DataBase
             }
             catch (SqlException err)
             {
-                if (err.Number == 547)
+                if (err.Number == UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     // e.g. "ErrMsgCannotDeleteFromTable" + "CAM_REP_IMAGES".
                     m_sMessage = "ErrMsgCannotDeleteFromTable" + UtilitiesDAL.TableName.CAM_REP_IMAGES.ToString();

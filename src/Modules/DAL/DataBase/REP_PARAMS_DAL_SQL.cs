@@ -195,7 +195,7 @@ namespace Modules.DAL.DataBase
                 // still reference this parameter. It is turned into a message key instead of an
                 // exception, so callers must check the returned string: empty means the delete
                 // succeeded.
-                if (sqlException.Number == 547)
+                if (sqlException.Number == UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     // The key is the fixed prefix followed by the table enum name, so callers can
                     // look it up per table.

@@ -127,7 +127,7 @@ namespace Modules.DAL.DataBase
                 // SQL Server error 547 is a constraint conflict, such as rows in another table
                 // that still reference this one. It comes back as a message key instead of an
                 // exception; every other SqlException propagates.
-                if (ex.Number == 547)
+                if (ex.Number == UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     //There is Reference To this Table.
                     Result = "ErrMsgCannotDeleteFromTable" + UtilitiesDAL.TableName.CAM_REP_PARAMS_VALUES.ToString();
@@ -187,7 +187,7 @@ namespace Modules.DAL.DataBase
             }
             catch (SqlException ex)
             {
-                if (ex.Number == 547)
+                if (ex.Number == UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     //There is Reference To this Table.
                     Result = "ErrMsgCannotDeleteFromTable" + UtilitiesDAL.TableName.CAM_REP_PARAMS_VALUES.ToString();

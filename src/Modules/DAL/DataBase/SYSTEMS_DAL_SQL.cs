@@ -98,7 +98,7 @@ namespace Modules.DAL.DataBase
             catch (SqlException sqlErr)
             {
                 //If error is due to violation in foreign key constraint
-                if (sqlErr.Number == 547)
+                if (sqlErr.Number == JalvoTro.DAL.UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     // The key is the fixed prefix joined to the table name, so it depends on the
                     // TableName enum member's name.

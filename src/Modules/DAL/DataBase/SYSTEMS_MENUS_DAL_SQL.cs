@@ -141,7 +141,7 @@ namespace Modules.DAL.DataBase
                 // SQL Server error 547 is a constraint conflict, such as a menu still referenced
                 // by other rows. That case becomes a message key instead of an exception, and
                 // every other SqlException propagates.
-                if (Ex.Number == 547)
+                if (Ex.Number == JalvoTro.DAL.UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     // The key is "ErrMsgCannotDeleteFromTable" followed by the enum name, so the
                     // result reads "ErrMsgCannotDeleteFromTableCAM_SYSTEMS_MENUS".

@@ -71,7 +71,7 @@ namespace Securities.DAL.DataBase
             {
                 // 547 is SQL Server's constraint-violation number. It is turned into a message key
                 // rather than an exception so the caller can show why the delete was refused.
-                if (SQLException.Number == 547) //FK constraints
+                if (SQLException.Number == UtilitiesDAL.ForeignKeyErrorNumber) //FK constraints
                 {
                     // The key is the fixed prefix followed by the table name, so the caller can
                     // resolve it to a localized text.

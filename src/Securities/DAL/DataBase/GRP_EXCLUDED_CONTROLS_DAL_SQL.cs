@@ -223,7 +223,7 @@ namespace Securities.DAL.DataBase
 				// SQL Server error 547 is a constraint conflict, such as a foreign key, raised
 				// when linked records still point at the row. It is turned into a message key
 				// instead of an exception; any other SQL error propagates to the caller.
-				if (exc.Number == 547)
+				if (exc.Number == UtilitiesDAL.ForeignKeyErrorNumber)
 				{
 					// The returned key is the fixed prefix followed by the table enum name.
 					// Callers resolve it as a message key, and an empty string means the delete
@@ -272,7 +272,7 @@ namespace Securities.DAL.DataBase
 			{
 				// The same 547 handling as the five-argument Delete. Only the ID is sent, so the
 				// procedure must accept the other parameters as optional.
-				if (exc.Number == 547)
+				if (exc.Number == UtilitiesDAL.ForeignKeyErrorNumber)
 				{
 					result = "ErrMsgCannotDeleteFromTable" + UtilitiesDAL.TableName.CSR_GRP_EXCLUDED_CONTROLS.ToString();
 				}

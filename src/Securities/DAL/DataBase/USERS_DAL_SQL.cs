@@ -142,7 +142,7 @@ namespace Securities.DAL.DataBase
                 // SQL Server error 547 is a constraint conflict, typically rows in other tables
                 // still referencing this user. It is reported to the caller as a message key
                 // instead of an exception.
-                if (SqlEx.Number == 547)
+                if (SqlEx.Number == JalvoTro.DAL.UtilitiesDAL.ForeignKeyErrorNumber)
                 {
                     // The key is the fixed prefix followed by the enum member name, so it stays in
                     // step with the TableName enum.
