@@ -381,25 +381,4 @@ namespace Oracle.DataAccess.Types
 
         public DateTime Value { get; private set; }
     }
-
-    // A string output value; a database NULL reads as the text "null", as the project's code expects.
-    public struct OracleString
-    {
-        private readonly string _value;
-
-        public OracleString(string value)
-        {
-            _value = value;
-        }
-
-        public bool IsNull
-        {
-            get { return _value == null; }
-        }
-
-        public override string ToString()
-        {
-            return IsNull ? "null" : _value;
-        }
-    }
 }

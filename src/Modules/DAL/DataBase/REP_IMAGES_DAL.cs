@@ -170,10 +170,7 @@ namespace Modules.DAL.DataBase
                         _cmdCommand.ExecuteNonQuery();
                         // The message is handed back to the caller, who decides whether the delete
                         // worked. The exception path covers only driver and connection failures.
-                        object errValue = _cmdCommand.Parameters["P_ERR_MSG"].Value;
-                        string strErrMsg = (errValue == null || errValue == DBNull.Value
-                            || (errValue is Oracle.DataAccess.Types.OracleString && ((Oracle.DataAccess.Types.OracleString)errValue).IsNull))
-                            ? "" : errValue.ToString();
+                        string strErrMsg = UtilitiesDAL.GetOutputParameter(_cmdCommand.Parameters["P_ERR_MSG"].Value);
                         _conConnection.Close();
                         return strErrMsg;
                     }
