@@ -672,7 +672,7 @@ namespace Organizations.DAL.DataBase
                             CONTACT_PERSON = (_dtrDataReader["CONTACT_PERSON"] != DBNull.Value) ? (string)_dtrDataReader["CONTACT_PERSON"] : "";
                             // A NULL DATE_FORMAT comes back as the year-1900 "no value" marker
                             // that Insert and Update store as NULL.
-                            DATE_FORMAT = (_dtrDataReader["DATE_FORMAT"] == DBNull.Value) ? new DateTime(1900, 1, 1) : Convert.ToDateTime(_dtrDataReader["DATE_FORMAT"]);
+                            DATE_FORMAT = (_dtrDataReader["DATE_FORMAT"] == DBNull.Value) ? UtilitiesDAL.SqlBaseDate : Convert.ToDateTime(_dtrDataReader["DATE_FORMAT"]);
                             ACCOUNT_NO = (_dtrDataReader["ACCOUNT_NO"] != DBNull.Value) ? (string)_dtrDataReader["ACCOUNT_NO"] : "";
                             TAX_NO = (_dtrDataReader["TAX_NO"] != DBNull.Value) ? (string)_dtrDataReader["TAX_NO"] : "";
                             SOCIAL_SECURITY = (_dtrDataReader["SOCIAL_SECURITY"] != DBNull.Value) ? (string)_dtrDataReader["SOCIAL_SECURITY"] : "";

@@ -643,7 +643,7 @@ namespace Organizations.DAL.DataBase {
                 // A NULL DATE_FORMAT comes back as the year-1900 "no value" marker that Insert and
                 // Update store as NULL. The Int32 reads of CRG_CTY_CODE, CRG_ARA_CODE and
                 // PASSWORD_EXPIRY_PERIOD expect non-NULL values.
-                DATE_FORMAT = _dtrDataReader["DATE_FORMAT"] != DBNull.Value ? Convert.ToDateTime(_dtrDataReader["DATE_FORMAT"]) : new DateTime(1900, 1, 1);
+                DATE_FORMAT = _dtrDataReader["DATE_FORMAT"] != DBNull.Value ? Convert.ToDateTime(_dtrDataReader["DATE_FORMAT"]) : JalvoTro.DAL.UtilitiesDAL.SqlBaseDate;
                 ACCOUNT_NO = _dtrDataReader["ACCOUNT_NO"] != DBNull.Value ? ((string)(_dtrDataReader["ACCOUNT_NO"])) : "";
                 TAX_NO = _dtrDataReader["TAX_NO"] != DBNull.Value ? ((string)(_dtrDataReader["TAX_NO"])) : "";
                 SOCIAL_SECURITY = _dtrDataReader["SOCIAL_SECURITY"] != DBNull.Value ? ((string)(_dtrDataReader["SOCIAL_SECURITY"])) : "";
