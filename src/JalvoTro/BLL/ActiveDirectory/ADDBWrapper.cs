@@ -579,7 +579,6 @@ namespace JalvoTro.BLL.ActiveDirectory
             }
 
             int Rows = 0;
-            int? CRG_COM_ID = null;
 
             if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
             {
