@@ -74,6 +74,14 @@ namespace Core.Tests
             Assert.True(UsersInfo.IsUserAuthorized(user.USERNAME, "Right#123", company, 1, ref error));
             Assert.Equal(string.Empty, error);
 
+            // The stored (encrypted) password text is not itself a password.
+            string stored = UsersInfo.GetUserInfo(user.USERNAME).PASSWORD;
+            Assert.False(UsersInfo.IsUserAuthorized(user.USERNAME, stored, ref error));
+            Assert.Equal("ErrMsgIncorrectLogin", error);
+            Assert.False(UsersInfo.IsUserAuthorized(user.USERNAME, stored, company, 1, ref error));
+            Assert.Equal("ErrMsgIncorrectLogin", error);
+            Assert.True(UsersInfo.IsUserAuthorized(user.USERNAME, "Right#123", company, 1, ref error));
+
             for (int attempt = 1; attempt <= 3; attempt++)
             {
                 Assert.False(UsersInfo.IsUserAuthorized(user.USERNAME, "Wrong#123", company, 1, ref error));

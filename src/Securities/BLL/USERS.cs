@@ -792,7 +792,7 @@ namespace Securities.BLL
                     break;
             }
 
-            if (oUser.PASSWORD != sPassword && oUser.PASSWORD != CRYPTO.Encrypt(sPassword))
+            if (oUser.PASSWORD != CRYPTO.Encrypt(sPassword))
             {
                 sErorrMessageCode = "ErrMsgIncorrectLogin";
                 ProcessFailedLoginAttempts(false, oUser, nCompanyID, sUserName);
@@ -937,7 +937,7 @@ namespace Securities.BLL
                     break;
             }
 
-            if (oUser.PASSWORD != sPassword && oUser.PASSWORD != CRYPTO.Encrypt(sPassword))
+            if (oUser.PASSWORD != CRYPTO.Encrypt(sPassword))
             {
                 sErorrMessageCode = "ErrMsgIncorrectLogin";
                 ProcessFailedLoginAttempts(false, oUser, oUser.CRG_COM_ID, sUserName);
