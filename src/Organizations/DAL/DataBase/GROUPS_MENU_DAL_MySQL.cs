@@ -827,16 +827,17 @@ namespace Organizations.DAL.DataBase
 
                         _cmdCommand.ExecuteNonQuery();
 
-                        // Any value other than "0" counts as authorized, including a NULL output,
-                        // which ToString renders as an empty string. Only an explicit 0 denies
-                        // access.
-                        Int32 result = _cmdCommand.Parameters["P_IS_AUTHORIZED_MENU"].Value.ToString() != "0" ? 1 : 0;
+                        // Any value other than "0", "null" or empty counts as authorized. A NULL
+                        // output, which ToString renders as an empty string, denies access as an
+                        // explicit 0 does.
+                        string authorizedText = Convert.ToString(_cmdCommand.Parameters["P_IS_AUTHORIZED_MENU"].Value);
+                        Int32 result = (authorizedText != "0" && authorizedText != "null" && authorizedText != "") ? 1 : 0;
 
                         _conConnection.Close();
                         _conConnection.Dispose();
 
                         // Equivalent to testing result != 0. With this mapping, true means the
-                        // procedure returned something other than "0".
+                        // procedure returned something other than "0", "null" or empty.
                         return result == 0 ? false : true;
 
                     }
