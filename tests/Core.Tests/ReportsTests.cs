@@ -190,6 +190,8 @@ namespace Core.Tests
             values[0].DEFAULT_FROM = printed;
             values[1].DEFAULT_FROM = "01-02-2024";
             values[1].DEFAULT_TO = "29-02-2024";
+            foreach (ApplicationsEnum pm in new[] { ApplicationsEnum.ProjectManagement, ApplicationsEnum.PM })
+                Assert.Equal(2, CoreComponents.Modules.DAL.REPORTING_DAL_My_SQL.GetReportInformation(new ReportData { ReportCode = "RPT_PRINT_HISTORY", Application = pm, ReportLanguage = LangugesEnum.English, ReportParams = values }, Company.SYMBOL, null).Tables["command"].Rows.Count);
             ReportData data = new ReportData { ReportCode = "RPT_PRINT_HISTORY", CompanyID = Com, ReportLanguage = LangugesEnum.English, ReportParams = values, UserID = "reports_r5_viewer" };
             IReportViewer viewer = new ReportViewer();
             string file = Path.Combine(Path.GetTempPath(), "reports_r5_" + Guid.NewGuid().ToString("N") + ".pdf");

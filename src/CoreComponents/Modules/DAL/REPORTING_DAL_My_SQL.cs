@@ -91,7 +91,7 @@ namespace CoreComponents.Modules.DAL
                         conn.ConnectionString = GetConnectionString("Manufacturing", IS_WRITABLE_REPORT);
                         break;
                     case ApplicationsEnum.ProjectManagement:
-                        conn.ConnectionString = GetConnectionString("PM", IS_WRITABLE_REPORT);
+                        conn.ConnectionString = GetUn_EncryptedConnectionString("PM", IS_WRITABLE_REPORT);
                         break;
 
                     case ApplicationsEnum.Production:
