@@ -84,7 +84,7 @@ namespace CoreComponents.Modules.DAL
                         con.ConnectionString = GetConnectionString("Manufacturing", IS_WRITABLE_REPORT);
                         break;
                     case ApplicationsEnum.ProjectManagement:
-                        con.ConnectionString = GetConnectionString("PM", IS_WRITABLE_REPORT);
+                        con.ConnectionString = GetUn_EncryptedConnectionString("PM", IS_WRITABLE_REPORT);
                         break;
                     case ApplicationsEnum.Production:
                         con.ConnectionString = GetConnectionString("Production", IS_WRITABLE_REPORT);
@@ -388,7 +388,7 @@ namespace CoreComponents.Modules.DAL
                         con.ConnectionString = GetConnectionString("Manufacturing", IS_WRITABLE_REPORT);
                         break;
                     case ApplicationsEnum.ProjectManagement:
-                        con.ConnectionString = GetConnectionString("PM", IS_WRITABLE_REPORT);
+                        con.ConnectionString = GetUn_EncryptedConnectionString("PM", IS_WRITABLE_REPORT);
                         break;
                     case ApplicationsEnum.Production:
                         con.ConnectionString = GetConnectionString("Production", IS_WRITABLE_REPORT);
