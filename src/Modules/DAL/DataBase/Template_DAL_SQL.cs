@@ -137,7 +137,7 @@ namespace Modules.DAL.DataBase
 			   _cmdCommand.Connection=_conConnection;
 			   _cmdCommand.CommandType=CommandType.StoredProcedure;
 
-			   _cmdCommand.CommandText="TEMPLATE_LOAD";
+			   _cmdCommand.CommandText="TEMPLATE_LOAD_ALL";
 
 			   _conConnection.Open();
 			   _dtrDataReader=_cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
@@ -224,7 +224,7 @@ namespace Modules.DAL.DataBase
 			_BUSINESS_UNIT=_cmdCommand.Parameters.Add(new SqlParameter("@BUSINESS_UNIT",SqlDbType.Int));
 			_BUSINESS_UNIT.Direction=ParameterDirection.Input;
 			_BUSINESS_UNIT.Value=BUSINESS_UNIT;
-			_STATUS=_cmdCommand.Parameters.Add(new SqlParameter("P_STATUS",SqlDbType.Int));
+			_STATUS=_cmdCommand.Parameters.Add(new SqlParameter("@STATUS",SqlDbType.Int));
 			_STATUS.Direction=ParameterDirection.Input;
 			_STATUS.Value=STATUS;
 			_CODE=_cmdCommand.Parameters.Add(new SqlParameter("@CODE",SqlDbType.VarChar));
