@@ -252,9 +252,7 @@ namespace Modules.DAL.DataBase
                 // Get the command ready ...
                 _cmdCommand.Connection = _conConnection;
                 _cmdCommand.CommandType = CommandType.StoredProcedure;
-                // The same procedure serves Load and LoadAll; here P_ID is simply not bound,
-                // leaving the procedure to apply its own default for it.
-                _cmdCommand.CommandText = "DBPKG_CORE_MODULES.TEMPLATE_LOAD";
+                _cmdCommand.CommandText = "DBPKG_CORE_MODULES.TEMPLATE_LOAD_ALL";
 
                 //Output Parameter ...
                 _RefCursor = _cmdCommand.Parameters.Add("P_REF_CURSOR", OracleDbType.RefCursor);
