@@ -122,6 +122,8 @@ namespace Core.Tests
             const string code = "REPORTS_R3_REPORT";
             REPORTS_HISTORY print = new REPORTS_HISTORY(0, new DateTime(2024, 3, 5, 10, 30, 0), 1, 0, "reports_r3_user", code, com);
             int id = print.Insert();
+            print.Update();
+            Assert.Equal(new DateTime(2024, 3, 5, 10, 30, 0), new REPORTS_HISTORY(id, com).PRINTING_DATE);
             REPORTS_HISTORY_PARAMS value = new REPORTS_HISTORY_PARAMS(0, "B1", code, 0, id, com, null, "Main branch", 3);
             value.InsertHistoryParams();
 

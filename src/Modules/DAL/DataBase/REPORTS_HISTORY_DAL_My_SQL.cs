@@ -204,9 +204,7 @@ namespace Modules.DAL.DataBase
                         _ID.Direction = ParameterDirection.Input;
                         _ID.Value = ID;
 
-                        // This parameter is typed Date here, while Insert types the same value as
-                        // DateTime.
-                        _PRINTING_DATE = _cmdCommand.Parameters.Add("P_PRINTING_DATE", MySqlDbType.Date);
+                        _PRINTING_DATE = _cmdCommand.Parameters.Add("P_PRINTING_DATE", MySqlDbType.DateTime);
                         _PRINTING_DATE.Direction = ParameterDirection.Input;
                         _PRINTING_DATE.Value = PRINTING_DATE;
 
