@@ -547,8 +547,8 @@ namespace JalvoTro.BLL.ActiveDirectory
                 {
                     USERS_GROUPS_DAL_MySQL OUSERS_GROUPS_DAL = new USERS_GROUPS_DAL_MySQL();
                     var selectedRows = from rows in OUSERS_GROUPS_DAL.LoadUserGroups(Username, COM_ID).Tables[0].AsEnumerable()
-                                       where rows.Field<Decimal>("CSR_GRP_ID") == GrpID
-                                       select rows.Field<Decimal>("ID"); // Here I am extracting a list of custom values
+                                       where Convert.ToInt32(rows["CSR_GRP_ID"]) == GrpID
+                                       select Convert.ToInt32(rows["ID"]); // Here I am extracting a list of custom values
 
                     foreach (var row in selectedRows)
                     {
@@ -562,6 +562,15 @@ namespace JalvoTro.BLL.ActiveDirectory
             else
             {
                 USERS_GROUPS_DAL_SQL OUSERS_GROUPS_DAL = new USERS_GROUPS_DAL_SQL();
+                var selectedRows = from rows in OUSERS_GROUPS_DAL.LoadUserGroups(Username, COM_ID).Tables[0].AsEnumerable()
+                                   where Convert.ToInt32(rows["CSR_GRP_ID"]) == GrpID
+                                   select Convert.ToInt32(rows["ID"]);
+
+                foreach (var row in selectedRows)
+                {
+                    UGRP_ID = row;
+                    break;
+                }
                 OUSERS_GROUPS_DAL.Delete(UGRP_ID);
             }
 
