@@ -113,6 +113,7 @@ namespace Core.Tests
             new DOM_VALUES(2, "Green", "Green", 2, colours, App, "G", null).Insert();
             new DOM_VALUES(3, "Blue", "Blue", 3, colours, App, "B", null).Insert();
 
+            Rule(ruled, controls["txtName"], 3, 0);
             Rule(ruled, controls["txtSalary"], 1, 0);
             Rule(ruled, controls["txtNotes"], 2, 0);
             Rule(ruled, controls["ddlColour"], 3, colours);

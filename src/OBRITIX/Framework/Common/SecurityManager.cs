@@ -249,7 +249,7 @@ namespace OBRITIX.Framework.Common
                     }
                     catch(Exception)
                     {
-                        ((DropDownList)oControl).Items.Insert(0, lst);
+                        (oControl as DropDownList)?.Items.Insert(0, lst);
                     }
                    
                 }
