@@ -170,6 +170,9 @@ namespace Core.Tests
             Assert.Equal("ADSyncDone", message);
             Assert.Equal(_ad.BranchID.ToString(), ADManager.LoadUser(user).Department);
             Assert.Contains(ADUser.GetUsersByGroup(group).Cast<ADUser>(), u => u.UserName == user);
+            Assert.Single(new global::Securities.BLL.USERS_GROUPS_Collection(groupID));
+            ADDBWrapper.RemoveUserFromUserGroup(user, _ad.CompanyID, groupID);
+            Assert.Empty(new global::Securities.BLL.USERS_GROUPS_Collection(groupID));
 
             // A branch granted and withdrawn with the directory on: the row and the department follow.
             BRANCHES second = new BRANCHES(0, "AD second " + _ad.Token, null, null, null, null, null, null, _ad.CompanyID, 0, 0, null, "ADS", null, null);

@@ -1019,6 +1019,28 @@ namespace Securities.DAL.DataBase
 			_ID.Direction = ParameterDirection.Input;
 			_ID.Value = ID;
 
+			// The procedure is the one Delete calls and needs all of its parameters: the user,
+			// company and creator go unset, and the outputs are not read.
+			_USERNAME = _cmdCommand.Parameters.Add("P_USERNAME", MySqlDbType.VarChar);
+			_USERNAME.Direction = ParameterDirection.Input;
+			_USERNAME.Value = null;
+
+			_CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", MySqlDbType.Int32);
+			_CRG_COM_ID.Direction = ParameterDirection.Input;
+			_CRG_COM_ID.Value = null;
+
+			_ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", MySqlDbType.VarChar);
+			_ERR_CODE.Direction = ParameterDirection.Output;
+			_ERR_CODE.Size = 4000;
+
+			_ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", MySqlDbType.VarChar);
+			_ERR_MSG.Direction = ParameterDirection.Output;
+			_ERR_MSG.Size = 4000;
+
+			_CREATED_BY = _cmdCommand.Parameters.Add("P_CREATED_BY", MySqlDbType.VarChar);
+			_CREATED_BY.Direction = ParameterDirection.Input;
+			_CREATED_BY.Value = null;
+
             JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
 			_cmdCommand.ExecuteNonQuery();
 			_conConnection.Close();
