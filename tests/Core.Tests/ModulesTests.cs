@@ -195,6 +195,11 @@ namespace Core.Tests
             Assert.Equal("Titre", ApplicationBuilder.getResources("MODRes.Page", "lblTitle", "fr-FR", 6701, 6702).RESOURCE_VALUE);
             Assert.Equal(new[] { "MODRes.Page" }, ApplicationBuilder.GetResourceDataSets(6701, 6702));
             Assert.Equal("Titre", new RESOURCES { RESOURCE_OBJECT = "MODRes.Page", CULTURE_NAME = "fr-FR", CAM_APP_ID = 6701, CRG_COM_ID = 6702 }.Get()["lblTitle"]);
+
+            // Deleting another company's copy of the resource leaves this company's.
+            new RESOURCES("MODRes.Page", "lblTitle", "Title", "fr-FR", 6701) { CRG_COM_ID = 6703 }.Insert();
+            new RESOURCES("MODRes.Page", "lblTitle", "Title", "fr-FR", 6701) { CRG_COM_ID = 6703 }.Delete();
+            Assert.Equal("Titre", ApplicationBuilder.getResources("MODRes.Page", "lblTitle", "fr-FR", 6701, 6702).RESOURCE_VALUE);
         }
     }
 }

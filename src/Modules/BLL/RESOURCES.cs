@@ -216,12 +216,12 @@ namespace Modules.BLL
             if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.Oracle)
             {
                 RESOURCES_DAL obj = new RESOURCES_DAL();
-                obj.Delete(_RESOURCE_OBJECT, _RESOURCE_NAME, _CULTURE_NAME, _CAM_APP_ID);
+                obj.Delete(_RESOURCE_OBJECT, _RESOURCE_NAME, _CULTURE_NAME, _CAM_APP_ID, _CRG_COM_ID);
             }
             else if (UtilitiesBLL.CurrentDBType == UtilitiesBLL.DBType.MySql)
             {
                 RESOURCES_DAL_My_SQL obj = new RESOURCES_DAL_My_SQL();
-                obj.Delete(_RESOURCE_OBJECT, _RESOURCE_NAME, _CULTURE_NAME, _CAM_APP_ID);
+                obj.Delete(_RESOURCE_OBJECT, _RESOURCE_NAME, _CULTURE_NAME, _CAM_APP_ID, _CRG_COM_ID);
                 
             }
             else

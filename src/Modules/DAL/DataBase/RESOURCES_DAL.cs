@@ -583,7 +583,8 @@ namespace Modules.DAL.DataBase
         /// <param name="RESOURCE_NAME"></param>
         /// <param name="CULTURE_NAME"></param>
         /// <param name="CAM_APP_ID"></param>
-        public void Delete(string RESOURCE_OBJECT, string RESOURCE_NAME, string CULTURE_NAME, Int32 CAM_APP_ID)
+        /// <param name="CRG_COM_ID"></param>
+        public void Delete(string RESOURCE_OBJECT, string RESOURCE_NAME, string CULTURE_NAME, Int32 CAM_APP_ID, Int32 CRG_COM_ID)
         {
             _conConnection = new OracleConnection();
             _cmdCommand = new OracleCommand();
@@ -625,6 +626,12 @@ namespace Modules.DAL.DataBase
                         _CAM_APP_ID.Direction = ParameterDirection.Input;
 
                         _CAM_APP_ID.Value = CAM_APP_ID;
+
+                        _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", OracleDbType.Int32);
+
+                        _CRG_COM_ID.Direction = ParameterDirection.Input;
+
+                        _CRG_COM_ID.Value = CRG_COM_ID;
 
                         JalvoTro.DAL.UtilitiesDAL.ProcessConnection(_conConnection);
                         _cmdCommand.BindByName = true;

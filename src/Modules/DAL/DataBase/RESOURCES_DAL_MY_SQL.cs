@@ -482,10 +482,10 @@ namespace Modules.DAL.DataBase
         }
 
         /// <summary>
-        /// Only object, name, culture and application id are passed. No company id goes to this
-        /// stored procedure, so the procedure alone decides which rows match.
+        /// Deletes the resource of one company: object, name, culture, application id and company id
+        /// are passed.
         /// </summary>
-        public void Delete(String RESOURCE_OBJECT, String RESOURCE_NAME, String CULTURE_NAME,int CAM_APP_ID)
+        public void Delete(String RESOURCE_OBJECT, String RESOURCE_NAME, String CULTURE_NAME,int CAM_APP_ID, int COM_ID)
         {
             _conConnection = new MySql.Data.MySqlClient.MySqlConnection();
             _cmdCommand = new MySqlCommand();
@@ -516,6 +516,10 @@ namespace Modules.DAL.DataBase
                         _CAM_APP_ID = _cmdCommand.Parameters.Add("P_CAM_APP_ID", MySqlDbType.Int32);
                         _CAM_APP_ID.Direction = System.Data.ParameterDirection.Input;
                         _CAM_APP_ID.Value = CAM_APP_ID;
+
+                        _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", MySqlDbType.Int32);
+                        _CRG_COM_ID.Direction = System.Data.ParameterDirection.Input;
+                        _CRG_COM_ID.Value = COM_ID;
 
                         UtilitiesDAL.ProcessConnection(_conConnection);
                         // Returns normally even when no row matched, because the affected-row
