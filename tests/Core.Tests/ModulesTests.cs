@@ -200,6 +200,13 @@ namespace Core.Tests
             new RESOURCES("MODRes.Page", "lblTitle", "Title", "fr-FR", 6701) { CRG_COM_ID = 6703 }.Insert();
             new RESOURCES("MODRes.Page", "lblTitle", "Title", "fr-FR", 6701) { CRG_COM_ID = 6703 }.Delete();
             Assert.Equal("Titre", ApplicationBuilder.getResources("MODRes.Page", "lblTitle", "fr-FR", 6701, 6702).RESOURCE_VALUE);
+
+            // An item taken from the company's search updates that company's resource.
+            RESOURCES_Collection found = new RESOURCES_Collection();
+            found.getResources("MODRes.Page", "lblTitle", null, "fr-FR", 6701, 6702);
+            found[0].RESOURCE_VALUE = "Intitule";
+            found[0].Update();
+            Assert.Equal("Intitule", ApplicationBuilder.getResources("MODRes.Page", "lblTitle", "fr-FR", 6701, 6702).RESOURCE_VALUE);
         }
     }
 }

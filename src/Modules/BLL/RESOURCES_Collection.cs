@@ -18,12 +18,12 @@ namespace Modules.BLL
             if (JalvoTro.BLL.UtilitiesBLL.CurrentDBType == JalvoTro.BLL.UtilitiesBLL.DBType.Oracle)
             {
                 Modules.DAL.DataBase.RESOURCES_DAL objAction = new Modules.DAL.DataBase.RESOURCES_DAL();
-                FillList(objAction.Search(RESOURCE_OBJECT, RESOURCE_NAME, RESOURCE_VALUE, CULTURE_NAME, CAM_APP_ID, COM_ID));
+                FillList(objAction.Search(RESOURCE_OBJECT, RESOURCE_NAME, RESOURCE_VALUE, CULTURE_NAME, CAM_APP_ID, COM_ID), COM_ID);
             }
             else if (JalvoTro.BLL.UtilitiesBLL.CurrentDBType == JalvoTro.BLL.UtilitiesBLL.DBType.MySql)
             {
                 Modules.DAL.DataBase.RESOURCES_DAL_My_SQL objAction = new Modules.DAL.DataBase.RESOURCES_DAL_My_SQL();
-                FillList(objAction.Search(RESOURCE_OBJECT, RESOURCE_NAME, RESOURCE_VALUE, CULTURE_NAME, CAM_APP_ID, COM_ID));
+                FillList(objAction.Search(RESOURCE_OBJECT, RESOURCE_NAME, RESOURCE_VALUE, CULTURE_NAME, CAM_APP_ID, COM_ID), COM_ID);
             }
             else
             {
@@ -38,7 +38,7 @@ namespace Modules.BLL
 
         // Private utility method for populating this collection 
         // from an open DataReader
-        private void FillList(IDataReader _dtrDataReader)
+        private void FillList(IDataReader _dtrDataReader, int COM_ID = 0)
         {
             this.Clear();
             while (_dtrDataReader.Read())
@@ -50,7 +50,7 @@ namespace Modules.BLL
                 string strRESOURCE_VALUE = Convert.ToString(_dtrDataReader["RESOURCE_VALUE"]);
                 string strCULTURE_NAME = Convert.ToString(_dtrDataReader["CULTURE_NAME"]);
                 int intCAM_APP_ID = Convert.ToInt32(_dtrDataReader["CAM_APP_ID"]);
-                this.Add(new RESOURCES(strRESOURCE_OBJECT, strRESOURCE_NAME, strRESOURCE_VALUE, strCULTURE_NAME, intCAM_APP_ID));
+                this.Add(new RESOURCES(strRESOURCE_OBJECT, strRESOURCE_NAME, strRESOURCE_VALUE, strCULTURE_NAME, intCAM_APP_ID) { CRG_COM_ID = COM_ID });
             }
 
             _dtrDataReader.Close();
