@@ -211,10 +211,10 @@ namespace Modules.DAL.DataBase
                 _dtrDataReader = _cmdCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 
                 // The procedure reports failure through P_ERROR_MSG rather than by raising an
-                // error. Any value other than null and the literal text "null" is treated as a
-                // failure.
+                // error. Any value other than null, a database null and the literal text "null" is
+                // treated as a failure.
                 var Error=_cmdCommand.Parameters["P_ERROR_MSG"].Value;
-                if (Error != null && Error != (object)"null")
+                if (Error != null && Error != DBNull.Value && Error.ToString() != "null")
                 {
                     _conConnection.Close();
                     // This throw is caught by the catch block below. That block logs it and
