@@ -586,6 +586,8 @@ namespace OBRITIX.Framework.Reporting
             Graphics g = Graphics.FromImage(objNewBitmap);
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
             g.DrawImage(bitMapOld, 0, 0, width, height);
+            g.Dispose();
+            bitMapOld.Dispose();
 
 
             // The temp file name is the source file name alone, so two concurrent reports using
@@ -593,6 +595,7 @@ namespace OBRITIX.Framework.Reporting
             string imgTemp = Path.Combine(ConfigurationManager.AppSettings["ReportManagerPath"], "TempImages", Path.GetFileName(ImagePath));
 
             SaveTempImage(imgTemp, objNewBitmap);
+            objNewBitmap.Dispose();
 
             if (File.Exists(imgTemp))
             {
