@@ -366,7 +366,7 @@ namespace OBRITIX.Framework.Common
                 ((Mibera.Controls.DropDownList)oControl).DataTextField = "NAME";
                 ((Mibera.Controls.DropDownList)oControl).DataValueField = "VALUE";
                 ((Mibera.Controls.DropDownList)oControl).DataBind();
-                ((DropDownList)oControl) .Items.Insert(0, lst);
+                ((Mibera.Controls.DropDownList)oControl) .Items.Insert(0, lst);
                  
             }
 
