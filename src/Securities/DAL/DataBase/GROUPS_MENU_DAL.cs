@@ -630,7 +630,7 @@ namespace Securities.DAL.DataBase
 
 
                         _ID = _cmdCommand.Parameters.Add("P_ID", OracleDbType.Int32);
-                        _ID.Direction = ParameterDirection.Input;
+                        _ID.Direction = ParameterDirection.Output;
                         _ID.Value = ID;
 
 
