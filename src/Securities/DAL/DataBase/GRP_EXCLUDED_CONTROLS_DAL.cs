@@ -454,7 +454,7 @@ namespace Securities.DAL.DataBase
                         _conConnection.ConnectionString = _ConnectionString;
                         _cmdCommand.Connection = _conConnection;
                         _cmdCommand.CommandType = CommandType.StoredProcedure;
-                        _cmdCommand.CommandText = "DBPKG_CORE_SECURITY.CSR_CONTROLS_ACTIONS_LOAD";
+                        _cmdCommand.CommandText = "DBPKG_CORE_SECURITY.CSR_GRP_EXCLUDED_CTRLS_LOAD";
                         _ID = _cmdCommand.Parameters.Add("P_ID", OracleDbType.Int32);
                         _ID.Direction = ParameterDirection.Input;
                         _ID.Value = ID;
@@ -505,7 +505,7 @@ namespace Securities.DAL.DataBase
                 _conConnection.ConnectionString = _ConnectionString;
                 _cmdCommand.Connection = _conConnection;
                 _cmdCommand.CommandType = CommandType.StoredProcedure;
-                _cmdCommand.CommandText = "DBPKG_CORE_SECURITY.CSR_CONTROLS_ACTIONS_LOADALL";
+                _cmdCommand.CommandText = "DBPKG_CORE_SECURITY.CSR_GRP_EXCLUDED_CTRLS_LOADALL";
                 _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", OracleDbType.Int32);
                 _CRG_COM_ID.Direction = ParameterDirection.Input;
                 _CRG_COM_ID.Value = CRG_COM_ID;

@@ -555,7 +555,7 @@ namespace Securities.DAL.DataBase
                         _conConnection.ConnectionString = _ConnectionString;
                         _cmdCommand.Connection = _conConnection;
                         _cmdCommand.CommandType = CommandType.StoredProcedure;
-                        _cmdCommand.CommandText = "DBPKG_CORE_SECURITY_CSR_CONTROLS_ACTIONS_LOAD";
+                        _cmdCommand.CommandText = "DBPKG_CORE_SECURITY_CSR_GRP_EXCLUDED_CTRLS_LOAD";
 
                         _ID = _cmdCommand.Parameters.Add("P_ID", MySqlDbType.Int32);
                         _ID.Direction = ParameterDirection.Input;
@@ -609,7 +609,7 @@ namespace Securities.DAL.DataBase
                 _conConnection.ConnectionString = _ConnectionString;
                 _cmdCommand.Connection = _conConnection;
                 _cmdCommand.CommandType = CommandType.StoredProcedure;
-                _cmdCommand.CommandText = "DBPKG_CORE_SECURITY_CSR_CONTROLS_ACTIONS_LOADALL";
+                _cmdCommand.CommandText = "DBPKG_CORE_SECURITY_CSR_GRP_EXCLUDED_CTRLS_LOADALL";
 
                 _CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", MySqlDbType.Int32);
                 _CRG_COM_ID.Direction = ParameterDirection.Input;
