@@ -247,6 +247,8 @@ namespace Core.Tests
 
             string code = null;
             Assert.True(UsersInfo.IsAutorizedUserAD(user, "Secret-s2", _ad.CompanyID, _ad.BranchID, ref code), code);
+            // The synced user is effective from today; the check without a password takes it too.
+            Assert.True(new global::Securities.BLL.USERS().IsAutorizedUserAD(user, _ad.CompanyID, _ad.BranchID, ref code), code);
             Assert.False(UsersInfo.IsAutorizedUserAD(user, "Secret-f6", _ad.CompanyID, _ad.BranchID, ref code));
             Assert.Equal("ErrMsgIncorrectLogin", code);
         }

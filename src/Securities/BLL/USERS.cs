@@ -1078,7 +1078,7 @@ namespace Securities.BLL
                     return false;
                 default:
 
-                    if (!(oUser.EFFECTIVE_DATE < DateTime.Today))
+                    if (oUser.EFFECTIVE_DATE.Date > DateTime.Today)
                     {
                         sErorrMessageCode = "ErrMsgUserNotEffective";
                         return false;
