@@ -59,6 +59,11 @@ namespace Core.Tests
 
             membership.DeleteUserGroup();
             Assert.Empty(ApplicationBuilder.getGroupsByUsername("GRP_USER_A", 4402));
+
+            // The directory layer's insert: the row is written and its id returned.
+            string message = null;
+            int directoryId = new Securities.DAL.DataBase.USERS_GROUPS_DAL_MySQL().InsertAD(0, "GRP_USER_A", groupId, 4402, "GRP_ADMIN", ref message);
+            Assert.Equal(directoryId, Assert.Single(new USERS_GROUPS_Collection(groupId)).ID);
         }
 
         [Fact]

@@ -856,7 +856,7 @@ namespace Securities.DAL.DataBase
 		}
         
         
-		public int InsertAD(int ID, string USERNAME, int CSR_GRP_ID, ref string strMSG)
+		public int InsertAD(int ID, string USERNAME, int CSR_GRP_ID, int? CRG_COM_ID, string CreatedBy, ref string strMSG)
 		{
 			try
 			{
@@ -868,10 +868,13 @@ namespace Securities.DAL.DataBase
 				_cmdCommand.CommandType = CommandType.StoredProcedure;
 				_cmdCommand.CommandText = "DBPKG_SECURITY_BUSINESS_USERS_GROUPS_INSERT_ACCESS_COM"; 
 
+				_ERR_CODE = _cmdCommand.Parameters.Add("P_ERROR_CODE", MySqlDbType.VarChar);
+				_ERR_CODE.Direction = ParameterDirection.Output;
+				_ERR_CODE.Size = 4000;
+
 				_ID = _cmdCommand.Parameters.Add("P_ID", MySqlDbType.Int32);
-				// Here P_ID is passed as input, unlike InsertToUserHasAccessOnGroupCom, which
-				// declares it as output.
-				_ID.Direction = ParameterDirection.Input;
+				// As in InsertToUserHasAccessOnGroupCom, the procedure returns the new ID in P_ID.
+				_ID.Direction = ParameterDirection.Output;
 				_ID.Value = ID;
  
 				_USERNAME = _cmdCommand.Parameters.Add("P_USERNAME", MySqlDbType.VarChar);
@@ -881,8 +884,16 @@ namespace Securities.DAL.DataBase
 				_CSR_GRP_ID = _cmdCommand.Parameters.Add("P_CSR_GRP_ID", MySqlDbType.Int32); 
 				_CSR_GRP_ID.Direction = ParameterDirection.Input; 
 				_CSR_GRP_ID.Value = CSR_GRP_ID;
+
+				_CRG_COM_ID = _cmdCommand.Parameters.Add("P_CRG_COM_ID", MySqlDbType.Int32);
+				_CRG_COM_ID.Direction = ParameterDirection.Input;
+				_CRG_COM_ID.Value = CRG_COM_ID.HasValue ? CRG_COM_ID.Value : (object)DBNull.Value;
+
+				_CREATED_BY = _cmdCommand.Parameters.Add("P_CREATED_BY", MySqlDbType.VarChar);
+				_CREATED_BY.Direction = ParameterDirection.Input;
+				_CREATED_BY.Value = CreatedBy;
             
-				DbParameter p_ERR_MSG = _cmdCommand.Parameters.Add("P_ERR_MSG", MySqlDbType.VarChar);
+				DbParameter p_ERR_MSG = _cmdCommand.Parameters.Add("P_ERROR_MSG", MySqlDbType.VarChar);
 				p_ERR_MSG.Direction = ParameterDirection.Output;
 				p_ERR_MSG.Value = null;
 				// Only 200 characters of the procedure's message are reserved for this output.
@@ -893,7 +904,7 @@ namespace Securities.DAL.DataBase
 				int iReturn = Convert.ToInt32(_cmdCommand.Parameters["P_ID"].Value.ToString());
 				// strMSG is overwritten with the procedure's message text even on success, so
 				// callers see whatever text the procedure returned.
-				strMSG = (_cmdCommand.Parameters["P_ERR_MSG"].Value.ToString());
+				strMSG = (_cmdCommand.Parameters["P_ERROR_MSG"].Value.ToString());
 				if( strMSG != null && strMSG != "null" )
 					throw new Exception(strMSG.ToString());
 
