@@ -183,10 +183,11 @@ namespace Core.Tests
             new REPORTS_HISTORY(0, new DateTime(2024, 2, 10), 1, 0, "reports_r5_anna", printed, Com).Insert();
             new REPORTS_HISTORY(0, new DateTime(2024, 2, 20), 1, 0, "reports_r5_omar", printed, Com).Insert();
             new REPORTS_HISTORY(0, new DateTime(2024, 3, 1), 1, 0, "reports_r5_late", printed, Com).Insert();
-            // The company's logo, found through the image's path formula; ReportViewer re-encodes it in <ReportManagerPath>/TempImages.
+            // The company's logo and a stamp from the same file, found through the image's path formula; ReportViewer re-encodes them in <ReportManagerPath>/TempImages.
             new Bitmap(40, 20).Save(Path.Combine(Path.GetTempPath(), "R5CO_logo.png"), ImageFormat.Png);
             Directory.CreateDirectory(Path.Combine("reports", "TempImages"));
             new REP_IMAGES(0, Path.Combine(Path.GetTempPath(), "||COMPANY_SYMBOL||_logo.png"), null, null, "", "LOGO", "RPT_PRINT_HISTORY", Com).Insert();
+            new REP_IMAGES(0, Path.Combine(Path.GetTempPath(), "||COMPANY_SYMBOL||_logo.png"), null, null, "", "STAMP", "RPT_PRINT_HISTORY", Com).Insert();
 
             REP_PARAMS_Collection values = ApplicationBuilder.getReportsParams("RPT_PRINT_HISTORY", Com);
             values[0].DEFAULT_FROM = printed;
@@ -205,10 +206,18 @@ namespace Core.Tests
             Assert.Contains("\treports_r5_anna\t", text);
             Assert.Contains("\treports_r5_omar\t", text);
             Assert.DoesNotContain("reports_r5_late", text);
-            Assert.Matches(@"\treports_r5_anna\t.*\t\[[1-9][0-9]* bytes\]\r?\n", text);
+            Assert.Matches(@"\treports_r5_anna\t.*\t\[[1-9][0-9]* bytes\]\t\[[1-9][0-9]* bytes\]\r?\n", text);
 
             viewer.PrintReport(data, Company, null, "Reports R5 printer");
             Assert.Contains(ReportDocument.PrintedJobs, job => job.StartsWith("Printer: Reports R5 printer\t") && job.Contains("RPT_PRINT_HISTORY.rpt"));
+
+            // An attachment report is its stored file, saved as it stands.
+            REPORTS attached = new REPORTS("REPORTS_R5_ATTACHED", "Attached form", null, 1, 0, null) { COM_ID = Com, CAM_APP_ID = (int)ApplicationsEnum.iCore3, IS_ATTACHMENT = 1, ATTACHMENT_NAME = "reports_r5_form.txt" };
+            attached.Insert();
+            File.WriteAllText(Path.Combine("reports", "Reports", "Common", "English", "iCore3", "reports_r5_form.txt"), "Reports R5 form");
+            viewer.SaveReport(new ReportData { ReportCode = "REPORTS_R5_ATTACHED", CompanyID = Com, ReportLanguage = LangugesEnum.English }, Company, null, file);
+            Assert.Equal("Reports R5 form", File.ReadAllText(file));
+            File.Delete(file);
         }
 
         [Fact]

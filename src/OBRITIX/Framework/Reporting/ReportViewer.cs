@@ -46,8 +46,8 @@ namespace OBRITIX.Framework.Reporting
             string strPath = string.Empty;
             if (oReport.IS_ATTACHMENT != null && oReport.IS_ATTACHMENT > 0)
             {
-                // Attachment reports are sent as stored files, with no data or images filled in.
-                // With a null Response and no path error nothing is written at all.
+                // Attachment reports are sent as stored files, with no data or images filled in: copied
+                // to FileName when one is given, else written to Response. A printer is not used.
                 strPath = GetAttachmentPath(oReport.ATTACHMENT_NAME, Company.SYMBOL, oReportData.Application, oReportData.ReportLanguage, out strPathError);
 
                 if (!String.IsNullOrEmpty(strPathError))
@@ -63,6 +63,8 @@ namespace OBRITIX.Framework.Reporting
                     else
                         throw new FileNotFoundException(strPathError);
                 }
+                else if (!String.IsNullOrEmpty(FileName))
+                    File.Copy(strPath, FileName, true);
                 else if (Response != null)
                     CreateFileResponse(strPath, Response, oReport);
             }
@@ -179,11 +181,8 @@ namespace OBRITIX.Framework.Reporting
                         REP_IMAGES_Collection RepImages = new REP_IMAGES_Collection(oReportData.ReportCode);
                         foreach (REP_IMAGES oRepImage in RepImages)
                         {
-                            // The check is against the fixed name "LOGO", not REPORT_FIELD. A
-                            // second image whose field is not LOGO is not added, and adding a
-                            // field that already exists under another name throws
-                            // DuplicateNameException.
-                            if (!dsReportData.Tables[0].Columns.Contains("LOGO"))
+                            // Each image field gets its column once, so two images may share a field.
+                            if (!dsReportData.Tables[0].Columns.Contains(oRepImage.REPORT_FIELD))
                             {
                                 dsReportData.Tables[0].Columns.Add(new DataColumn(oRepImage.REPORT_FIELD, typeof(byte[])));
                             }
@@ -240,7 +239,7 @@ namespace OBRITIX.Framework.Reporting
                             {
                                 if (oRepImage.SUB_REPORT == oSubCrRpt.Name)
                                 {
-                                    if (!dsSubReport.Tables[0].Columns.Contains("LOGO"))
+                                    if (!dsSubReport.Tables[0].Columns.Contains(oRepImage.REPORT_FIELD))
                                     {
                                         dsSubReport.Tables[0].Columns.Add(new DataColumn(oRepImage.REPORT_FIELD, typeof(byte[])));
                                     }
