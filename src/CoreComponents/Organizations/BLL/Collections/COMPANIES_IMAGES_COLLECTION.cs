@@ -28,10 +28,11 @@ namespace CoreComponents.Organizations.BLL.Collections
             }
             else
             {
-                // Any type other than Oracle or MySql falls through to this branch, and this
-                // LoadAll takes no company id, so COM_ID does not filter the result here.
+                // Any type other than Oracle or MySql falls through to this branch. This LoadAll
+                // takes no company id, so the other companies' images are dropped here.
                 Organizations.DAL_SQL.COMPANIES_IMAGES_DAL_SQL COMPANIES_IMAGES_DAL = new Organizations.DAL_SQL.COMPANIES_IMAGES_DAL_SQL();
                 FillList(COMPANIES_IMAGES_DAL.LoadAll());
+                RemoveAll(oImage => oImage.CRG_COM_ID != COM_ID);
             }
         }
 
