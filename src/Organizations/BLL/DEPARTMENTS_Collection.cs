@@ -188,9 +188,10 @@ namespace Organizations.BLL
                 this.FillList(oDepartmentsDAL.LoadAll(COM_ID));
                 return;
             }
-            // On SQL Server COM_ID is not passed, so the result covers every company.
+            // On SQL Server COM_ID is not passed, so the other companies' departments are dropped here.
             var oDepartmentsDALSql = new DEPARTMENTS_DAL_SQL();
             this.FillList(oDepartmentsDALSql.LoadAll());
+            this.RemoveAll(oDepartment => oDepartment.CRG_COM_ID != COM_ID);
         }
         /// <summary>
         /// Method FillList is used to Fill DEPARTMENTS Collection
